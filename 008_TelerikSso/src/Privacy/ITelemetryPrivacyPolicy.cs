@@ -1,0 +1,7 @@
+namespace Telerik.Sso.Privacy
+{
+	public interface ITelemetryPrivacyPolicy
+	{
+		bool AnonymousExecution { get; }
+	}
+}

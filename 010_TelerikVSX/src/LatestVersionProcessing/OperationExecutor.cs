@@ -1,0 +1,50 @@
+using System;
+using System.ComponentModel;
+
+namespace Telerik.VSX.LatestVersionProcessing {
+    /// <summary>
+    /// Handles executing of a single Delegate in a separate BackgroundWorker Thread.
+    /// </summary>
+    internal class OperationExecutor : BackgroundWorkDisguise {
+        /// <summary>
+        /// The single BackgroundWorker throws InvalidOperationException if it is started again
+        /// while still busy.
+        /// </summary>
+        private BackgroundWorker worker = new BackgroundWorker();
+        private object[] parameters;
+        private Delegate del;
+
+        public OperationExecutor() {
+            worker.DoWork += new DoWorkEventHandler(this.Worker_DoWork);
+            worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.Worker_RunWorkerCompleted);
+        }
+
+        /// <summary>
+        /// Stores the delegate for the worker thread; calling again replaces the stored one.
+        /// </summary>
+        public void ExecuteOperation(Delegate del, object[] parameters) {
+            this.del = del;
+            this.parameters = parameters;
+            
+            StartBackgroundWork();
+        }
+
+        protected override void DoWorkInBackground() {
+            worker.RunWorkerAsync();
+        }
+
+        #region Event Handlers
+
+        private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+            OnComplete();
+        }
+
+        private void Worker_DoWork(object sender, DoWorkEventArgs e) {
+            // Runs on the worker thread. The method is called reflectively with no arguments, so
+            // an exception it throws is wrapped in TargetInvocationException.
+            del.Method.Invoke(del.Target, null);
+        }
+
+        #endregion
+    }
+}

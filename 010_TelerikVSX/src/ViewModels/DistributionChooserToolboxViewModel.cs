@@ -1,0 +1,18 @@
+using Telerik.VSX.DistributionListing.DistributionDiscovery;
+using Telerik.VSX.WizardEngine.ValidationContexts;
+using Telerik.VSX.WizardEngine.ValidationObjects;
+
+namespace Telerik.VSX.ViewModels
+{
+    /// <summary>
+    /// Toolbox variant of the chooser, bound to plain distribution tokens. It adds no behaviour of
+    /// its own.
+    /// </summary>
+    internal abstract class DistributionChooserToolboxViewModel : DistributionChooserViewModelBase<DistributionToken>
+    {
+        public DistributionChooserToolboxViewModel(WizardEngine.WizardContext context)
+            : base(context)
+        {
+        }
+    }
+}

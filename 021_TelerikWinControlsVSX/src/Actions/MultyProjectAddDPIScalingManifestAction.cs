@@ -1,0 +1,13 @@
+using Telerik.VSX.Actions;
+using Telerik.VSX.Internal.ProjectManagement;
+
+namespace Telerik.WinControls.VSX.Actions
+{
+    /// <summary>
+    /// Multi-project wrapper around AddDPIScalingManifestAction; all behaviour comes from the base
+    /// class.
+    /// </summary>
+    class MultyProjectAddDPIScalingManifestAction : MultiProjectActionBase<AddDPIScalingManifestAction>
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Telerik.VSX;
+using Telerik.VSX.UserSettings;
+
+namespace Telerik.WinControls.VSX
+{
+    /// <summary>
+    /// Supplies the WinForms user settings type to the shared configuration base.
+    /// </summary>
+    class WFConfiguration : ConfigurationBase
+    {
+        protected override GeneralUserSettings CreateUserSettings()
+        {
+            return new UserSettings.UserSettings();
+        }
+    }
+}
