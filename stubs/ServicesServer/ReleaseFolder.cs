@@ -58,7 +58,7 @@ namespace ServicesServer
         /// </summary>
         public string FindFile(string fileName)
         {
-            if (fileName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || !Directory.Exists(this.root))
+            if (fileName.Length == 0 || fileName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || fileName.IndexOfAny(new[] { '*', '?' }) >= 0 || !Directory.Exists(this.root))
             {
                 return null;
             }

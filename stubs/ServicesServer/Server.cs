@@ -1,6 +1,6 @@
 // Stand-in for the vendor's web services: answers on 127.0.0.1 the calls that the own client code
 // (018: ProductsService, DownloadsService, the product-version client, the tracking transport)
-// makes. Licensing calls always refuse; sign-in hands a token to any non-empty name and password.
+// makes. Licensing calls always refuse (no licensed releases, no licence created); sign-in hands a token to any non-empty name and password.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -148,8 +148,13 @@ namespace ServicesServer
                 var release = this.releases.GetLatestRelease(segments[2], query["includeInternalBuilds"] == "true", query["includeBeta"] == "true");
                 Reply(context, release == null ? 404 : 200, release ?? Message("No release of product " + segments[2] + "."));
             }
-            else if ((method == "GET" && segments.Length == 4 && segments[0] == "downloads" && segments[1] == "products" && segments[3] == "releases")
-                || (method == "POST" && path == "/downloads/licenses")
+            else if (method == "GET" && segments.Length == 4 && segments[0] == "downloads" && segments[1] == "products" && segments[3] == "releases")
+            {
+                // No user holds a licence here: the licensed releases are always none, so a client
+                // falls back on the public release.
+                Reply(context, 200, new JArray());
+            }
+            else if ((method == "POST" && path == "/downloads/licenses")
                 || (method == "POST" && path == "/productversion/subscriptionremainders"))
             {
                 Reply(context, 403, Message(LicensingRefusal));

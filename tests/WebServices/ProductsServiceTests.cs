@@ -35,13 +35,13 @@ namespace Tests.WebServices
         }
 
         [Fact]
-        public void LicensingCallsAreRefusedAfterSignIn()
+        public void LicensingIsRefusedAfterSignIn()
         {
             ProductsService.Instance.SetCurrentUser("user@example.com", "secret");
 
-            var releasesError = Assert.Throws<ProductsServiceException>(() => ProductsService.Instance.GetReleases(ServicesFixture.ProductCode));
-            Assert.Contains("no licence", releasesError.Message);
-            Assert.Throws<ProductsServiceException>(() => ProductsService.Instance.CreateLicense(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid()));
+            Assert.Empty(ProductsService.Instance.GetReleases(ServicesFixture.ProductCode));
+            var error = Assert.Throws<ProductsServiceException>(() => ProductsService.Instance.CreateLicense(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid()));
+            Assert.Contains("no licence", error.Message);
 
             // An empty password is not signed in.
             Assert.Throws<ProductsServiceException>(() => ProductsService.Instance.SetCurrentUser("user@example.com", string.Empty));
