@@ -17,7 +17,7 @@ namespace Telerik.VSX.Internal
 
         private Dictionary<string, string> dotNetCoreSdks;
 
-        public DotNetCoreSdkLocator() : this(new FileOperator(), new OperatingSystem.OperatingSystem())
+        public DotNetCoreSdkLocator() : this(new FileOperator(), new OperatingSystem.OperatingSystem(Registry.RegistryOperator.LocalMachine))
         {
         }
 

@@ -14,7 +14,7 @@ namespace Telerik.VSX.Internal
 
         private static TypeResolver instance;
 
-        private IList<Assembly> searchedAssemblies;
+        private IList<System.Reflection.Assembly> searchedAssemblies;
 
         /// <summary>
         /// The resolver's own assembly is always the first registered assembly.
@@ -37,13 +37,13 @@ namespace Telerik.VSX.Internal
             }
         }
 
-        public IList<Assembly> SearchedAssebmlies
+        public IList<System.Reflection.Assembly> SearchedAssebmlies
         {
             get
             {
                 if (searchedAssemblies == null)
                 {
-                    searchedAssemblies = new List<Assembly>();
+                    searchedAssemblies = new List<System.Reflection.Assembly>();
                 }
 
                 return searchedAssemblies;
@@ -86,7 +86,7 @@ namespace Telerik.VSX.Internal
         /// Adding an assembly that is already present is ignored, so each assembly is searched
         /// once.
         /// </summary>
-        public void SafeAddAssembly(Assembly assembly)
+        public void SafeAddAssembly(System.Reflection.Assembly assembly)
         {
             if (this.SearchedAssebmlies.Contains(assembly))
             {

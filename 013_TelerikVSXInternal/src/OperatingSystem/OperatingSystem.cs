@@ -89,6 +89,16 @@ namespace Telerik.VSX.Internal.OperatingSystem
             return servicePackVersion;
         }
 
+	    public string GetProgramFilesPath()
+	    {
+	        return Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+	    }
+
+	    public string GetProgramFilesx86Path()
+	    {
+	        return Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86);
+	    }
+
 	    public bool TryCheckIsWorkStation(out bool isWorkStation)
 	    {
             try

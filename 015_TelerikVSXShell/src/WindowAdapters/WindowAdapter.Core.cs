@@ -58,7 +58,7 @@ namespace Telerik.VSX.Shell.WindowAdapters
         {
             // When the host is maximised, the bounds of its monitor are used instead of the host
             // window's own position and size.
-            var dteWindow = System.Windows.Forms.Screen.FromHandle(new IntPtr(this.dte.MainWindow.HWnd));
+            var dteWindow = System.Windows.Forms.Screen.FromHandle(this.dte.MainWindow.HWnd);
 
             Rectangle screen = dteWindow.Bounds;
 
@@ -95,7 +95,7 @@ namespace Telerik.VSX.Shell.WindowAdapters
         {
             WindowInteropHelper windowInteropHelper = new WindowInteropHelper(this.Window);
             // The owner is set by handle because the host main window is a native window.
-            windowInteropHelper.Owner = new IntPtr(this.dte.MainWindow.HWnd);
+            windowInteropHelper.Owner = this.dte.MainWindow.HWnd;
         }
     }
 

@@ -1,0 +1,7 @@
+namespace Telerik.VSX.Internal.Assembly
+{
+    public interface IAssemblyLoader
+    {
+        System.Reflection.Assembly ReflectionOnlyLoadFromShadowCopy(string loadInformation);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Telerik.VSX.Internal.ProjectManagement
+{
+    public enum ProjectKind
+    {
+        Undetermined,
+        Windows,
+        Web,
+        WebSite
+    }
+}
