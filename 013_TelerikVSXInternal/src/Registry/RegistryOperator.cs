@@ -61,7 +61,7 @@ namespace Telerik.VSX.Internal.Registry
         {
             // Builds a full path such as "HKEY_LOCAL_MACHINE\SOFTWARE\X" for the static Registry
             // API, which opens and closes the key itself.
-            var key = Path.Combine(this.registry.Name, registryKeyPath);
+            var key = this.registry.Name + @"\" + registryKeyPath;
             // Returns null when the value is missing; the static API also returns null when the
             // key itself is missing.
             return Microsoft.Win32.Registry.GetValue(key, valueName, null);
@@ -69,14 +69,14 @@ namespace Telerik.VSX.Internal.Registry
 
         public void SetValue(string registryKeyPath, string valueName, int value)
         {
-            var key = Path.Combine(this.registry.Name, registryKeyPath);
+            var key = this.registry.Name + @"\" + registryKeyPath;
             // SetValue creates the key path if it does not exist.
             Microsoft.Win32.Registry.SetValue(key, valueName, value, RegistryValueKind.DWord);
         }
 
         public void SetValue(string registryKeyPath, string valueName, string value)
         {
-            var key = Path.Combine(this.registry.Name, registryKeyPath);
+            var key = this.registry.Name + @"\" + registryKeyPath;
             Microsoft.Win32.Registry.SetValue(key, valueName, value, RegistryValueKind.String);
         }
 
