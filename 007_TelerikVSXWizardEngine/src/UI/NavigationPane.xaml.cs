@@ -7,7 +7,6 @@ namespace Telerik.VSX.WizardEngine.UI
     using Telerik.WizardFramework;
     using Telerik.WizardFramework.UI;
     using Telerik.Windows.Controls;
-    using Telerik.Windows.Controls.Localization;
     using System.Windows;
 
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using Telerik.VSX.ErrorReporting;
+using Telerik.VSX.WizardEngine.Actions;
 using Telerik.VSX.WizardEngine.Helpers;
 using Telerik.WizardFramework;
 using Telerik.WizardFramework.Navigation;
@@ -47,6 +48,16 @@ namespace Telerik.VSX.WizardEngine
                     // A missing input argument throws here and is handled like any other action
                     // failure.
                     actionDefinition.Action.Execute(wizardContext, GetInputArguments(actionDefinition));
+                }
+                catch (ActionFailedException afe)
+                {
+                    // A failed step is logged rather than reported as a crash.
+                    LogFailure(afe, actionDefinition.Action.GetType());
+
+                    if (!actionDefinition.ContinueOnError)
+                    {
+                        return false;
+                    }
                 }
                 catch (UnauthorizedAccessException uae)
                 {
@@ -116,6 +127,12 @@ namespace Telerik.VSX.WizardEngine
                 collector[prop.PropertyName] = data[prop.Name];
             }
             return collector;
+        }
+
+        private void LogFailure(ActionFailedException e, Type actionType)
+        {
+            var projectName = wizardContext.Project != null ? wizardContext.Project.ProjectName : string.Empty;
+            wizardContext.LogService.Error(projectName, actionType.Name, e.Message);
         }
 
         private void HandleError(Exception e, Type actionType)

@@ -40,7 +40,7 @@ namespace Telerik.VSX.WizardEngine.Tracking
         /// Any of the three distribution properties may be null; each one is reported on its own as
         /// "N/A".
         /// </summary>
-        public void TrackDistributionUsage(string productCode, string wizardType, WizardFramework.PropertyData selectedDistributionVersionData, WizardFramework.PropertyData selectedDistributionTypeData, WizardFramework.PropertyData shouldAddDistributionToSolutionData)
+        public void TrackDistributionUsage(string productCode, string wizardType, Telerik.WizardFramework.PropertyData selectedDistributionVersionData, Telerik.WizardFramework.PropertyData selectedDistributionTypeData, Telerik.WizardFramework.PropertyData shouldAddDistributionToSolutionData)
         {
             var distributionVersion = this.GetTrackedPropertyValue(selectedDistributionVersionData);
             var distributionType = this.GetTrackedPropertyValue(selectedDistributionTypeData);
@@ -65,7 +65,7 @@ namespace Telerik.VSX.WizardEngine.Tracking
             }
         }
 
-        protected string GetTrackedPropertyValue(WizardFramework.PropertyData trackedProperty)
+        protected string GetTrackedPropertyValue(Telerik.WizardFramework.PropertyData trackedProperty)
         {
             // A missing property is reported as "N/A" instead of being left out, so the payload
             // always carries a value for each distribution field.

@@ -17,7 +17,6 @@ using Telerik.VSX.Shell;
 using System.Dynamic;
 using System.Windows.Markup;
 using Telerik.VSX.WebServices;
-using Telerik.VSX.Tracking;
 using System.ComponentModel;
 using System.Linq;
 

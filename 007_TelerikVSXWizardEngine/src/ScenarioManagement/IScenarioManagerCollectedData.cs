@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Telerik.WizardFramework;
+using Telerik.WizardFramework.ScenarioDriven;
+
+namespace Telerik.VSX.WizardEngine.ScenarioManagement
+{
+    /// <summary>
+    /// What a scenario wizard collected: the data, the scenario chosen and the actions of the
+    /// pages passed.
+    /// </summary>
+    public interface IScenarioManagerCollectedData
+    {
+        IPropertyDataDictionary Properties { get; }
+
+        IScenarioDef SelectedTemplate { get; }
+
+        IList<IActionDef> PageActions { get; }
+
+        bool ContainsKey(string key);
+    }
+}
