@@ -1,5 +1,4 @@
 using Telerik.WizardFramework;
-using Telerik.WizardFramework.UI;
 
 namespace Telerik.VSX.WizardEngine
 {

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using Telerik.VSX.Internal;
 using Telerik.VSX.WizardEngine.Actions;
-using Telerik.VSX.WizardEngine.Helpers;
 using Telerik.WizardFramework;
 using Telerik.WizardFramework.Navigation;
 

@@ -1,5 +1,5 @@
 using System.Xml.Serialization;
-using Telerik.VSX.WizardEngine.Helpers;
+using Telerik.WizardFramework;
 
 namespace Telerik.VSX.WizardEngine.Configuration
 {

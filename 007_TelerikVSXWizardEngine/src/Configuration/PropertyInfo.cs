@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Xml.Serialization;
 using Telerik.VSX.Internal;
 using Telerik.WizardFramework;
+using Telerik.WizardFramework.ScenarioDriven;
 
 namespace Telerik.VSX.WizardEngine.Configuration
 {
@@ -10,7 +11,7 @@ namespace Telerik.VSX.WizardEngine.Configuration
     /// A Property element of a scenario file: a named value of a given type, used for the
     /// scenario's predefined data and to configure conditions.
     /// </summary>
-    public class PropertyInfo
+    public class PropertyInfo : IPredefinedDataDef
     {
         [XmlAttribute("Name")]
         public string Name { get; set; }

@@ -111,9 +111,9 @@ namespace Telerik.VSX.WizardEngine.Configuration
         }
 
         [XmlIgnore]
-        public IList<PropertyInfo> PredefinedData
+        public IList<IPredefinedDataDef> PredefinedData
         {
-            get { return this.PredefinedDataInfos; }
+            get { return this.PredefinedDataInfos.Cast<IPredefinedDataDef>().ToList(); }
         }
 
         [XmlIgnore]

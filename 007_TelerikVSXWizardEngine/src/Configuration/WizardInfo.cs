@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Telerik.WizardFramework;
+using Telerik.WizardFramework.ScenarioDriven;
 
 namespace Telerik.VSX.WizardEngine.Configuration
 {

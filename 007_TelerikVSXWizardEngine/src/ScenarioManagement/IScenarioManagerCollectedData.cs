@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Telerik.WizardFramework;
-using Telerik.WizardFramework.ScenarioDriven;
+using Telerik.VSX.WizardEngine.Configuration;
 
 namespace Telerik.VSX.WizardEngine.ScenarioManagement
 {
@@ -12,7 +12,7 @@ namespace Telerik.VSX.WizardEngine.ScenarioManagement
     {
         IPropertyDataDictionary Properties { get; }
 
-        IScenarioDef SelectedTemplate { get; }
+        ScenarioDefinition SelectedTemplate { get; }
 
         IList<IActionDef> PageActions { get; }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Telerik.VSX.WizardEngine.Configuration;
 using Telerik.VSX.WizardEngine.Tracking;
 using Telerik.VSX.WizardFramework.Pages;
 using Telerik.WizardFramework;
@@ -82,7 +83,11 @@ namespace Telerik.VSX.WizardEngine.ScenarioManagement
                 this.collectedData = dispatcher.GetAllGatheredData();
 
                 var actions = new List<IActionDef>();
-                actions.AddRange(this.scenario.CustomActions);
+                var scenarioDefinition = this.scenario as ScenarioDefinition;
+                if (scenarioDefinition != null)
+                {
+                    actions.AddRange(scenarioDefinition.CustomActions);
+                }
                 actions.AddRange(dispatcher.PageActions);
                 this.collectedActions = actions;
             }

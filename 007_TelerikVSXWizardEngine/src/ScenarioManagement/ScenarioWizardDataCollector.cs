@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Telerik.VSX.WizardEngine.Configuration;
 using Telerik.VSX.WizardEngine.Pages;
 using Telerik.VSX.WizardEngine.UI;
 using Telerik.VSX.WizardFramework.Pages;
@@ -46,7 +47,7 @@ namespace Telerik.VSX.WizardEngine.ScenarioManagement
                 return null;
             }
 
-            return new CollectedData(this.dispatcher.GetAllGatheredData(), this.dispatcher.Scenario, this.dispatcher.PageActions);
+            return new CollectedData(this.dispatcher.GetAllGatheredData(), (ScenarioDefinition)this.dispatcher.Scenario, this.dispatcher.PageActions);
         }
 
         protected virtual IWizardPage CreatePage(IWizardPageDef definition)
@@ -61,7 +62,7 @@ namespace Telerik.VSX.WizardEngine.ScenarioManagement
 
         private class CollectedData : IScenarioManagerCollectedData
         {
-            public CollectedData(IPropertyDataDictionary properties, IScenarioDef selectedTemplate, IList<IActionDef> pageActions)
+            public CollectedData(IPropertyDataDictionary properties, ScenarioDefinition selectedTemplate, IList<IActionDef> pageActions)
             {
                 this.Properties = properties;
                 this.SelectedTemplate = selectedTemplate;
@@ -70,7 +71,7 @@ namespace Telerik.VSX.WizardEngine.ScenarioManagement
 
             public IPropertyDataDictionary Properties { get; private set; }
 
-            public IScenarioDef SelectedTemplate { get; private set; }
+            public ScenarioDefinition SelectedTemplate { get; private set; }
 
             public IList<IActionDef> PageActions { get; private set; }
 

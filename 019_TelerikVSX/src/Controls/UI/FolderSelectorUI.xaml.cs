@@ -32,7 +32,7 @@ namespace Telerik.VSX.Controls.UI
         /// <summary>
         /// Gives the raise helper the handler list without making Events public.
         /// </summary>
-        System.ComponentModel.EventHandlerList WizardFramework.IEventRaiser.Events
+        System.ComponentModel.EventHandlerList Telerik.WizardFramework.IEventRaiser.Events
         {
             get { return Events; }
         }

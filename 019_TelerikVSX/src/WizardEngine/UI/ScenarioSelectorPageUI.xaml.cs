@@ -10,7 +10,7 @@ using Telerik.WizardFramework.UI;
 
 namespace Telerik.VSX.WizardEngine.UI
 {
-    public partial class ScenarioSelectorPageUI : ThemedUserControl, IScenarioSelectorPageUI
+    public partial class ScenarioSelectorPageUI : ThemedUserControl, IScenarioSelectorPageUI, IEventRaiser
     {
         #region Events
 

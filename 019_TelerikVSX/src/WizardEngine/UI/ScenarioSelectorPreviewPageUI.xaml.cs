@@ -15,7 +15,7 @@ using RadTreeViewItem = Telerik.Windows.Controls.RadTreeViewItem;
 
 namespace Telerik.VSX.WizardEngine.UI
 {
-    public partial class ScenarioSelectorPreviewPageUI : ThemedUserControl, IScenarioSelectorPageUI
+    public partial class ScenarioSelectorPreviewPageUI : ThemedUserControl, IScenarioSelectorPageUI, IEventRaiser
     {
         #region Events
 

@@ -8,8 +8,6 @@ using Telerik.VSX.WizardEngine.Configuration;
 using Telerik.VSX.WizardEngine.Controls.UI;
 using Telerik.WizardEngine.Helpers;
 using Telerik.WizardFramework;
-using Telerik.WizardFramework.Configuration;
-using Telerik.WizardFramework.Localization;
 using Telerik.WizardFramework.UI;
 using TelerikControl = Telerik.Windows.Controls;
 using WinForm = System.Windows.Forms;
@@ -22,7 +20,7 @@ using System.Linq;
 
 namespace Telerik.VSX.WizardEngine.UI
 {
-    public partial class WizardForm : VSWindow, IWizardUI
+    public partial class WizardForm : VSWindow, IWizardUI, IEventRaiser
     {
         const string WizardPageControlName = "WizardPage";
 
@@ -56,6 +54,8 @@ namespace Telerik.VSX.WizardEngine.UI
 
 
         public System.ComponentModel.EventHandlerList Events { get; private set; }
+
+        public string Header { get; private set; }
 
         public string HelpLink { get; private set; }
 
@@ -157,7 +157,7 @@ namespace Telerik.VSX.WizardEngine.UI
         /// Closing the window other than by Cancel or Finish is reported as Cancel. The guard stops
         /// it being raised twice.
         /// </summary>
-        protected override void OnClosed()
+        protected override void OnClosed(EventArgs e)
         {
             if (this.closingPending)
             {

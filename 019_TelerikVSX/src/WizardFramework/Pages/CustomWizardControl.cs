@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Xml;
 using Telerik.VSX.Internal;
 using Telerik.VSX.WizardEngine;
 using Telerik.VSX.WizardEngine.Configuration;
 using Telerik.VSX.WizardEngine.Controls;
 using Telerik.WizardFramework;
+using PropertyInfo = System.Reflection.PropertyInfo;
 
 namespace Telerik.VSX.WizardFramework.Pages
 {
