@@ -61,11 +61,7 @@ namespace Telerik.VSX.WizardEngine
                 }
                 catch (UnauthorizedAccessException uae)
                 {
-                    MessageBox.Show(
-                        "Unauthorized access error occurred. Consider running Visual Studio with elevated privileges.",
-                        "Unauthorized access error",
-                        MessageBoxButton.OK, MessageBoxImage.Error
-                        );
+                    ShowUnauthorizedAccessMessage();
                     HandleError(uae, actionDefinition.Action.GetType());
 
                     // Returns false without running the remaining actions unless the action
@@ -127,6 +123,19 @@ namespace Telerik.VSX.WizardEngine
                 collector[prop.PropertyName] = data[prop.Name];
             }
             return collector;
+        }
+
+        /// <summary>
+        /// Kept apart so that running the actions needs the WPF assemblies only when this message
+        /// is shown.
+        /// </summary>
+        private static void ShowUnauthorizedAccessMessage()
+        {
+            MessageBox.Show(
+                "Unauthorized access error occurred. Consider running Visual Studio with elevated privileges.",
+                "Unauthorized access error",
+                MessageBoxButton.OK, MessageBoxImage.Error
+                );
         }
 
         private void LogFailure(ActionFailedException e, Type actionType)
