@@ -55,11 +55,11 @@ namespace WinFormsConverter
             }
             else
             {
-                // A new Sub New is built whose first statement is InitializeComponents(), followed
+                // A new Sub New is built whose first statement is InitializeComponent(), followed
                 // by one AddHandler per mapped event.
                 var sub = SyntaxFactory.SubNewStatement().WithTrailingTrivia(SyntaxFactory.LineFeed).WithLeadingTrivia(SyntaxFactory.LineFeed);
                 var ctor = SyntaxFactory.ConstructorBlock(sub).WithTrailingTrivia(SyntaxFactory.LineFeed).WithLeadingTrivia(SyntaxFactory.LineFeed);
-                var initMeStatement = SyntaxFactory.ParseExecutableStatement("InitializeComponents()", 0, true).WithTrailingTrivia(SyntaxFactory.LineFeed).WithLeadingTrivia(SyntaxFactory.LineFeed);
+                var initMeStatement = SyntaxFactory.ParseExecutableStatement("InitializeComponent()", 0, true).WithTrailingTrivia(SyntaxFactory.LineFeed).WithLeadingTrivia(SyntaxFactory.LineFeed);
                 SyntaxList<StatementSyntax> statements = new SyntaxList<StatementSyntax>().AddRange(new List<StatementSyntax>() { initMeStatement });
 
                 foreach (var evt in events)

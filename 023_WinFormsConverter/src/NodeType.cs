@@ -8,6 +8,10 @@ namespace WinFormsConverter {
         SyntaxToRemove,
         MappedType,
         EnumValue,
-        InheritType
+        InheritType,
+        /// <summary>A standard control offered for conversion; its mappings are its children.</summary>
+        WinFormsControl,
+        /// <summary>A control whose conversion needs assemblies beyond the suite's core ones.</summary>
+        ExtendedWinFormsControl
     }
 }
