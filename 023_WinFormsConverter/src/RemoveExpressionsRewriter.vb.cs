@@ -62,7 +62,7 @@ namespace WinFormsConverter
                     // container's type is itself one of the types being converted.
                     if (!string.IsNullOrEmpty(to) && !(string.IsNullOrEmpty(this.Provider.RootNode.ContainsTypeToConvert(type))))
                     {
-                        IdentifierNameSyntax eventMember = SyntaxFactory.IdentifierName(to);
+                        IdentifierNameSyntax eventMember = SyntaxFactory.IdentifierName(to).WithTriviaFrom(evtMember);
                         return node.WithEventMember(eventMember);
                     }
                 }
@@ -78,7 +78,7 @@ namespace WinFormsConverter
                     string to = this.Provider.RootNode.ContainsMappedAccessorsWithParentAndParentParent(name, type, parentName);
                     if (!string.IsNullOrEmpty(to) && !(string.IsNullOrEmpty(this.Provider.RootNode.ContainsTypeToConvert(type))))
                     {
-                        IdentifierNameSyntax eventMember = SyntaxFactory.IdentifierName(to);
+                        IdentifierNameSyntax eventMember = SyntaxFactory.IdentifierName(to).WithTriviaFrom(evtMember);
                         return node.WithEventMember(eventMember);
                     }
                 }

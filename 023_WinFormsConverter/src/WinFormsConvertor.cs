@@ -29,8 +29,12 @@ namespace WinFormsConverter
         private DocumentId documentId;
         private SemanticModel model;
 
+        /// <summary>
+        /// Loads the mapping file that ships beside the assembly (its original folder, also when
+        /// the assembly runs from a shadow copy).
+        /// </summary>
         public WinFormsConvertor()
-            : this(Path.Combine(Path.GetDirectoryName(typeof(WinFormsConvertor).Assembly.Location), NodeLoader.MappingFileName))
+            : this(Path.Combine(Path.GetDirectoryName(new Uri(typeof(WinFormsConvertor).Assembly.CodeBase).LocalPath), NodeLoader.MappingFileName))
         {
         }
 
@@ -107,12 +111,25 @@ namespace WinFormsConverter
             return this.solution;
         }
 
+        /// <summary>
+        /// Returns the type of the container the component is added to as an item, following
+        /// containers that are items themselves up to the outermost one: for an item of a menu
+        /// item of a menu strip, the menu strip. Empty when the component is no item.
+        /// </summary>
         public Task<string> FindUsages(string component)
         {
-            var name = TrimReceiver(component);
-            if (string.IsNullOrEmpty(name) || this.solution == null || this.documentId == null)
+            if (this.solution == null || this.documentId == null)
             {
                 return Task.FromResult(string.Empty);
+            }
+            return Task.FromResult(this.FindContainerType(TrimReceiver(component), 0));
+        }
+
+        private string FindContainerType(string name, int depth)
+        {
+            if (string.IsNullOrEmpty(name) || depth > 10)
+            {
+                return string.Empty;
             }
 
             // The document being converted is searched first, with the model of the current pass,
@@ -129,15 +146,20 @@ namespace WinFormsConverter
                 var container = FindContainer(root, name, document.Project.Language == LanguageNames.VisualBasic);
                 if (container != null)
                 {
+                    var outer = this.FindContainerType(TrimReceiver(container.ToString()), depth + 1);
+                    if (!string.IsNullOrEmpty(outer))
+                    {
+                        return outer;
+                    }
                     var documentModel = document.Id == this.documentId && this.model != null ? this.model : document.GetSemanticModelAsync().Result;
                     var type = documentModel.GetTypeInfo(container).Type;
                     if (type != null)
                     {
-                        return Task.FromResult(type.ToDisplayString(fullyQialifiedDisplayFormat));
+                        return type.ToDisplayString(fullyQialifiedDisplayFormat);
                     }
                 }
             }
-            return Task.FromResult(string.Empty);
+            return string.Empty;
         }
 
         /// <summary>
