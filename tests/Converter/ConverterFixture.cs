@@ -27,9 +27,10 @@ namespace Tests.Converter
                 if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")) && xvfb == null)
                 {
                     var display = ":" + (90 + Process.GetCurrentProcess().Id % 400);
-                    xvfb = Process.Start(new ProcessStartInfo("Xvfb", display + " -nolisten tcp") { UseShellExecute = false, RedirectStandardError = true });
+                    xvfb = Process.Start(new ProcessStartInfo("Xvfb", display + " -nolisten tcp -terminate") { UseShellExecute = false, RedirectStandardError = true });
                     System.Threading.Thread.Sleep(500);
                     Environment.SetEnvironmentVariable("DISPLAY", display);
+                    // -terminate ends the server when the test process, its only client, goes.
                     AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { xvfb.Kill(); } catch (InvalidOperationException) { } };
                 }
             }
