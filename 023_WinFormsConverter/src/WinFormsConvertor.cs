@@ -83,10 +83,10 @@ namespace WinFormsConverter
         }
 
         /// <summary>
-        /// Converts the documents of a solution that is already open, one after the other, and
-        /// returns the solution with the converted documents.
+        /// Converts the documents of an opened solution one after the other; each document is
+        /// converted against the solution as the documents before it left it.
         /// </summary>
-        private async Task<Solution> ConvertAsync(Solution openedSolution, bool writeFiles)
+        private async Task ConvertAsync(Solution openedSolution, bool writeFiles)
         {
             this.solution = openedSolution;
             foreach (var id in GetDocumentsToConvert(openedSolution).Select(d => d.Id).ToList())
@@ -99,16 +99,15 @@ namespace WinFormsConverter
                     continue;
                 }
 
-                var oldText = (await document.GetTextAsync()).ToString();
+                var oldText = await document.GetTextAsync();
                 var logger = new DocumentLogger();
                 var newText = await this.ConvertDocumentAsync(id, logger);
-                if (writeFiles && newText != oldText)
+                if (writeFiles && newText != oldText.ToString())
                 {
-                    File.WriteAllText(document.FilePath, newText);
+                    File.WriteAllText(document.FilePath, newText, oldText.Encoding ?? System.Text.Encoding.UTF8);
                 }
                 this.DocumentConverted?.Invoke(this, new DocumentConvertedEventArgs(document.FilePath, document.Project.Name, newText, logger.ToString()));
             }
-            return this.solution;
         }
 
         /// <summary>
@@ -285,6 +284,7 @@ namespace WinFormsConverter
         private IEnumerable<Func<SemanticModel, SyntaxNode, SyntaxNode>> VisualBasicPasses(ILogger logger)
         {
             yield return (m, r) => new RemoveHandlesClauseVB(m, this, logger).Visit(r);
+            yield return (m, r) => new RemoveAssignmentsRewriterVB(m, this, logger).Visit(r);
             yield return (m, r) => new AddHandlerRewriterVB(m, this, logger).Visit(r);
             yield return (m, r) => new AddHandlerToConstructorRewriterVB(m, this, logger).Visit(r);
             yield return (m, r) => new TabControlRewriterVB(m, this, logger).Visit(r);

@@ -76,6 +76,7 @@ namespace Tests.Converter
             Assert.Contains("Friend WithEvents Button1 As Telerik.WinControls.UI.RadButton", designer);
             Assert.Contains("Me.Button1 = New Telerik.WinControls.UI.RadButton()", designer);
             Assert.Contains("Inherits Telerik.WinControls.UI.RadForm", designer);
+            Assert.DoesNotContain("UseVisualStyleBackColor", designer);
             Assert.Contains("Me.FileToolStripMenuItem.Items.AddRange(New Telerik.WinControls.RadItem() {Me.ExitToolStripMenuItem})", designer);
             Assert.Contains("Friend WithEvents ExitToolStripMenuItem As Telerik.WinControls.UI.RadMenuItem", designer);
             // the split container gets its panels, and what went to Panel1 goes to the first one
