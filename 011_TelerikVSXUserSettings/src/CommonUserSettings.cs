@@ -106,7 +106,7 @@ namespace Telerik.VSX.UserSettings
         [DownloadFolderPathUserSettingInfoAttribute(
             DownloadFolderPathSettingId, "Select a folder for downloads", CommonUserSettings.GroupName,
             SortOrder = 3,
-            SpecialEditor = SpecialEditor.SelectFolder)]
+            SpecialEditor = SpecialEditor.FolderSelector)]
         public virtual string DownloadFolderPath
         {
             get

@@ -19,7 +19,7 @@ namespace Telerik.VSX.UserSettings.Editors
         {
             // The folder editor is checked first, so the value's type does not matter for that
             // setting, as long as it casts to string.
-            if (setting.SpecialEditor == SpecialEditor.FolderEdit)
+            if (setting.SpecialEditor == SpecialEditor.FolderSelector)
             {
                 return new FolderSelector(setting.Name, (string)settingValue);
             }
