@@ -13,6 +13,7 @@ using NuGet.Versioning;
 using Telerik.NuGet.Credentials;
 using Telerik.NuGet.Logging;
 using Telerik.NuGet.Exceptions;
+using ICredentialService = Telerik.NuGet.Credentials.ICredentialService;
 
 namespace Telerik.NuGet
 {

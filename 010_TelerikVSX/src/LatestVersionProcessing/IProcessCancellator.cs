@@ -1,0 +1,7 @@
+namespace Telerik.VSX.LatestVersionProcessing
+{
+    internal interface IProcessCancellator
+    {
+        void CancelProcess(IMonitoredProcess processToCancel);
+    }
+}

@@ -1,0 +1,9 @@
+using Telerik.VSX.LatestVersionProcessing.ViewModels;
+
+namespace Telerik.VSX.LatestVersionProcessing.UI
+{
+    public interface IPrivacyAgreementDialogService
+    {
+        void ShowPrivacyAgreementDialog(IPrivacyAgreementDialogViewModel viewModel);
+    }
+}
