@@ -32,7 +32,7 @@ namespace Telerik.VSX.Actions
             }
             catch (Exception ex)
             {
-                new HandledErrorTracker().TrackHandledError(ex, productCode, CallHome.OpenAPI.Model.ErrorCategory.RestartVisualStudioAction);
+                new HandledErrorTracker().TrackHandledError(ex, productCode, CallHome.OpenAPI.Model.ErrorCategory.RestartVisualStudioAction.ToString());
             }
         }
     }

@@ -107,7 +107,7 @@ namespace Telerik.VSX.Wizards.ViewModels
             catch (Exception e)
             {
                 var productCode = this.GetProductCode();
-                this.handledErrorTracker.TrackHandledError(e, productCode, ErrorCategory.UnhandledException);
+                this.handledErrorTracker.TrackHandledError(e, productCode, ErrorCategory.UnhandledException.ToString());
             }
 
             this.TryAnalyzeProjects();
@@ -218,7 +218,7 @@ namespace Telerik.VSX.Wizards.ViewModels
             this.Busy = false;
             this.AnalyzerLogEnabled = false;
             var productCode = this.GetProductCode();
-            this.handledErrorTracker.TrackHandledError(e, productCode, errorCategory);
+            this.handledErrorTracker.TrackHandledError(e, productCode, errorCategory.ToString());
         }
 
         private string GetProductCode()
