@@ -1,0 +1,10 @@
+namespace Telerik.VSX.Helpers
+{
+    /// <summary>
+    /// Tells whether this machine reaches the internet.
+    /// </summary>
+    public interface IInternetConnectionChecker
+    {
+        bool CheckIsConnectedToInternet();
+    }
+}

@@ -1,0 +1,12 @@
+namespace Telerik.VSX.Helpers
+{
+    /// <summary>
+    /// How a long operation ended.
+    /// </summary>
+    public enum OperationResult
+    {
+        Successful,
+        Cancelled,
+        Failed
+    }
+}

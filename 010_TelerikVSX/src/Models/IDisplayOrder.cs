@@ -1,0 +1,10 @@
+namespace Telerik.VSX.Models
+{
+    /// <summary>
+    /// An item listed by its display order.
+    /// </summary>
+    public interface IDisplayOrder
+    {
+        int DisplayOrder { get; }
+    }
+}
