@@ -20,7 +20,7 @@ namespace Telerik.VSX.ViewModels
         protected abstract CompositeFilter<DistributionToken> CreateDistributionFilter();
 
         public DistributionChooserViewModel(WizardContextUIComponentsBase context)
-            : this(context, new MessageBoxHelper(), ProductsService.Instance, new InternetConnectionChecker(),new VSDispatcher())
+            : this(context, new MessageBoxHelper(), ProductsService.Instance, new InternetConnectionChecker(),new VSDispatcher.VSDispatcher())
         {
         }
 

@@ -34,7 +34,7 @@ namespace Telerik.VSX.ViewModels
         private WebServices.DownloadsService.DataModels.Release latestPublicRelease;
 
         public UpdatableDistributionChooserViewModelBase(WizardContextUIComponentsBase context)
-            : this(context, new MessageBoxHelper(), ProductsService.Instance, new InternetConnectionChecker(), new VSDispatcher())
+            : this(context, new MessageBoxHelper(), ProductsService.Instance, new InternetConnectionChecker(), new VSDispatcher.VSDispatcher())
         {
         }
         private object syncLock = new object();
