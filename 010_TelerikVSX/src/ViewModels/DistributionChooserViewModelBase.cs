@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Telerik.VSX.Command;
 using Telerik.VSX.Controls;
 using Telerik.VSX.DistributionListing.DistributionDiscovery;
 using Telerik.VSX.Helpers;

@@ -2,8 +2,6 @@ namespace Telerik.VSX.Wizards.UI
 {
 	using System.Windows;
 	using System.Windows.Controls;
-    using Telerik.VSX.Extensions;
-	using Telerik.VSX.Themes.UIElements.Controls;
     using Telerik.VSX.WizardEngine.Controls.UI;
 	
 	/// <summary>
