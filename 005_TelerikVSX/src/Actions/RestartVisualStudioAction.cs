@@ -1,5 +1,4 @@
 using System;
-using Telerik.VSX.Executor;
 using Telerik.VSX.Helpers;
 using Telerik.VSX.Shell.Helpers;
 using Telerik.VSX.VSPackage;
