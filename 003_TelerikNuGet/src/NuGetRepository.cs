@@ -103,7 +103,7 @@ namespace Telerik.NuGet
                     NetworkCredential nugetCredentials = networkCredentials.GetCredential(telerikNuGetFeedUrl, Constants.BasicAuthenticationTypeString);
                     var packageSource = new PackageSource("https://packages.vendor.example/v3/index.json")
                     {
-                        Credentials = new PackageSourceCredential("https://packages.vendor.example/v3/index.json", nugetCredentials.UserName, nugetCredentials.Password, true)
+                        Credentials = new PackageSourceCredential("https://packages.vendor.example/v3/index.json", nugetCredentials.UserName, nugetCredentials.Password, true, null)
                     };
                     var provider = Repository.Provider.GetCoreV3();
                     var repository = Repository.CreateSource(provider, packageSource);
@@ -115,7 +115,7 @@ namespace Telerik.NuGet
                         // The first provider whose lookup completes returns; later providers are
                         // never run.
                         return await metadataResource.GetMetadataAsync(
-                            packageId, includePrerelease, includeUnlisted, logger, cancellationToken
+                            packageId, includePrerelease, includeUnlisted, cacheContext, logger, cancellationToken
                         );
                     }
                 }

@@ -55,7 +55,7 @@ namespace Telerik.VSX.SubscriptionManagement
             {
                 return this.GetDueRemainders()
                     .Where(r => this.GetDaysRemaining(r) >= 0)
-                    .Select(r => new SubscriptionExpirationModel(r.LicenseName, this.GetDaysRemaining(r)))
+                    .Select(r => new SubscriptionExpirationModel(r.ProductName, this.GetDaysRemaining(r)))
                     .ToList();
             }
         }
@@ -66,7 +66,7 @@ namespace Telerik.VSX.SubscriptionManagement
             {
                 return this.GetDueRemainders()
                     .Where(r => this.GetDaysRemaining(r) < 0)
-                    .Select(r => new SubscriptionExpirationModel(r.LicenseName, this.GetDaysRemaining(r)))
+                    .Select(r => new SubscriptionExpirationModel(r.ProductName, this.GetDaysRemaining(r)))
                     .ToList();
             }
         }
@@ -91,7 +91,7 @@ namespace Telerik.VSX.SubscriptionManagement
             var interval = TimeSpan.FromDays(this.userSettings.SubscriptionCheckInterval);
             return this.GetRemainders().Where(r =>
             {
-                var check = this.settings.SubscriptionExpirationChecks.FirstOrDefault(c => c.LicenseName == r.LicenseName);
+                var check = this.settings.SubscriptionExpirationChecks.FirstOrDefault(c => c.LicenseName == r.ProductName);
                 return check == null || this.dateTimeProvider.UtcNow - check.LastWarned.ToUniversalTime() >= interval;
             });
         }
