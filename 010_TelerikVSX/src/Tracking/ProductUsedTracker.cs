@@ -12,8 +12,9 @@ namespace Telerik.VSX.Tracking
 {
     /// <summary>
     /// Scans the source files of every project that uses the product and posts the components
-    /// and features found to the telemetry client. Each project is scanned once per session; the
-    /// session must be started.
+    /// and features found to the telemetry client. Each project folder is scanned once per session,
+    /// whichever tracker comes to it first, since every scan reports all the products it finds;
+    /// the session must be started.
     /// </summary>
     public class ProductUsedTracker : ITracker
     {
@@ -23,7 +24,6 @@ namespace Telerik.VSX.Tracking
         private static readonly string[] SkippedFolders = { "bin", "obj", "node_modules", ".vs", "packages" };
 
         private readonly ProjectSearcher projectSearcher;
-        private readonly string productCode;
         private readonly ISession session;
         private readonly CallHomeClient callHome;
 
@@ -32,10 +32,11 @@ namespace Telerik.VSX.Tracking
         {
         }
 
+        /// <param name="productCode">The product whose projects the searcher finds; the records
+        /// carry the codes of the products their parsers recognise.</param>
         public ProductUsedTracker(ProjectSearcher projectSearcher, string productCode, ISession session, CallHomeClient callHome)
         {
             this.projectSearcher = projectSearcher;
-            this.productCode = productCode;
             this.session = session;
             this.callHome = callHome;
         }
@@ -50,7 +51,7 @@ namespace Telerik.VSX.Tracking
             foreach (var project in this.projectSearcher.GetTelerikEnabledProjects())
             {
                 var projectFolder = project.ProjectFolderPath;
-                if (string.IsNullOrEmpty(projectFolder) || !Directory.Exists(projectFolder) || !this.session.TryMark(this.productCode + "|" + projectFolder))
+                if (string.IsNullOrEmpty(projectFolder) || !Directory.Exists(projectFolder) || !this.session.TryMark(projectFolder))
                 {
                     continue;
                 }
