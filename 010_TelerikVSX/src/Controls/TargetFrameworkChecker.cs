@@ -55,12 +55,12 @@ namespace Telerik.VSX.Controls
 
         protected abstract string WarningMessage { get; }
 
-        protected override WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
         {
             return new TargetFrameworkCheckerModel();
         }
 
-        protected override WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
         {
             return new TargetFrameworkCheckerUI();
         }

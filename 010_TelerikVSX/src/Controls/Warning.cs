@@ -63,13 +63,13 @@ namespace Telerik.VSX.Controls
         }
 
         /// <inheritdoc />
-        protected override WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
         {
             return new WarningModel();
         }
 
         /// <inheritdoc />
-        protected override WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
         {
             return new AdditionalWarning();
         }

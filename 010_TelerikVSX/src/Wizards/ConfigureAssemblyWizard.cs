@@ -27,7 +27,7 @@ namespace Telerik.VSX.Wizards
             return new ConfigureAssemblyWizardUI();
         }
 
-        protected override void InitModel(WizardFramework.IPropertyDataDictionary allPropertyValues, WizardEngine.WizardContext context)
+        protected override void InitModel(Telerik.WizardFramework.IPropertyDataDictionary allPropertyValues, WizardEngine.WizardContext context)
         {
             base.InitModel(allPropertyValues, context);
             // A missing key fails fast here rather than leaving MainAssemblyLoadInfo unset for

@@ -20,7 +20,7 @@ namespace Telerik.VSX.Wizards
         {
         }
         
-        protected override void InitModel(WizardFramework.IPropertyDataDictionary allPropertyValues, WizardEngine.WizardContext context)
+        protected override void InitModel(Telerik.WizardFramework.IPropertyDataDictionary allPropertyValues, WizardEngine.WizardContext context)
         {
             base.InitModel(allPropertyValues, context);
             // Checked after the base call, so a missing main load entry is reported before a
@@ -35,7 +35,7 @@ namespace Telerik.VSX.Wizards
             PreselectAssemblies(preselectedAssemblies);
         }
 
-        private IList<string> GetPreselectedAssemblies(WizardFramework.IPropertyDataDictionary allPropertyValues)
+        private IList<string> GetPreselectedAssemblies(Telerik.WizardFramework.IPropertyDataDictionary allPropertyValues)
         {
             string concateneted = (string)allPropertyValues["RequiredDistributionReferences"].Value;
             // Entries are split on ';' with no trimming, so a trailing ';' or spaces give names

@@ -2,7 +2,7 @@ using System;
 
 namespace Telerik.VSX.Controls.Models
 {
-    public class TargetFrameworkCheckerModel : WizardFramework.ScenarioDriven.IWizardControlModel
+    public class TargetFrameworkCheckerModel : Telerik.WizardFramework.ScenarioDriven.IWizardControlModel
     {
         /// <summary>
         /// Versions parsed from the wizard's framework revision properties.

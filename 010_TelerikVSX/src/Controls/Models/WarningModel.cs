@@ -3,7 +3,7 @@ namespace Telerik.VSX.Controls.Models
 	/// <summary>
 	/// Text is the warning shown; Visible defaults to false until InitModel sets it.
 	/// </summary>
-	internal class WarningModel : WizardFramework.ScenarioDriven.IWizardControlModel
+	internal class WarningModel : Telerik.WizardFramework.ScenarioDriven.IWizardControlModel
     {
         /// <summary>
         /// Gets or sets the value of the control.
