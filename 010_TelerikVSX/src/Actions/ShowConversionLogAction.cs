@@ -1,7 +1,5 @@
 using System.IO;
 using Telerik.VSX.Helpers;
-using Telerik.VSX.Internal.ProjectFileAnalysis;
-using Telerik.VSX.Internal.Utilities.FileParsers;
 using Telerik.VSX.WizardEngine;
 using Telerik.VSX.WizardEngine.Actions;
 using Telerik.VSX.WizardFramework;
