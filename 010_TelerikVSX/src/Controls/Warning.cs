@@ -8,6 +8,7 @@ using Telerik.VSX.WizardEngine.Controls;
 using Telerik.VSX.WizardEngine.Controls.UI;
 using Telerik.WizardFramework;
 using Telerik.WizardFramework.ScenarioDriven;
+using AdditionalWarning = Telerik.VSX.Controls.UI.AdditionalWarning;
 
 namespace Telerik.VSX.Controls
 {

@@ -1,6 +1,4 @@
 using Telerik.VSX.DistributionListing.DistributionDiscovery;
-using Telerik.VSX.WizardEngine.ValidationContexts;
-using Telerik.VSX.WizardEngine.ValidationObjects;
 
 namespace Telerik.VSX.ViewModels
 {

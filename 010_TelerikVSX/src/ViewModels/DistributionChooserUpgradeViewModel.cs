@@ -1,8 +1,6 @@
 using Telerik.VSX.DistributionListing.DistributionDiscovery;
 using Telerik.VSX.VSDispatcher;
 using Telerik.VSX.WebServices;
-using Telerik.VSX.WizardEngine.ValidationContexts;
-using Telerik.VSX.WizardEngine.ValidationObjects;
 using Telerik.VSX.WizardFramework;
 using Telerik.VSX.Helpers;
 

@@ -1,7 +1,5 @@
 using Telerik.VSX.Internal.Helpers;
 using Telerik.VSX.Internal.ProjectManagement;
-using Telerik.VSX.WizardEngine.ValidationContexts;
-using Telerik.VSX.WizardEngine.ValidationObjects;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
