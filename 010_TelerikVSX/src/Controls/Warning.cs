@@ -8,6 +8,7 @@ using Telerik.VSX.WizardEngine.Controls;
 using Telerik.VSX.WizardEngine.Controls.UI;
 using Telerik.WizardFramework;
 using Telerik.WizardFramework.ScenarioDriven;
+using AdditionalWarning = Telerik.VSX.Controls.UI.AdditionalWarning;
 
 namespace Telerik.VSX.Controls
 {
@@ -63,13 +64,13 @@ namespace Telerik.VSX.Controls
         }
 
         /// <inheritdoc />
-        protected override WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
         {
             return new WarningModel();
         }
 
         /// <inheritdoc />
-        protected override WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
         {
             return new AdditionalWarning();
         }
