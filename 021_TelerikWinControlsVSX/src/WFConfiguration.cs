@@ -1,7 +1,7 @@
 using Telerik.VSX;
 using Telerik.VSX.UserSettings;
 
-namespace Telerik.WinControls.VSX
+namespace Telerik.WinControls.VSX.Configuration
 {
     /// <summary>
     /// Supplies the WinForms user settings type to the shared configuration base.

@@ -23,6 +23,10 @@ namespace Telerik.WinControls.VSX.TemplateProcessing
     /// </summary>
     class WFScenarioManager : ScenarioManager
     {
+        private const string ScenarioManagerExceptionMessageFormatString = "Scenario wizard not available. The selected item is not in a project: {0}";
+
+        private readonly WizardContextUIComponentsBase wizardContext;
+
         public WFScenarioManager(WizardContextUIComponentsBase wizardContext)
             : base(wizardContext)
         {
@@ -57,7 +61,7 @@ namespace Telerik.WinControls.VSX.TemplateProcessing
 
                 string loadInformation = string.Empty;
                 bool validMainAssemblyLoadInfo = this.TryGetValidMainAssemblyLoadInfo(
-                    distributionRedirectionHelper, projectWrap, ref loadInformation);
+                    distributionRedirectionHelper, projectWrap, out loadInformation);
 
                 // Without valid load information there is nothing to pass to the wizard, so the
                 // launch ends quietly.
