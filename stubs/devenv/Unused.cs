@@ -358,4 +358,47 @@ namespace DevEnv
         int Microsoft.VisualStudio.Shell.Interop.IVsSolution.GetProjectFilesInSolution(uint grfGetOpts, uint cProjects, string[] rgbstrProjectNames, out uint pcProjectsFetched) { throw new NotImplementedException(); }
         int Microsoft.VisualStudio.Shell.Interop.IVsSolution.CanCreateNewProjectAtLocation(int fCreateNewSolution, string pszFullProjectFilePath, out int pfCanCreate) { throw new NotImplementedException(); }
     }
+
+    public partial class VsUIShell
+    {
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetToolWindowEnum(out Microsoft.VisualStudio.Shell.Interop.IEnumWindowFrames ppenum) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetDocumentWindowEnum(out Microsoft.VisualStudio.Shell.Interop.IEnumWindowFrames ppenum) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.FindToolWindow(uint grfFTW, ref System.Guid rguidPersistenceSlot, out Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame ppWindowFrame) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.CreateToolWindow(uint grfCTW, uint dwToolWindowId, object punkTool, ref System.Guid rclsidTool, ref System.Guid rguidPersistenceSlot, ref System.Guid rguidAutoActivate, Microsoft.VisualStudio.OLE.Interop.IServiceProvider psp, string pszCaption, int[] pfDefaultPosition, out Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame ppWindowFrame) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.CreateDocumentWindow(uint grfCDW, string pszMkDocument, Microsoft.VisualStudio.Shell.Interop.IVsUIHierarchy pUIH, uint itemid, System.IntPtr punkDocView, System.IntPtr punkDocData, ref System.Guid rguidEditorType, string pszPhysicalView, ref System.Guid rguidCmdUI, Microsoft.VisualStudio.OLE.Interop.IServiceProvider psp, string pszOwnerCaption, string pszEditorCaption, int[] pfDefaultPosition, out Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame ppWindowFrame) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.SetErrorInfo(int hr, string pszDescription, uint dwReserved, string pszHelpKeyword, string pszSource) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.ReportErrorInfo(int hr) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetDialogOwnerHwnd(out System.IntPtr phwnd) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.EnableModeless(int fEnable) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.SaveDocDataToFile(Microsoft.VisualStudio.Shell.Interop.VSSAVEFLAGS grfSave, object pPersistFile, string pszUntitledPath, out string pbstrDocumentNew, out int pfCanceled) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.SetupToolbar(System.IntPtr hwnd, Microsoft.VisualStudio.Shell.Interop.IVsToolWindowToolbar ptwt, out Microsoft.VisualStudio.Shell.Interop.IVsToolWindowToolbarHost pptwth) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.SetForegroundWindow() { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.TranslateAcceleratorAsACmd(Microsoft.VisualStudio.OLE.Interop.MSG[] pMsg) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.UpdateCommandUI(int fImmediateUpdate) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.UpdateDocDataIsDirtyFeedback(uint docCookie, int fDirty) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.RefreshPropertyBrowser(int dispid) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.SetWaitCursor() { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.ShowContextMenu(uint dwCompRole, ref System.Guid rclsidActive, int nMenuId, Microsoft.VisualStudio.Shell.Interop.POINTS[] pos, Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget pCmdTrgtActive) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.ShowMessageBox(uint dwCompRole, ref System.Guid rclsidComp, string pszTitle, string pszText, string pszHelpFile, uint dwHelpContextID, Microsoft.VisualStudio.Shell.Interop.OLEMSGBUTTON msgbtn, Microsoft.VisualStudio.Shell.Interop.OLEMSGDEFBUTTON msgdefbtn, Microsoft.VisualStudio.Shell.Interop.OLEMSGICON msgicon, int fSysAlert, out int pnResult) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.SetMRUComboText(ref System.Guid pguidCmdGroup, uint dwCmdID, string lpszText, int fAddToList) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.SetToolbarVisibleInFullScreen(System.Guid[] pguidCmdGroup, uint dwToolbarId, int fVisibleInFullScreen) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.FindToolWindowEx(uint grfFTW, ref System.Guid rguidPersistenceSlot, uint dwToolWinId, out Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame ppWindowFrame) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetAppName(out string pbstrAppName) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetVSSysColor(Microsoft.VisualStudio.Shell.Interop.VSSYSCOLOR dwSysColIndex, out uint pdwRGBval) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.SetMRUComboTextW(System.Guid[] pguidCmdGroup, uint dwCmdID, string pwszText, int fAddToList) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.PostSetFocusMenuCommand(ref System.Guid pguidCmdGroup, uint nCmdID) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetCurrentBFNavigationItem(out Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame ppWindowFrame, out string pbstrData, out object ppunk) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.AddNewBFNavigationItem(Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame pWindowFrame, string bstrData, object punk, int fReplaceCurrent) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.OnModeChange(Microsoft.VisualStudio.Shell.Interop.DBGMODE dbgmodeNew) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetErrorInfo(out string pbstrErrText) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetOpenFileNameViaDlg(Microsoft.VisualStudio.Shell.Interop.VSOPENFILENAMEW[] pOpenFileName) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetSaveFileNameViaDlg(Microsoft.VisualStudio.Shell.Interop.VSSAVEFILENAMEW[] pSaveFileName) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetDirectoryViaBrowseDlg(Microsoft.VisualStudio.Shell.Interop.VSBROWSEINFOW[] pBrowse) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.CenterDialogOnWindow(System.IntPtr hwndDialog, System.IntPtr hwndParent) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetPreviousBFNavigationItem(out Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame ppWindowFrame, out string pbstrData, out object ppunk) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetNextBFNavigationItem(out Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame ppWindowFrame, out string pbstrData, out object ppunk) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetURLViaDlg(string pszDlgTitle, string pszStaticLabel, string pszHelpTopic, out string pbstrURL) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.RemoveAdjacentBFNavigationItem(Microsoft.VisualStudio.Shell.Interop.RemoveBFDirection rdDir) { throw new NotImplementedException(); }
+        int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.RemoveCurrentNavigationDupes(Microsoft.VisualStudio.Shell.Interop.RemoveBFDirection rdDir) { throw new NotImplementedException(); }
+    }
 }

@@ -39,6 +39,8 @@ namespace DevEnv
             this.Services.Add(this.Dte, typeof(SDTE), typeof(DTE), typeof(DTE2));
             this.Services.Add(this.Solution, typeof(SVsSolution), typeof(IVsSolution));
             this.Services.Add(new VsShell(installDirectory), typeof(SVsShell), typeof(IVsShell));
+            this.UIShell = new VsUIShell(this);
+            this.Services.Add(this.UIShell, typeof(SVsUIShell), typeof(IVsUIShell));
 
             ServiceProvider.CreateFromSetSite(this.Services);
         }
@@ -52,6 +54,8 @@ namespace DevEnv
         public Dte Dte { get; private set; }
 
         public VsSolution Solution { get; private set; }
+
+        public VsUIShell UIShell { get; private set; }
 
         public AsyncPackage Package { get; private set; }
 
