@@ -1,0 +1,6 @@
+namespace Plain
+{
+    public class Form1 : System.Windows.Forms.Form
+    {
+    }
+}

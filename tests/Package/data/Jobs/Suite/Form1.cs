@@ -1,0 +1,6 @@
+namespace Suite
+{
+    public class Form1 : System.Windows.Forms.Form
+    {
+    }
+}
