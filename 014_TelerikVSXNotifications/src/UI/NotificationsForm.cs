@@ -27,6 +27,12 @@ namespace Telerik.VSX.Notifications.UI
         }
 
         /// <summary>
+        /// The answer the form closed with. The form is not modal, where Window.DialogResult
+        /// cannot be set, so the answer is kept here.
+        /// </summary>
+        public new bool? DialogResult { get; set; }
+
+        /// <summary>
         /// Shows the form without blocking, at the top right of the work area, where the
         /// extensions menu of Visual Studio is.
         /// </summary>
