@@ -8,7 +8,7 @@ namespace Telerik.VSX.WizardEngine.Helpers
     /// </summary>
     public interface IAdvancedWizardContext : IWizardContext
     {
-        new IProjectWrap Project { get; }
+        IProjectWrap Project { get; }
 
         ProductInfo ProductInfo { get; }
 

@@ -12,5 +12,10 @@ namespace Telerik.VSX.WizardEngine.Helpers
         void Warning(string title, string subTitle, string details);
 
         void Error(string title, string subTitle, string details);
+
+        /// <summary>
+        /// Drops the entries collected so far.
+        /// </summary>
+        void Reset();
     }
 }

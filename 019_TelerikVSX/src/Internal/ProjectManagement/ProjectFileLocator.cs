@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using EnvDTE;
-using Telerik.VSX.Internal.ProjectManagement;
+using Telerik.VSX.WizardEngine.Helpers;
 
-namespace Telerik.VSX.WizardEngine.Helpers
+namespace Telerik.VSX.Internal.ProjectManagement
 {
     /// <summary>
     /// Walks a project's item tree. Paths are relative to the project folder, their parts

@@ -1,8 +1,7 @@
 using System;
 using System.IO;
-using Telerik.VSX.Helpers;
 
-namespace Telerik.VSX.WizardEngine.Actions
+namespace Telerik.VSX.Helpers
 {
     /// <summary>
     /// Names the folder a project is backed up to: the project folder's name, "_Backup_" and the
