@@ -53,7 +53,13 @@ namespace Telerik.VSX.WizardEngine.Configuration
     /// name the field or action knows it by (PropertyName, which defaults to Name). A page's data
     /// is what its fields hand on; the actions of the pages passed run, in page order, once the
     /// wizard finishes, each with its inputs only, and only when all its execute conditions pass.
-    /// The editor type is a wizard control (a <c>WizardControlBase</c>) built with the field.</para>
+    /// The editor type is a wizard control (a <c>WizardControlBase</c>) built with the field, or a
+    /// plain view whose properties of the same names take the editor's other attributes and the
+    /// field's inputs, and give its outputs.</para>
+    /// <para>The project management scenarios are the folders <c>ProjectManagement\NewProject</c>,
+    /// <c>Convert</c>, <c>Configure</c>, <c>ConfigureDpl</c>, <c>ConfigureToolBox</c> and
+    /// <c>Upgrade</c>, each with its description file; the item templates lie in the folder tree
+    /// under <c>ControlScenarios</c>, read by <c>FileBasedScenarioFolder</c>.</para>
     /// </remarks>
     [XmlRoot("Scenario")]
     public class ScenarioDefinition : IScenarioDef
