@@ -7,6 +7,9 @@ namespace Telerik.VSX.VSDispatcher
     /// </summary>
     public interface IVSDispatcher
     {
-        void BeginInvoke(Action action);
+        /// <summary>
+        /// Queues the method with its arguments (none when null), like Dispatcher.BeginInvoke.
+        /// </summary>
+        void BeginInvoke(Delegate method, params object[] args);
     }
 }
