@@ -265,6 +265,7 @@ namespace DevEnv
         }
     }
 
+    /// <summary>The Debug configuration; its paths are given with this machine's directory separator.</summary>
     public partial class StandInConfiguration : Configuration
     {
         private readonly StandInProject project;
@@ -274,7 +275,7 @@ namespace DevEnv
             this.Collection = collection;
             this.project = project;
             this.Properties = new PropertyBag(project.DTE, this)
-                .Add("OutputPath", () => this.project.File.GetProperty("OutputPath") ?? @"bin\Debug\");
+                .Add("OutputPath", () => (this.project.File.GetProperty("OutputPath") ?? @"bin\Debug\").Replace('\\', System.IO.Path.DirectorySeparatorChar));
         }
 
         public ConfigurationManager Collection { get; private set; }
