@@ -18,6 +18,7 @@ namespace Telerik.VSX.WizardEngine.Configuration
     public class ActionInfo : IActionDef
     {
         private IAction action;
+        private XmlElement[] customElements = new XmlElement[0];
 
         [XmlAttribute("Type")]
         public string Type { get; set; }
@@ -31,8 +32,15 @@ namespace Telerik.VSX.WizardEngine.Configuration
         [XmlElement("ExecuteCondition")]
         public List<ConditionInfo> ExecuteConditionInfos { get; set; } = new List<ConditionInfo>();
 
+        /// <summary>
+        /// Never null: an action without other elements has none.
+        /// </summary>
         [XmlAnyElement]
-        public XmlElement[] CustomElements { get; set; } = new XmlElement[0];
+        public XmlElement[] CustomElements
+        {
+            get { return this.customElements; }
+            set { this.customElements = value ?? new XmlElement[0]; }
+        }
 
         /// <summary>
         /// Created on first use from Type; a configured action is handed this description.
