@@ -5,14 +5,18 @@ using Telerik.WizardFramework.ScenarioDriven;
 namespace Telerik.WizardFramework.UI
 {
     /// <summary>
-    /// How the navigation pane shows its buttons.
+    /// How the navigation pane shows its buttons: Next on a page that has pages after it, Finish on the last one.
     /// </summary>
+    /// <remarks>
+    /// PageSet is another name of Next and LastPage another name of Finish: the wizard sets one name and the
+    /// navigation panes read the other.
+    /// </remarks>
     public enum NavigationPaneDisplayMode
     {
         Next,
         Finish,
-        PageSet,
-        LastPage
+        PageSet = Next,
+        LastPage = Finish
     }
 
     /// <summary>
