@@ -14,7 +14,7 @@ namespace Tests.Wizards
     /// The project wizards' entry points with the answering configurator: the launch the commands
     /// start, from the options on.
     /// </summary>
-    internal class AnsweringConfiguration : StreamlinedProjectConfiguration
+    internal class AnsweringConfiguration : Telerik.WinControls.VSX.ProjectConfigurators.StreamlinedProjectConfiguration
     {
         private readonly Answers answers;
 

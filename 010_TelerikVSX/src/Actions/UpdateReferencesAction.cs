@@ -145,7 +145,7 @@ namespace Telerik.VSX.Actions
             }
             catch (System.IO.PathTooLongException)
             {
-                MessageBox.Show("Solution directory too long. Consider reducing the name or changing the location of the solution in order to take advantage of the feature.", "Failed to add distribution to solution", MessageBoxButton.OK, MessageBoxImage.Hand);
+                ShowSolutionDirectoryTooLongMessage();
                 // A too-long solution path stops the whole update here: project references are not
                 // changed and dependencies are not reset.
                 return; 
@@ -171,6 +171,15 @@ namespace Telerik.VSX.Actions
 
             // In order to perform correct dependency checks in the Wizard context.
             projectWrap.ResetReferenceDependencies(); 
+        }
+
+        /// <summary>
+        /// Kept apart so that updating the references needs the WPF assemblies only when this
+        /// message is shown.
+        /// </summary>
+        private static void ShowSolutionDirectoryTooLongMessage()
+        {
+            MessageBox.Show("Solution directory too long. Consider reducing the name or changing the location of the solution in order to take advantage of the feature.", "Failed to add distribution to solution", MessageBoxButton.OK, MessageBoxImage.Hand);
         }
 
         protected virtual Telerik.VSX.Internal.Assembly.IAssemblyWrap GetMainAssemblyWrap()
