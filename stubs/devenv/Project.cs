@@ -145,7 +145,7 @@ namespace DevEnv
                         .Add("OutputFileName", () => (this.File.GetProperty("AssemblyName") ?? Path.GetFileNameWithoutExtension(this.File.Path)) + (this.OutputType == prjOutputType.prjOutputTypeLibrary ? ".dll" : ".exe"))
                         .Add("TargetFrameworkMoniker", () => this.TargetFrameworkMoniker)
                         .Add("TargetFramework", () => this.TargetFrameworkVersionNumber)
-                        .Add("ApplicationManifest", () => this.File.GetProperty("ApplicationManifest") ?? "DefaultManifest");
+                        .Add("ApplicationManifest", () => this.File.GetProperty("ApplicationManifest") ?? "DefaultManifest", value => this.File.SetProperty("ApplicationManifest", (string)value));
                 }
                 return this.properties;
             }

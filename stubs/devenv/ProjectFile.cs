@@ -52,6 +52,22 @@ namespace DevEnv
             return values.Count > 0 ? values[0] : null;
         }
 
+        /// <summary>Sets a property in the project's first unconditional property group and saves the file.</summary>
+        public void SetProperty(string name, string value)
+        {
+            var group = this.document.Root.Elements(this.ns + "PropertyGroup").First(g => g.Attribute("Condition") == null);
+            var element = group.Element(this.ns + name);
+            if (element == null)
+            {
+                group.Add(new XElement(this.ns + name, value));
+            }
+            else
+            {
+                element.Value = value;
+            }
+            this.Save();
+        }
+
         public IEnumerable<XElement> Items(string itemType)
         {
             return this.document.Root.Elements(this.ns + "ItemGroup").Elements(this.ns + itemType);

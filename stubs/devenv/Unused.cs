@@ -31,7 +31,6 @@ namespace DevEnv
         EnvDTE.DTE EnvDTE.DTE.MacrosIDE { get { throw new NotImplementedException(); } }
         EnvDTE.DTE EnvDTE.DTE.Application { get { throw new NotImplementedException(); } }
         EnvDTE.ContextAttributes EnvDTE.DTE.ContextAttributes { get { throw new NotImplementedException(); } }
-        EnvDTE.SourceControl EnvDTE.DTE.SourceControl { get { throw new NotImplementedException(); } }
         bool EnvDTE.DTE.SuppressUI { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         EnvDTE.Debugger EnvDTE.DTE.Debugger { get { throw new NotImplementedException(); } }
         void EnvDTE.DTE.Quit() { throw new NotImplementedException(); }
@@ -65,10 +64,8 @@ namespace DevEnv
         EnvDTE.DTE EnvDTE80.DTE2.MacrosIDE { get { throw new NotImplementedException(); } }
         EnvDTE.DTE EnvDTE80.DTE2.Application { get { throw new NotImplementedException(); } }
         EnvDTE.ContextAttributes EnvDTE80.DTE2.ContextAttributes { get { throw new NotImplementedException(); } }
-        EnvDTE.SourceControl EnvDTE80.DTE2.SourceControl { get { throw new NotImplementedException(); } }
         bool EnvDTE80.DTE2.SuppressUI { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         EnvDTE.Debugger EnvDTE80.DTE2.Debugger { get { throw new NotImplementedException(); } }
-        EnvDTE80.ToolWindows EnvDTE80.DTE2.ToolWindows { get { throw new NotImplementedException(); } }
         void EnvDTE80.DTE2.Quit() { throw new NotImplementedException(); }
         object EnvDTE80.DTE2.GetObject(string Name) { throw new NotImplementedException(); }
         EnvDTE.Window EnvDTE80.DTE2.OpenFile(string ViewKind, string FileName) { throw new NotImplementedException(); }
@@ -400,5 +397,48 @@ namespace DevEnv
         int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.GetURLViaDlg(string pszDlgTitle, string pszStaticLabel, string pszHelpTopic, out string pbstrURL) { throw new NotImplementedException(); }
         int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.RemoveAdjacentBFNavigationItem(Microsoft.VisualStudio.Shell.Interop.RemoveBFDirection rdDir) { throw new NotImplementedException(); }
         int Microsoft.VisualStudio.Shell.Interop.IVsUIShell.RemoveCurrentNavigationDupes(Microsoft.VisualStudio.Shell.Interop.RemoveBFDirection rdDir) { throw new NotImplementedException(); }
+    }
+
+    public partial class StandInToolWindows
+    {
+        EnvDTE.CommandWindow EnvDTE80.ToolWindows.CommandWindow { get { throw new NotImplementedException(); } }
+        EnvDTE80.ErrorList EnvDTE80.ToolWindows.ErrorList { get { throw new NotImplementedException(); } }
+        object EnvDTE80.ToolWindows.GetToolWindow(string Name) { throw new NotImplementedException(); }
+        EnvDTE.OutputWindow EnvDTE80.ToolWindows.OutputWindow { get { throw new NotImplementedException(); } }
+        EnvDTE.TaskList EnvDTE80.ToolWindows.TaskList { get { throw new NotImplementedException(); } }
+        EnvDTE.ToolBox EnvDTE80.ToolWindows.ToolBox { get { throw new NotImplementedException(); } }
+    }
+
+    public partial class StandInUIHierarchy
+    {
+        void EnvDTE.UIHierarchy.DoDefaultAction() { throw new NotImplementedException(); }
+        EnvDTE.UIHierarchyItem EnvDTE.UIHierarchy.GetItem(string Names) { throw new NotImplementedException(); }
+        EnvDTE.Window EnvDTE.UIHierarchy.Parent { get { throw new NotImplementedException(); } }
+        void EnvDTE.UIHierarchy.SelectDown(EnvDTE.vsUISelectionType How, int Count) { throw new NotImplementedException(); }
+        void EnvDTE.UIHierarchy.SelectUp(EnvDTE.vsUISelectionType How, int Count) { throw new NotImplementedException(); }
+        object EnvDTE.UIHierarchy.SelectedItems { get { throw new NotImplementedException(); } }
+    }
+
+    public partial class StandInUIHierarchyItem
+    {
+        bool EnvDTE.UIHierarchyItem.IsSelected { get { throw new NotImplementedException(); } }
+        void EnvDTE.UIHierarchyItem.Select(EnvDTE.vsUISelectionType How) { throw new NotImplementedException(); }
+    }
+
+    public partial class StandInUIHierarchyItems
+    {
+        object EnvDTE.UIHierarchyItems.Parent { get { throw new NotImplementedException(); } }
+    }
+
+    public partial class StandInSourceControl
+    {
+        bool EnvDTE80.SourceControl2.CheckOutItem2(string ItemName, EnvDTE80.vsSourceControlCheckOutOptions Flags) { throw new NotImplementedException(); }
+        bool EnvDTE80.SourceControl2.CheckOutItems2(ref object[] ItemNames, EnvDTE80.vsSourceControlCheckOutOptions Flags) { throw new NotImplementedException(); }
+        void EnvDTE80.SourceControl2.UndoExcludeItem(string ProjectFile, string ItemName) { throw new NotImplementedException(); }
+        void EnvDTE80.SourceControl2.UndoExcludeItems(string ProjectFile, ref object[] ItemNames) { throw new NotImplementedException(); }
+        void EnvDTE.SourceControl.ExcludeItem(string ProjectFile, string ItemName) { throw new NotImplementedException(); }
+        void EnvDTE.SourceControl.ExcludeItems(string ProjectFile, ref object[] ItemNames) { throw new NotImplementedException(); }
+        void EnvDTE80.SourceControl2.ExcludeItem(string ProjectFile, string ItemName) { throw new NotImplementedException(); }
+        void EnvDTE80.SourceControl2.ExcludeItems(string ProjectFile, ref object[] ItemNames) { throw new NotImplementedException(); }
     }
 }

@@ -150,6 +150,7 @@ namespace Tests.Wizards
             Assert.Equal(new[] { "Telerik.WinControls", "Telerik.WinControls.GridView", "Telerik.WinControls.Themes.Fluent", "TelerikCommon" }, references.Keys.OrderBy(n => n));
             Assert.All(references.Values, hint => Assert.StartsWith(this.Bin(Older), hint));
             Assert.False(File.Exists(Path.Combine(this.folder, "Suite", "app.manifest")));
+            Assert.Contains("ShouldAddDPIScalingManifest=\"False\"", this.ProjectFile("Suite").ToString());
         }
 
         /// <summary>
