@@ -1,17 +1,33 @@
-// Part of the Visual Studio stand-in: the shell service (SVsShell/IVsShell).
+// Part of the Visual Studio stand-in: the shell service (SVsShell/IVsShell, IVsShell3 for the restart).
 namespace DevEnv
 {
     using System;
     using Microsoft.VisualStudio;
     using Microsoft.VisualStudio.Shell.Interop;
 
-    public partial class VsShell : IVsShell
+    public partial class VsShell : IVsShell, IVsShell3
     {
         private readonly string installDirectory;
 
         public VsShell(string installDirectory)
         {
             this.installDirectory = installDirectory;
+        }
+
+        /// <summary>How often a restart of Visual Studio was asked for.</summary>
+        public int RestartsAsked { get; private set; }
+
+        /// <summary>Visual Studio restarts once the user agrees; here the request is noted.</summary>
+        public int RestartElevated()
+        {
+            this.RestartsAsked++;
+            return VSConstants.S_OK;
+        }
+
+        public int IsRunningElevated(out bool pElevated)
+        {
+            pElevated = false;
+            return VSConstants.S_OK;
         }
 
         public int GetProperty(int propid, out object pvar)

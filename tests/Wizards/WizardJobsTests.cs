@@ -60,6 +60,8 @@ namespace Tests.Wizards
 
         private IServiceProvider Services => this.fixture.Host.Services;
 
+        private DevEnv.VsShell Shell => (DevEnv.VsShell)this.Services.GetService(typeof(Microsoft.VisualStudio.Shell.Interop.SVsShell));
+
         private string Bin(Version version) => Path.Combine(this.folder, "dists", version.ToString(3), "Bin40");
 
         private string Assembly(Version version, string name) => Path.Combine(this.Bin(version), name + ".dll");
@@ -229,17 +231,18 @@ namespace Tests.Wizards
             });
 
             Assert.Equal(new[] { "Projects", "Options" }, shown);
-            Assert.True(File.Exists(Path.Combine(backup, "Suite", "Suite.csproj")));
-            Assert.Contains(Older.ToString(), File.ReadAllText(Path.Combine(backup, "Suite", "Suite.csproj")));
+            var backedUp = Path.Combine(Assert.Single(Directory.GetDirectories(backup, "Suite*")), "Suite.csproj");
+            Assert.Contains(Older.ToString(), File.ReadAllText(backedUp));
+            // The solution's folder is short enough, so the release is copied into it and referenced there.
             var references = this.SuiteReferences("Suite");
             Assert.Equal(new[] { "Telerik.WinControls", "Telerik.WinControls.UI", "TelerikCommon" }, references.Keys.OrderBy(n => n));
-            Assert.All(references.Values, hint => Assert.StartsWith(this.Bin(Newer), hint));
+            Assert.All(references.Values, hint => Assert.StartsWith(Path.Combine(this.folder, "lib", Newer.ToString()), hint));
             Assert.True(this.ToolboxHolds(main));
         }
 
         /// <summary>
         /// J8: the toolbox command's wizard registers the controls of the chosen distribution for the
-        /// toolbox, where Visual Studio reads them when it restarts.
+        /// toolbox and asks Visual Studio to restart, so that it reads them.
         /// </summary>
         [Fact]
         public void J8_ToolboxWizardRegistersTheDistributionsAssemblies()
@@ -250,6 +253,7 @@ namespace Tests.Wizards
                 ["Toolbox"] = new PropertyDataDictionary { { "MainAssemblyLoadInformation", PropertyData.Create(main) } },
             };
 
+            var restarts = this.Shell.RestartsAsked;
             var shown = this.fixture.OnUiThread(() =>
             {
                 var configurator = new AnsweringToolboxConfigurator(this.Services, answers);
@@ -260,6 +264,7 @@ namespace Tests.Wizards
             Assert.Equal(new[] { "Toolbox" }, shown);
             Assert.True(this.ToolboxHolds(main));
             Assert.True(this.ToolboxHolds(this.Assembly(Older, "Telerik.WinControls.GridView")));
+            Assert.Equal(restarts + 1, this.Shell.RestartsAsked);
         }
 
         /// <summary>
@@ -368,9 +373,18 @@ namespace Tests.Wizards
             Assert.Contains("ShouldAddDPIScalingManifest=\"True\"", text);
         }
 
+        /// <summary>
+        /// Whether the toolbox installer's registry key names the assembly. Mono's registry gives the
+        /// names of keys in lower case, so they are compared ignoring case.
+        /// </summary>
         private bool ToolboxHolds(string assemblyPath)
         {
-            return Telerik.VSX.Helpers.Registry.CheckVisualStudioToolboxItems(this.fixture.Host.Dte.Version, AssemblyName.GetAssemblyName(assemblyPath).FullName);
+            var keyPath = Telerik.VSX.Helpers.Registry.GetToolboxInstallerKeyPath(this.fixture.Host.Dte.Version);
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyPath))
+            {
+                var name = AssemblyName.GetAssemblyName(assemblyPath).FullName;
+                return key != null && key.GetSubKeyNames().Any(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase));
+            }
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ namespace Telerik.VSX.SolutionManagement
     using Telerik.VSX.Internal.FileSystem;
     using Telerik.VSX.Shell.Helpers;
     using Telerik.VSX.Shell.SourceControl;
+    using Telerik.VSX.WizardEngine;
     using Telerik.VSX.WizardEngine.Helpers;
 
     /// <summary>
@@ -17,7 +18,8 @@ namespace Telerik.VSX.SolutionManagement
     {
         public static ISolutionStorage Create(IAdvancedWizardContext context)
         {
-            Solution solution = context.Project.DteProject.DTE.Solution;
+            // A wizard of the whole solution (the upgrade) may run with no project selected.
+            Solution solution = context.Project != null ? context.Project.DteProject.DTE.Solution : ((WizardContext)context).DTE.Solution;
             string solutionDirectory = Path.GetDirectoryName(solution.FullName);
 
             if (solution.GetIsInSourceControl())

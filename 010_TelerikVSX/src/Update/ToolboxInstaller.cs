@@ -190,8 +190,8 @@ namespace Telerik.VSX.Update
             var productKey = Path.Combine(assemblyFolderExRegistryKey, this.ProductRegistryKeyName);
 
             this.RegistryCurrentUser.CreateSubKey(productKey);
-            // A null value name sets the key's default value to the distribution folder.
-            this.RegistryCurrentUser.SetValue(productKey, null, this.distributionFolder);
+            // An empty value name sets the key's default value to the distribution folder.
+            this.RegistryCurrentUser.SetValue(productKey, string.Empty, this.distributionFolder);
         }
 
         /// <summary>
