@@ -104,6 +104,12 @@ namespace DevEnv
             }
             else
             {
+                // Visual Studio keeps one reference of an assembly: adding one it has gives that one.
+                var existing = this.Find(bstrPath);
+                if (existing != null)
+                {
+                    return existing;
+                }
                 item = this.project.File.AddItem("Reference", bstrPath);
             }
             this.project.File.Save();

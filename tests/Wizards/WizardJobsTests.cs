@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Telerik.VSX.Internal.ProjectManagement;
 using Telerik.VSX.ProjectManagement;
@@ -303,7 +304,9 @@ namespace Tests.Wizards
             var form = Path.Combine(this.folder, "Plain", "MainForm.cs");
             Assert.True(File.Exists(form));
             Assert.Contains("class MainForm : Telerik.WinControls.UI.RadForm", File.ReadAllText(form));
-            Assert.Contains("MainForm.cs", this.ProjectFile("Plain").ToString());
+            var project = this.ProjectFile("Plain").ToString();
+            Assert.Contains("<Compile Include=\"MainForm.cs\" />", project);
+            Assert.Single(Regex.Matches(project, "Include=\"System.Drawing\"").Cast<Match>());
         }
 
         public void Dispose()
