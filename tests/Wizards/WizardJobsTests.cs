@@ -103,8 +103,9 @@ namespace Tests.Wizards
         }
 
         /// <summary>
-        /// J4: converting a plain WinForms project references the assemblies chosen from the newer
-        /// distribution and adds the DPI manifest the settings page asked for.
+        /// J4: converting a plain WinForms project copies the chosen (newer) distribution into the
+        /// solution, references the assemblies chosen from it and adds the DPI manifest the settings
+        /// page asked for.
         /// </summary>
         [Fact]
         public void J4_ConvertReferencesTheChosenDistributionAndAddsTheManifest()
@@ -124,9 +125,11 @@ namespace Tests.Wizards
             var shown = this.Launch("Plain", answers, selector => selector.Convert);
 
             Assert.Equal(new[] { "Assemblies", "Settings" }, shown);
+            // The solution's folder is short enough, so the release is copied into it and referenced there.
             var references = this.SuiteReferences("Plain");
             Assert.Equal(new[] { "Telerik.WinControls", "Telerik.WinControls.UI", "TelerikCommon" }, references.Keys.OrderBy(n => n));
-            Assert.All(references.Values, hint => Assert.StartsWith(this.Bin(Newer), hint));
+            Assert.All(references.Values, hint => Assert.StartsWith(Path.Combine(this.folder, "lib", Newer.ToString()), hint));
+            Assert.True(File.Exists(Path.Combine(this.folder, "lib", Newer.ToString(), "Telerik.WinControls.Themes.Fluent.dll")));
             this.AssertManifestAdded("Plain");
         }
 
