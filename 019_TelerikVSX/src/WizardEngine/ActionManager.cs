@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using Telerik.VSX.ErrorReporting;
+using Telerik.VSX.WizardEngine.Actions;
 using Telerik.VSX.WizardEngine.Helpers;
 using Telerik.WizardFramework;
 using Telerik.WizardFramework.Navigation;
@@ -48,13 +49,19 @@ namespace Telerik.VSX.WizardEngine
                     // failure.
                     actionDefinition.Action.Execute(wizardContext, GetInputArguments(actionDefinition));
                 }
+                catch (ActionFailedException afe)
+                {
+                    // A failed step is logged rather than reported as a crash.
+                    LogFailure(afe, actionDefinition.Action.GetType());
+
+                    if (!actionDefinition.ContinueOnError)
+                    {
+                        return false;
+                    }
+                }
                 catch (UnauthorizedAccessException uae)
                 {
-                    MessageBox.Show(
-                        "Unauthorized access error occurred. Consider running Visual Studio with elevated privileges.",
-                        "Unauthorized access error",
-                        MessageBoxButton.OK, MessageBoxImage.Error
-                        );
+                    ShowUnauthorizedAccessMessage();
                     HandleError(uae, actionDefinition.Action.GetType());
 
                     // Returns false without running the remaining actions unless the action
@@ -116,6 +123,25 @@ namespace Telerik.VSX.WizardEngine
                 collector[prop.PropertyName] = data[prop.Name];
             }
             return collector;
+        }
+
+        /// <summary>
+        /// Kept apart so that running the actions needs the WPF assemblies only when this message
+        /// is shown.
+        /// </summary>
+        private static void ShowUnauthorizedAccessMessage()
+        {
+            MessageBox.Show(
+                "Unauthorized access error occurred. Consider running Visual Studio with elevated privileges.",
+                "Unauthorized access error",
+                MessageBoxButton.OK, MessageBoxImage.Error
+                );
+        }
+
+        private void LogFailure(ActionFailedException e, Type actionType)
+        {
+            var projectName = wizardContext.Project != null ? wizardContext.Project.ProjectName : string.Empty;
+            wizardContext.LogService.Error(projectName, actionType.Name, e.Message);
         }
 
         private void HandleError(Exception e, Type actionType)
