@@ -22,6 +22,7 @@ using WinFormsConverter;
 using System.Drawing;
 using EnvDTE;
 using System.IO;
+using DistributionDiscovery = Telerik.VSX.DistributionListing.DistributionDiscovery;
 
 namespace WinFormsConverterUI
 {
