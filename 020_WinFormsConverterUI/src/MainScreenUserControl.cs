@@ -16,6 +16,7 @@ using Telerik.VSX.Helpers;
 using Telerik.VSX.Internal.ProjectManagement;
 using Telerik.VSX.ProjectConfigurators;
 using Telerik.VSX.WizardEngine;
+using Telerik.VSX.WizardEngine.Actions;
 using Telerik.VSX.WizardEngine.Helpers;
 using Telerik.VSX.WizardFramework;
 using WinFormsConverter;
