@@ -328,7 +328,7 @@ namespace Telerik.WinControls.UI
         {
             if (this.listView.Columns.Count > 0)
             {
-                this.listView.Columns[0].Width = System.Math.Max(50, this.listView.ClientSize.Width - SystemInformation.VerticalScrollBarWidth - 4);
+                this.listView.Columns[0].Width = System.Math.Max(50, this.listView.ClientSize.Width - 2 * SystemInformation.VerticalScrollBarWidth);
             }
         }
     }
