@@ -54,6 +54,17 @@ namespace Telerik.VSX.Internal.ProjectManagement
             }
         }
 
+        /// <summary>
+        /// The version the project records for the reference, known even when it is not resolved.
+        /// </summary>
+        public override string Version
+        {
+            get
+            {
+                return this.reference != null ? this.reference.Version : null;
+            }
+        }
+
         public bool SpecificVersion
         {
             get

@@ -42,6 +42,19 @@ namespace Telerik.VSX.Internal.ProjectManagement
             }
         }
 
+        /// <summary>
+        /// The version of the referenced assembly as text (e.g. "2013.1.1020.40"); null when it
+        /// is not known.
+        /// </summary>
+        public virtual string Version
+        {
+            get
+            {
+                var assemblyName = this.AssemblyName;
+                return assemblyName != null && assemblyName.Version != null ? assemblyName.Version.ToString() : null;
+            }
+        }
+
         protected EnvDTE.Project Project
         {
             get;

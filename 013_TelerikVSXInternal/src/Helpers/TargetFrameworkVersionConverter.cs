@@ -1,6 +1,6 @@
 using System;
 
-namespace Telerik.VSX.Internal
+namespace Telerik.VSX.Internal.Helpers
 {
     /// <summary>
     /// Turns the encodings of a target framework into its version.

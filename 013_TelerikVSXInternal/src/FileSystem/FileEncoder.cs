@@ -1,6 +1,6 @@
 using System;
 
-namespace Telerik.VSX.Internal.Helpers
+namespace Telerik.VSX.Internal.FileSystem
 {
     /// <summary>
     /// The encoding of the user data file (User.data). The first commit hides it, and it stays
