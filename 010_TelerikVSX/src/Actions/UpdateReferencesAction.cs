@@ -95,7 +95,7 @@ namespace Telerik.VSX.Actions
 
         public override void Execute(WizardContext wizardContext, IPropertyDataDictionary arguments, IProjectWrap project)
         {
-            this.WizardContext = wizardContext;
+            this.WizardContext = (IWizardContextUIComponentsBase)wizardContext;
             this.Arguments = arguments;
 
             // Load info has to be set before GetDistribution, which builds the distribution from

@@ -100,11 +100,11 @@ namespace Telerik.VSX.Actions
         protected IList<AssemblyWrap> GetFilteredDistributionToolboxAssemblies(AssemblyWrap mainAssembly, WizardContext wizardContext)
         {
             var distributionFactory = new Telerik.VSX.DistributionListing.DistributionFactory();
-            DistributionInfo distributionInfo = wizardContext.DistributionInfo;
+            DistributionInfo distributionInfo = ((Telerik.VSX.WizardFramework.IWizardContextUIComponentsBase)wizardContext).DistributionInfo;
 
             var distribution = distributionFactory.CreateDistribution(mainAssembly.LoadInformation, distributionInfo);
             var distributionConstraints = new Telerik.VSX.DistributionListing.DistributionConstraints(distributionInfo);
-            var filteredDistribution = new Telerik.VSX.DistributionListing.FilteredDistribution(distribution, distributionConstraints);
+            Telerik.VSX.DistributionListing.IDistribution filteredDistribution = new Telerik.VSX.DistributionListing.FilteredDistribution(distribution, distributionConstraints);
 
             var assemblies = new List<AssemblyWrap>();
 

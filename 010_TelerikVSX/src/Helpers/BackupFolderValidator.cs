@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Telerik.VSX.Internal.FileSystem;
 using Telerik.VSX.Internal.ProjectManagement;
+using Telerik.VSX.WizardEngine.Actions;
 
 namespace Telerik.VSX.Helpers
 {

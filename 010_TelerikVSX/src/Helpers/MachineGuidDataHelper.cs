@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.IO;
 using Telerik.VSX.Internal.FileSystem;
+using Telerik.VSX.Internal.Helpers;
 
 namespace Telerik.VSX.Helpers
 {

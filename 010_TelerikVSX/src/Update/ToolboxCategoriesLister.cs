@@ -26,7 +26,7 @@ namespace Telerik.VSX.Update
                 // A non-path load info is treated as an assembly name and resolved through Cecil's
                 // default resolver.
                 var resolver = new DefaultAssemblyResolver();
-                asm = resolver.Resolve(assemblyLoadInfo);
+                asm = resolver.Resolve(AssemblyNameReference.Parse(assemblyLoadInfo));
             }
 
 

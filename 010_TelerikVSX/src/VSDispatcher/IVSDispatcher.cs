@@ -7,6 +7,9 @@ namespace Telerik.VSX.VSDispatcher
     /// </summary>
     public interface IVSDispatcher
     {
-        void BeginInvoke(Action action);
+        /// <summary>
+        /// Queues the delegate with its arguments and returns without waiting for it.
+        /// </summary>
+        void BeginInvoke(Delegate method, params object[] args);
     }
 }

@@ -8,9 +8,9 @@ namespace Telerik.VSX.VSDispatcher
     /// </summary>
     public class VSDispatcher : IVSDispatcher
     {
-        public void BeginInvoke(Action action)
+        public void BeginInvoke(Delegate method, params object[] args)
         {
-            ThreadHelper.Generic.BeginInvoke(action);
+            ThreadHelper.Generic.BeginInvoke(() => method.DynamicInvoke(args));
         }
     }
 }

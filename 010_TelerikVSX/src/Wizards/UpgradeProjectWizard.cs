@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using Telerik.VSX.DistributionListing.DistributionDiscovery;
 using Telerik.VSX.Internal.ProjectManagement;
 using Telerik.VSX.ProjectListing;
 using Telerik.VSX.Wizards.UI;

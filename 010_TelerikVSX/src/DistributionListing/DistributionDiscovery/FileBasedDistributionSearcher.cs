@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using Telerik.VSX.Internal.FileSystem;
 namespace Telerik.VSX.DistributionListing.DistributionDiscovery
@@ -43,7 +44,7 @@ namespace Telerik.VSX.DistributionListing.DistributionDiscovery
 			IList<DistributionToken> list = new List<DistributionToken>();
 			// One package can yield several tokens, one per binary subfolder that holds a
 			// distribution.
-			string[] binaryFileFolderNames = this.DistributionSearchInfo.BinaryFileFolderNames;
+			string[] binaryFileFolderNames = this.DistributionSearchInfo.BinaryFileFolderNames.ToArray();
 			for (int i = 0; i < binaryFileFolderNames.Length; i++)
 			{
 				string text = binaryFileFolderNames[i];
@@ -69,7 +70,7 @@ namespace Telerik.VSX.DistributionListing.DistributionDiscovery
 		{
 			// Every identifier assembly must be present; with an empty name list any folder counts
 			// as a distribution.
-			string[] distributionItentifierAssemblyFileNames = this.DistributionSearchInfo.DistributionItentifierAssemblyFileNames;
+			string[] distributionItentifierAssemblyFileNames = this.DistributionSearchInfo.DistributionItentifierAssemblyFileNames.ToArray();
 			for (int i = 0; i < distributionItentifierAssemblyFileNames.Length; i++)
 			{
 				string text = distributionItentifierAssemblyFileNames[i];

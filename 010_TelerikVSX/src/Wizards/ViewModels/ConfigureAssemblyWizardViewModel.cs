@@ -84,9 +84,8 @@ namespace Telerik.VSX.Wizards.ViewModels
                 if (this.distributionItems == null && !string.IsNullOrEmpty(this.MainAssemblyLoadInfo))
                 {
                     IList<CheckableItem<IDistributionItem>> checkableItems = this.CreateDistributionItems();
-                    // The sorter is capped at 750 items, so the page never shows more entries than
-                    // that whatever the distribution holds.
-                    DistributionItemsSorter distributionItemsSorter = new DistributionItemsSorter(checkableItems, totalItemsToShow: 750);
+                    // Items whose descriptions are longer than 750 characters are listed first.
+                    DistributionItemsSorter distributionItemsSorter = new DistributionItemsSorter(checkableItems, descriptionMaxLength: 750);
                     IList<CheckableItem<IDistributionItem>> sortedCheckableItems = distributionItemsSorter.GetSortedItems();
                     this.distributionItems = new ObservableCollection<CheckableItem<IDistributionItem>>(sortedCheckableItems);
                     // The filter is set on the default view of this exact collection. A rebuilt

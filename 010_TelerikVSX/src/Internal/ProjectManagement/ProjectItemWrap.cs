@@ -1,7 +1,6 @@
 using EnvDTE;
-using Telerik.VSX.Internal.ProjectManagement;
 
-namespace Telerik.VSX.Helpers
+namespace Telerik.VSX.Internal.ProjectManagement
 {
     /// <summary>
     /// Wraps a project item of the solution explorer.

@@ -1,9 +1,8 @@
 using System;
 using System.IO;
-using Telerik.VSX.DistributionListing.DistributionDiscovery;
 using Telerik.VSX.Helpers;
 
-namespace Telerik.VSX.ProjectListing
+namespace Telerik.VSX.DistributionListing.DistributionDiscovery
 {
     /// <summary>
     /// A distribution found in a folder; it is loaded from the first identifier assembly of that
