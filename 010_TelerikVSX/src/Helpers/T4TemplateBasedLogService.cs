@@ -23,6 +23,7 @@ namespace Telerik.VSX.Helpers
         private const string TemplateRelativePath = @"Resources\T4Templates\UpgradeLog";
 
         private string templateFolderPath;
+        private Telerik.VSX.Internal.FileSystem.IFileOperator fileOperator;
 
         public T4TemplateBasedLogService(DTE dte)
             : base(dte)
@@ -31,6 +32,19 @@ namespace Telerik.VSX.Helpers
             // its images must be deployed beside it.
             this.templateFolderPath = Path.Combine(GetCurrentDirectoryPath(), TemplateRelativePath);
             handledErrorTracker = new HandledErrorTracker();
+        }
+
+        protected Telerik.VSX.Internal.FileSystem.IFileOperator FileOperator
+        {
+            get
+            {
+                if (this.fileOperator == null)
+                {
+                    this.fileOperator = new Telerik.VSX.Internal.FileSystem.FileOperator();
+                }
+
+                return this.fileOperator;
+            }
         }
 
         protected string TemplateFolderPath
