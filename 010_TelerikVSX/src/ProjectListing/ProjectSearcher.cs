@@ -45,7 +45,7 @@ namespace Telerik.VSX.ProjectListing
         }
 
         /// <summary>
-        /// Gets the supported projects that reference the product's main assembly.
+        /// Gets the supported projects that reference the product.
         /// </summary>
         public virtual IList<IProjectWrapUIComponents> GetTelerikEnabledProjects()
         {
@@ -81,9 +81,13 @@ namespace Telerik.VSX.ProjectListing
 
         protected abstract IProjectWrapUIComponents GetProjectWrap(Project project);
 
+        /// <summary>
+        /// A supported project that references the product, even when the referenced assembly is
+        /// missing, as it is in a project waiting to be upgraded.
+        /// </summary>
         protected virtual bool CheckIsTelerikEnabled(IProjectWrapUIComponents projectWrap)
         {
-            return projectWrap.IsSupportedProject && projectWrap.GetMainAssemblyReference() != null;
+            return projectWrap.IsSupportedProject && projectWrap.HasTelerikReference;
         }
 
         private void AddProject(Project project, IList<Project> projects)
