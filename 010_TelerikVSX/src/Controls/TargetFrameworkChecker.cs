@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Controls;
 using Telerik.VSX.DistributionListing.DistributionDiscovery;
 using Telerik.VSX.Filtering;
+using Telerik.VSX.Internal;
 using Telerik.VSX.Internal.Helpers;
 using Telerik.VSX.WizardEngine;
 using Telerik.VSX.WizardEngine.Configuration;
@@ -55,12 +56,12 @@ namespace Telerik.VSX.Controls
 
         protected abstract string WarningMessage { get; }
 
-        protected override WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
         {
             return new TargetFrameworkCheckerModel();
         }
 
-        protected override WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
         {
             return new TargetFrameworkCheckerUI();
         }
