@@ -8,7 +8,7 @@ namespace Telerik.VSX.VSDispatcher
     public interface IVSDispatcher
     {
         /// <summary>
-        /// Queues the method with its arguments (none when null), like Dispatcher.BeginInvoke.
+        /// Queues the delegate with its arguments and returns without waiting for it.
         /// </summary>
         void BeginInvoke(Delegate method, params object[] args);
     }
