@@ -43,8 +43,8 @@ namespace Telerik.VSX.DistributionListing.DistributionDiscovery
 			IList<DistributionToken> list = new List<DistributionToken>();
 			// One package can yield several tokens, one per binary subfolder that holds a
 			// distribution.
-			string[] binaryFileFolderNames = this.DistributionSearchInfo.BinaryFileFolderNames;
-			for (int i = 0; i < binaryFileFolderNames.Length; i++)
+			IList<string> binaryFileFolderNames = this.DistributionSearchInfo.BinaryFileFolderNames;
+			for (int i = 0; i < binaryFileFolderNames.Count; i++)
 			{
 				string text = binaryFileFolderNames[i];
 				string text2 = Path.Combine(packageFolder, text);
@@ -69,8 +69,8 @@ namespace Telerik.VSX.DistributionListing.DistributionDiscovery
 		{
 			// Every identifier assembly must be present; with an empty name list any folder counts
 			// as a distribution.
-			string[] distributionItentifierAssemblyFileNames = this.DistributionSearchInfo.DistributionItentifierAssemblyFileNames;
-			for (int i = 0; i < distributionItentifierAssemblyFileNames.Length; i++)
+			IList<string> distributionItentifierAssemblyFileNames = this.DistributionSearchInfo.DistributionItentifierAssemblyFileNames;
+			for (int i = 0; i < distributionItentifierAssemblyFileNames.Count; i++)
 			{
 				string text = distributionItentifierAssemblyFileNames[i];
 				string path = Path.Combine(folderPath, text);
