@@ -175,11 +175,6 @@ namespace Telerik.VSX.LatestVersionProcessing.UI
             return files.SelectedItem as DownloadFile;
         }
 
-        protected virtual IContactingServerForm CreateContactingServerForm()
-        {
-            return new ContactingServerForm();
-        }
-
         /// <summary>
         /// Shows the download view while the process runs and gives the arguments it completed
         /// with; cancelling waits, behind its own form, until the process has stopped.
@@ -215,15 +210,16 @@ namespace Telerik.VSX.LatestVersionProcessing.UI
         }
 
         /// <summary>
-        /// Starts the process once the form has loaded and closes the form when it completes; a
-        /// cancel stops the process and closes the form at once.
+        /// Shows the contacting-server form, starts the process once the form has loaded and
+        /// closes the form when it completes; a cancel stops the process and closes the form at
+        /// once.
         /// </summary>
-        private void RunWhileContactingServer(IMonitoredProcess process)
+        protected virtual void RunWhileContactingServer(IMonitoredProcess process)
         {
             // A process cancelled after its job ended still completes, so the form is closed
             // only once.
             bool closed = false;
-            var form = this.CreateContactingServerForm();
+            IContactingServerForm form = new ContactingServerForm();
             form.SetMessage(ContactingServerText);
             form.Loaded += (s, e) => process.Start();
             form.Closed += (s, e) => closed = true;
