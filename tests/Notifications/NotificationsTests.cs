@@ -191,20 +191,42 @@ namespace Tests.Notifications
             Assert.Equal(new[] { Path.Combine(this.downloadFolder, "UI.WinForms." + InstalledVersion) }, Directory.GetDirectories(this.downloadFolder));
         }
 
-        private void AddRelease(string version, bool withFile)
+        [Fact]
+        public void ReleaseFileIsNoArchive_UnpackingFailsAndLeavesNothingBehind()
+        {
+            this.AddRelease(NewerVersion, true, "not an archive");
+            var retriever = new Retriever(new Product(), this);
+
+            retriever.GetViewModel().AcceptCommand.Execute(null);
+
+            var acquirer = retriever.Acquirer;
+            Assert.False(acquirer.Succeeded);
+            Assert.Equal("The download did not succeed.", Assert.Single(acquirer.Errors));
+            Assert.Equal(new[] { Path.Combine(this.downloadFolder, "UI.WinForms." + InstalledVersion) }, Directory.GetDirectories(this.downloadFolder));
+        }
+
+        /// <summary>
+        /// Adds a release to the served folder: its archive holding a distribution, an archive of
+        /// other content, or (without a file) only its name in files.txt.
+        /// </summary>
+        private void AddRelease(string version, bool withFile, string otherContent = null)
         {
             var fileName = "UI.WinForms." + version + ".zip";
             var folder = Directory.CreateDirectory(Path.Combine(this.services.ReleasesFolder, ServicesFixture.ProductCode, version)).FullName;
             this.addedReleases.Add(folder);
-            if (withFile)
+            if (!withFile)
+            {
+                File.WriteAllText(Path.Combine(folder, "files.txt"), fileName);
+            }
+            else if (otherContent != null)
+            {
+                File.WriteAllText(Path.Combine(folder, fileName), otherContent);
+            }
+            else
             {
                 var content = Path.Combine(this.workFolder, "content-" + version);
                 WriteDistribution(content, version);
                 ZipFile.CreateFromDirectory(content, Path.Combine(folder, fileName));
-            }
-            else
-            {
-                File.WriteAllText(Path.Combine(folder, "files.txt"), fileName);
             }
         }
 
