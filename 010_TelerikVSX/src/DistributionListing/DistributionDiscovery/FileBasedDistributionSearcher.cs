@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using Telerik.VSX.Internal.FileSystem;
 namespace Telerik.VSX.DistributionListing.DistributionDiscovery
@@ -43,8 +44,8 @@ namespace Telerik.VSX.DistributionListing.DistributionDiscovery
 			IList<DistributionToken> list = new List<DistributionToken>();
 			// One package can yield several tokens, one per binary subfolder that holds a
 			// distribution.
-			IList<string> binaryFileFolderNames = this.DistributionSearchInfo.BinaryFileFolderNames;
-			for (int i = 0; i < binaryFileFolderNames.Count; i++)
+			string[] binaryFileFolderNames = this.DistributionSearchInfo.BinaryFileFolderNames.ToArray();
+			for (int i = 0; i < binaryFileFolderNames.Length; i++)
 			{
 				string text = binaryFileFolderNames[i];
 				string text2 = Path.Combine(packageFolder, text);
@@ -69,8 +70,8 @@ namespace Telerik.VSX.DistributionListing.DistributionDiscovery
 		{
 			// Every identifier assembly must be present; with an empty name list any folder counts
 			// as a distribution.
-			IList<string> distributionItentifierAssemblyFileNames = this.DistributionSearchInfo.DistributionItentifierAssemblyFileNames;
-			for (int i = 0; i < distributionItentifierAssemblyFileNames.Count; i++)
+			string[] distributionItentifierAssemblyFileNames = this.DistributionSearchInfo.DistributionItentifierAssemblyFileNames.ToArray();
+			for (int i = 0; i < distributionItentifierAssemblyFileNames.Length; i++)
 			{
 				string text = distributionItentifierAssemblyFileNames[i];
 				string path = Path.Combine(folderPath, text);
