@@ -1,5 +1,4 @@
 using System;
-using Telerik.VSX.Executor;
 using Telerik.VSX.Helpers;
 using Telerik.VSX.Shell.Helpers;
 using Telerik.VSX.VSPackage;
@@ -32,7 +31,7 @@ namespace Telerik.VSX.Actions
             }
             catch (Exception ex)
             {
-                new HandledErrorTracker().TrackHandledError(ex, productCode, CallHome.OpenAPI.Model.ErrorCategory.RestartVisualStudioAction);
+                new HandledErrorTracker().TrackHandledError(ex, productCode, CallHome.OpenAPI.Model.ErrorCategory.RestartVisualStudioAction.ToString());
             }
         }
     }
