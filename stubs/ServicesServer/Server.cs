@@ -110,7 +110,14 @@ namespace ServicesServer
             }
             catch (Exception ex)
             {
-                Reply(context, 500, Message(ex.Message));
+                try
+                {
+                    Reply(context, 500, Message(ex.Message));
+                }
+                catch (Exception)
+                {
+                    // The listener has already answered (e.g. 411 for a POST without a length).
+                }
             }
 
             var log = this.Log;
