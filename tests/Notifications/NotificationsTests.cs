@@ -96,12 +96,18 @@ namespace Tests.Notifications
         }
 
         [Fact]
-        public void J12_SolutionOpened_NewerReleaseOnTheServer_IsTheNotificationShown()
+        public void J12_SolutionOpened_NewerReleasesOnTheServerAndOnThisMachine_AreTheNotificationsShown()
         {
             this.AddRelease(NewerVersion, true);
             var user = new Product();
             var login = new StoredLogin { Stored = new UserCredential { Name = "user@example.com", Password = "secret" } };
+            // The solution's project references an older release than the one installed.
+            var olderRelease = Path.Combine(this.workFolder, "Older");
+            WriteDistribution(olderRelease, "2023.3.1010");
+            var reference = new Mock<ProjectAssemblyReferenceBase>(MockBehavior.Loose, new object[] { null });
+            reference.Setup(r => r.GetAssemblyReference()).Returns(new AssemblyWrap(Path.Combine(olderRelease, "Bin", IdentifierAssembly + ".dll")));
             var project = new Mock<IProjectWrapUIComponents>();
+            project.Setup(p => p.GetMainAssemblyReference()).Returns(reference.Object);
             var enabledProjects = new List<IProjectWrapUIComponents> { project.Object };
             var distributions = new LocalVersions(user).Searcher.GetDistributions();
             var subscriptions = new SubscriptionNotificationsViewModelRetriever(
@@ -134,10 +140,12 @@ namespace Tests.Notifications
             Assert.Equal(TaskStatus.Faulted, tasks[0].Status);
             Assert.Equal(TaskStatus.Faulted, tasks[1].Status);
             Assert.IsType<ProductsServiceException>(tasks[0].Exception.InnerException);
+            // Shown: the newer release on the server, and the installed release newer than the
+            // project's; no trial is used, so no trial notification.
             var shown = tasks.Where(t => t.Status == TaskStatus.RanToCompletion && t.Result.ShouldShow).Select(t => t.Result).ToList();
-            var newer = Assert.IsType<NewerVersionNotificationViewModel>(Assert.Single(shown));
-            Assert.Equal(NotificationType.NewerVersion, newer.Type);
-            Assert.Equal(ServicesFixture.ProductCode, newer.ProductCode);
+            Assert.Equal(new[] { NotificationType.NewerVersion, NotificationType.NewerLocalVersion }, shown.Select(n => n.Type).ToArray());
+            Assert.IsType<NewerVersionNotificationViewModel>(shown[0]);
+            Assert.All(shown, n => Assert.Equal(ServicesFixture.ProductCode, n.ProductCode));
         }
 
         [Fact]
