@@ -122,7 +122,7 @@ namespace Tests.Notifications
             {
                 Task.Run(() => subscriptions.GetExpiringSubscriptionsNotificationViewModel()),
                 Task.Run(() => subscriptions.GetExpiredSubscriptionsNotificationViewModel()),
-                Task.Run(() => new Retriever(user, this).GetViewModel()),
+                Task.Run(() => new Retriever(user).GetViewModel()),
                 Task.Run(() => new TrialToDevNotificationViewModelRetriever(distributions, enabledProjects, solution, user.ProductInfo.ProductCode, user.ProductInfo.ProductName, () => { }, solutionChecks, new CommonUserSettings()).GetViewModel()),
                 Task.Run(() => new NewerLocalVersionNotificationViewModelRetriever(distributions, enabledProjects, solution, user.ProductInfo.ProductCode, user.ProductInfo.ProductName, () => { }, solutionChecks, new CommonUserSettings()).GetViewModel()),
                 Task.Run(() => new TrialNotificationViewModelRetriever(distributions, enabledProjects, user.ProductInfo.ProductCode, user.ProductInfo.ProductName, new Mock<ILinkStarter>().Object, new PurchasePageUrlRepository(), new TrialNotificationManager(new LicenseCheckSettings(), new CommonUserSettings(), new DateTimeProvider())).GetViewModel()),
@@ -153,7 +153,7 @@ namespace Tests.Notifications
         {
             this.AddRelease(NewerVersion, true);
             var user = new Product();
-            var retriever = new Retriever(user, this);
+            var retriever = new Retriever(user);
 
             var notification = retriever.GetViewModel();
             Assert.IsType<NewerVersionNotificationViewModel>(notification);
@@ -172,14 +172,14 @@ namespace Tests.Notifications
             // is the latest local version and no newer-version notification remains.
             AssemblyWrapFactory.Instance.Invalidate();
             Assert.Equal(new Version(NewerVersion + ".0"), new LocalVersions(user).GetLatestLocalVersion());
-            Assert.IsType<DummyNotificationViewModel>(new Retriever(user, this).GetViewModel());
+            Assert.IsType<DummyNotificationViewModel>(new Retriever(user).GetViewModel());
         }
 
         [Fact]
         public void NoNewerReleaseOnTheServer_GivesNoNotification()
         {
             // The server's latest release is the installed one.
-            var notification = new Retriever(new Product(), this).GetViewModel();
+            var notification = new Retriever(new Product()).GetViewModel();
 
             Assert.IsType<DummyNotificationViewModel>(notification);
             Assert.False(notification.ShouldShow);
@@ -189,7 +189,7 @@ namespace Tests.Notifications
         public void ReleaseFileMissingOnTheServer_DownloadFailsAndLeavesNothingBehind()
         {
             this.AddRelease(NewerVersion, false);
-            var retriever = new Retriever(new Product(), this);
+            var retriever = new Retriever(new Product());
 
             retriever.GetViewModel().AcceptCommand.Execute(null);
 
@@ -203,7 +203,7 @@ namespace Tests.Notifications
         public void ReleaseFileIsNoArchive_UnpackingFailsAndLeavesNothingBehind()
         {
             this.AddRelease(NewerVersion, true, "not an archive");
-            var retriever = new Retriever(new Product(), this);
+            var retriever = new Retriever(new Product());
 
             retriever.GetViewModel().AcceptCommand.Execute(null);
 
@@ -355,7 +355,7 @@ namespace Tests.Notifications
         {
             private readonly LocalVersions localVersions;
 
-            public Retriever(Product product, NotificationsTests test)
+            public Retriever(Product product)
                 : this(new LocalVersions(product))
             {
             }
@@ -404,7 +404,9 @@ namespace Tests.Notifications
 
         /// <summary>
         /// The acquirer with the user at its views: signs in with the given password, takes the
-        /// first file and accepts its licence agreement, and waits out each process.
+        /// first file and accepts its licence agreement, and waits out each process. Its
+        /// dispatcher runs the queued steps at once, so they have ended when the notification's
+        /// action returns.
         /// </summary>
         internal class UserAcquirer : LatestVersionAcquirer
         {
@@ -431,12 +433,6 @@ namespace Tests.Notifications
             public bool Succeeded { get; private set; }
 
             public List<string> Errors => this.warnings.Shown;
-
-            public new void GetLatestReleaseAsync()
-            {
-                // The dispatcher runs the queued steps at once, so they have ended here.
-                base.GetLatestReleaseAsync();
-            }
 
             protected override UserCredential AskForCredentials()
             {
