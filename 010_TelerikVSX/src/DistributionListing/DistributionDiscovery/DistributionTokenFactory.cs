@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Telerik.VSX.Internal.Assembly;
 using Telerik.VSX.Internal.FileSystem;
-using Telerik.VSX.ProjectListing;
 namespace Telerik.VSX.DistributionListing.DistributionDiscovery
 {
 	/// <summary>
