@@ -1,4 +1,5 @@
 using System.IO;
+using Telerik.VSX.WizardEngine.Configuration;
 
 namespace Telerik.VSX.ProjectConfiguration
 {
@@ -7,15 +8,10 @@ namespace Telerik.VSX.ProjectConfiguration
     /// </summary>
     public class ProjectManagementScenarioPath
     {
-        /// <summary>
-        /// The name of the scenario description file in every scenario folder.
-        /// </summary>
-        internal const string ScenarioDescriptionFileName = "Scenario.xml";
-
         public ProjectManagementScenarioPath(string projectManagementFolder, string scenarioFolderName)
         {
             this.Folder = Path.Combine(projectManagementFolder, scenarioFolderName);
-            this.ScenarioDescriptionFile = Path.Combine(this.Folder, ScenarioDescriptionFileName);
+            this.ScenarioDescriptionFile = Path.Combine(this.Folder, ScenarioDefinition.DescriptionFileName);
         }
 
         public string Folder { get; private set; }
