@@ -33,7 +33,7 @@ namespace Telerik.VSX.Wizards
             switch (propertyName)
             {
                 case "SelectedAssemblyReferences":
-                    return this.GetSelectedItems().Select(i => i.AssemblyWrap.LoadInformation).ToList();
+                    return this.GetSelectedAssemblies();
                 case "SelectedReferencesNames":
                     return this.GetSelectedItems().Select(i => i.AssemblyWrap.AssemblyName.Name).ToList();
                 case "MainAssemblyLoadInformation":
@@ -46,6 +46,14 @@ namespace Telerik.VSX.Wizards
         protected override void InitModel(IPropertyDataDictionary allPropertyValues, WizardContext context)
         {
             this.Model.WizardContext = (WizardContextUIComponentsBase)context;
+        }
+
+        /// <summary>
+        /// Gives the load information of the checked assemblies, as a <see cref="List{T}"/>.
+        /// </summary>
+        protected virtual IList<string> GetSelectedAssemblies()
+        {
+            return this.GetSelectedItems().Select(i => i.AssemblyWrap.LoadInformation).ToList();
         }
 
         private IList<Telerik.VSX.DistributionListing.IDistributionItem> GetSelectedItems()
