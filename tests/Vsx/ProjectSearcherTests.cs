@@ -12,20 +12,21 @@ namespace Tests.Vsx
 {
     /// <summary>
     /// ProjectSearcher over a solution of Visual Studio's automation model: projects at the top and
-    /// inside solution folders, some of them referencing the product.
+    /// inside solution folders, some of them referencing the product, one of them unloaded.
     /// </summary>
     public class ProjectSearcherTests
     {
         private const string SolutionFolderKind = "{66A26720-8FB5-11D2-AA7E-00C04F688DDE}";
         private const string CSharpProjectKind = "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}";
+        private const string UnloadedProjectKind = "{67294A52-A4F0-11D2-AA88-00C04F688DDE}";
 
         private readonly Dictionary<string, IProjectWrapUIComponents> wraps = new Dictionary<string, IProjectWrapUIComponents>();
 
-        private Project MakeProject(string name, bool supported, bool hasReference, Version framework)
+        private Project MakeProject(string name, bool supported, bool hasReference, Version framework, string kind = CSharpProjectKind)
         {
             var project = new Mock<Project>();
             project.Setup(p => p.Name).Returns(name);
-            project.Setup(p => p.Kind).Returns(CSharpProjectKind);
+            project.Setup(p => p.Kind).Returns(kind);
 
             var wrap = new Mock<IProjectWrapUIComponents>();
             wrap.Setup(w => w.ProjectName).Returns(name);
@@ -71,6 +72,7 @@ namespace Tests.Vsx
                     this.MakeProject("Legacy", true, true, new Version(3, 5)),
                     null,
                     MakeSolutionFolder(this.MakeProject("Plain", true, false, new Version(2, 0)))),
+                this.MakeProject("Unloaded", true, true, new Version(4, 8), UnloadedProjectKind),
                 this.MakeProject("Database", false, true, new Version(2, 0)));
         }
 

@@ -17,6 +17,11 @@ namespace Telerik.VSX.ProjectListing
         /// </summary>
         internal const string SolutionFolderKind = "{66A26720-8FB5-11D2-AA7E-00C04F688DDE}";
 
+        /// <summary>
+        /// The kind of an unloaded project, which has no automation model to read.
+        /// </summary>
+        internal const string UnloadedProjectKind = "{67294A52-A4F0-11D2-AA88-00C04F688DDE}";
+
         private readonly Solution solution;
 
         protected ProjectSearcher(Solution solution)
@@ -25,7 +30,7 @@ namespace Telerik.VSX.ProjectListing
         }
 
         /// <summary>
-        /// Gets every project of the solution, in solution order, those in solution folders
+        /// Gets every loaded project of the solution, in solution order, those in solution folders
         /// included.
         /// </summary>
         public virtual IList<Project> GetProjectList()
@@ -93,6 +98,11 @@ namespace Telerik.VSX.ProjectListing
         private void AddProject(Project project, IList<Project> projects)
         {
             if (project == null)
+            {
+                return;
+            }
+
+            if (project.Kind == UnloadedProjectKind)
             {
                 return;
             }
