@@ -4,7 +4,6 @@ using Telerik.VSX.Update;
 using Telerik.VSX.WizardEngine;
 using Telerik.VSX.WizardEngine.Helpers;
 using Telerik.WizardFramework;
-using Telerik.VSX.ReferenceModels;
 
 
 namespace Telerik.WinControls.VSX.Actions

@@ -1,11 +1,6 @@
 using System;
-using Telerik.VSX.Distribution;
 using Telerik.VSX.Internal.Assembly;
-using Telerik.VSX.Internal.Management;
 using Telerik.VSX.Internal.ProjectManagement;
-using Telerik.VSX.Internal.TargetFramework;
-using Telerik.VSX.Internal.VS;
-using Telerik.VSX.TargetFramework;
 using Telerik.VSX.WizardEngine.Helpers;
 
 namespace Telerik.WinControls.VSX.AssemblyDiscovery

@@ -1,7 +1,6 @@
 using System;
 using Telerik.VSX.DistributionListing.Serialization;
 using Telerik.VSX.Internal.ProjectManagement;
-using Telerik.VSX.Internal.TargetFramework;
 using Telerik.VSX.WizardFramework;
 using Telerik.VSX.Internal.Helpers;
 using Telerik.VSX.WizardEngine.Helpers;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Telerik.VSX.Assembly;
 using Telerik.VSX.Internal;
 using Telerik.VSX.Internal.Assembly;
 using Telerik.VSX.Internal.ProjectManagement;

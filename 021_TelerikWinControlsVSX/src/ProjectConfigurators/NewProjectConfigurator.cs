@@ -1,7 +1,6 @@
 using System;
 using EnvDTE;
 using Telerik.VSX.Internal;
-using Telerik.VSX.Internal.Collections;
 using Telerik.VSX.Internal.ProjectManagement;
 using Telerik.VSX.ProjectManagement;
 using Telerik.WinControls.VSX.Helpers;

@@ -2,6 +2,7 @@ using Telerik.VSX.Helpers;
 using Telerik.VSX.Internal.ProjectManagement;
 using Telerik.VSX.WizardFramework;
 using Telerik.WinControls.VSX.Helpers;
+using Telerik.WizardFramework;
 using Telerik.WizardFramework.UI;
 
 namespace Telerik.WinControls.VSX.ProjectConfigurators

@@ -15,7 +15,6 @@ namespace Telerik.WinControls.VSX.TemplateProcessing
     using Telerik.WizardFramework;
     using Telerik.WizardFramework.ScenarioDriven;
     using Telerik.WizardFramework.UI;
-    using Telerik.WizardFramework.Utils;
 
     /// <summary>
     /// Runs one item-template scenario for the selected project and wraps any failure in a

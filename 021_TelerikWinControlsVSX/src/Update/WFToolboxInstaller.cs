@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Telerik.VSX.DistributionListing;
 using Telerik.VSX.Internal.Assembly;
 using Telerik.VSX.Update;
-using Telerik.VSX.Internal.Update;
 using System;
 using Telerik.VSX.Helpers;
 

@@ -1,4 +1,3 @@
-using Telerik.WinControls.VSX.UI;
 using Telerik.WinControls.VSX.UserSettings;
 using Telerik.VSX.Internal.Assembly;
 
