@@ -142,7 +142,7 @@ namespace Telerik.WinControls.VSX.Helpers
 
             foreach (DistributionToken distributionToken in distributionTokens)
             {
-                if (distributionToken.Kind != DistributionKind.LocalInstall && distributionToken.Kind != DistributionKind.SourceSample)
+                if (distributionToken.Kind != DistributionKind.InstallFolder && distributionToken.Kind != DistributionKind.SourceSample)
                 {
                     continue;
                 }
