@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Controls;
 using Telerik.VSX.DistributionListing.DistributionDiscovery;
 using Telerik.VSX.Filtering;
-using Telerik.VSX.Internal;
 using Telerik.VSX.Internal.Helpers;
 using Telerik.VSX.WizardEngine;
 using Telerik.VSX.WizardEngine.Configuration;

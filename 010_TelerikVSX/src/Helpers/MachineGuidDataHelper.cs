@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.IO;
 using Telerik.VSX.Internal.FileSystem;
-using Telerik.VSX.Internal.Helpers;
 
 namespace Telerik.VSX.Helpers
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Telerik.VSX.DistributionListing;
 using Telerik.VSX.DistributionListing.DistributionDiscovery;
-using Telerik.VSX.Internal;
 using Telerik.VSX.Internal.Helpers;
 using Telerik.VSX.Internal.ProjectManagement;
 using Telerik.VSX.ProjectListing;
