@@ -51,8 +51,7 @@ namespace Tests.Package
                 this.Package = new WinControlsVSXPackage();
                 this.Host.Load(this.Package);
                 this.Host.OpenSolution(Path.Combine(this.Folder, "Jobs.sln"));
-                var packageFolder = Path.GetDirectoryName(typeof(WinControlsVSXPackage).Assembly.Location);
-                this.Commands = new CommandTable(Path.Combine(packageFolder, "WinControlsVSX.vsct"));
+                this.Commands = new CommandTable(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WinControlsVSX.vsct"));
                 return true;
             });
         }
@@ -64,6 +63,11 @@ namespace Tests.Package
         public WinControlsVSXPackage Package { get; private set; }
 
         public CommandTable Commands { get; private set; }
+
+        private string VersionKey
+        {
+            get { return InstallKey + @"\" + SuiteVersion.ToString(3); }
+        }
 
         public string StyleBuilderMarker
         {
@@ -130,7 +134,7 @@ namespace Tests.Package
         public void Dispose()
         {
             this.uiQueue.CompleteAdding();
-            Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(InstallKey, false);
+            Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(this.VersionKey, false);
             try
             {
                 Directory.Delete(this.Folder, true);
@@ -162,7 +166,7 @@ namespace Tests.Package
                 System.Diagnostics.Process.Start("chmod", "+x \"" + styleBuilder + "\"").WaitForExit();
             }
 
-            using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(InstallKey + @"\" + SuiteVersion.ToString(3)))
+            using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(this.VersionKey))
             {
                 key.SetValue("InstallDir", installFolder + Path.DirectorySeparatorChar);
             }

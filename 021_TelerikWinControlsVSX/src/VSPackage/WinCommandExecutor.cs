@@ -18,7 +18,7 @@ namespace Telerik.WinControls.VSX.VSPackage
         /// <summary>
         /// The category and the template the New Project dialog opens with.
         /// </summary>
-        private const string NewProjectTemplateCategory = "Telerik";
+        private const string NewProjectTemplateCategory = GlobalConstants.RadControlsForWinFormsProductName;
         private const string NewProjectTemplateName = GlobalConstants.RadControlsForWinFormsProductName + " Application";
 
         private readonly IServiceProvider serviceProvider;
