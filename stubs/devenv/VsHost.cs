@@ -91,6 +91,20 @@ namespace DevEnv
             this.Dte.StandInSelectedItems.Select(project);
         }
 
+        /// <summary>Selects an item of the named project by its path in the project (e.g. "Form1.cs").</summary>
+        public void SelectProjectItem(string projectName, string itemPath)
+        {
+            var project = this.Dte.StandInSolution.ProjectList.Find(p => p.Name == projectName);
+            EnvDTE.ProjectItems items = project.ProjectItems;
+            EnvDTE.ProjectItem item = null;
+            foreach (var name in itemPath.Split('/', '\\'))
+            {
+                item = items.Item(name);
+                items = item.ProjectItems;
+            }
+            this.Dte.StandInSelectedItems.Select(project, item);
+        }
+
         /// <summary>
         /// Asks the package for a command's state, as Visual Studio does before it shows a menu.
         /// </summary>

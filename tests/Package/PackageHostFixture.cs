@@ -75,14 +75,21 @@ namespace Tests.Package
         }
 
         /// <summary>
-        /// Selects the project (nothing for null) and asks the state of every command, as Visual Studio
-        /// does before it shows the menus.
+        /// Selects the project (nothing for null), or an item of it, and asks the state of every command,
+        /// as Visual Studio does before it shows the menus.
         /// </summary>
-        public Dictionary<string, string> StatesFor(string project)
+        public Dictionary<string, string> StatesFor(string project, string item = null)
         {
             return this.OnUiThread(() =>
             {
-                this.Host.SelectProject(project);
+                if (item == null)
+                {
+                    this.Host.SelectProject(project);
+                }
+                else
+                {
+                    this.Host.SelectProjectItem(project, item);
+                }
                 return this.Commands.Commands.ToDictionary(c => c.Name, c => this.Host.QueryStatus(c.CommandSet, c.Id).ToString());
             });
         }

@@ -61,6 +61,28 @@ namespace Tests.Package
         }
 
         /// <summary>
+        /// J15, context menus: their commands show when an item of a project is selected, by the same
+        /// rules as the main menu's, and not on the project's own node.
+        /// </summary>
+        [Fact]
+        public void ContextMenuCommandsShowForAnItemOfTheProject()
+        {
+            var plainItem = this.fixture.StatesFor("Plain", "Form1.cs");
+            Assert.Equal(Shown, plainItem["ConvertContext"]);
+            Assert.Equal(Hidden, plainItem["ConfigureContext"]);
+
+            var suiteItem = this.fixture.StatesFor("Suite", "Form1.cs");
+            Assert.Equal(Hidden, suiteItem["ConvertContext"]);
+            Assert.Equal(Shown, suiteItem["ConfigureContext"]);
+            Assert.Equal(Shown, suiteItem["UpgradeContext"]);
+            Assert.Equal(Shown, suiteItem["CreateScenarioContext"]);
+
+            var suiteNode = this.fixture.StatesFor("Suite");
+            Assert.Equal(Hidden, suiteNode["ConfigureContext"]);
+            Assert.Equal(Hidden, suiteNode["UpgradeContext"]);
+        }
+
+        /// <summary>
         /// J10: the style builder of the distribution the project references is started.
         /// </summary>
         [Fact]
