@@ -1,6 +1,0 @@
-namespace Plain
-{
-    public class Form1 : System.Windows.Forms.Form
-    {
-    }
-}

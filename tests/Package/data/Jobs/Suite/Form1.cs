@@ -1,6 +1,0 @@
-namespace Suite
-{
-    public class Form1 : System.Windows.Forms.Form
-    {
-    }
-}
