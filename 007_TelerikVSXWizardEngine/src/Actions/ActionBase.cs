@@ -19,5 +19,13 @@ namespace Telerik.VSX.WizardEngine.Actions
         {
             this.Execute((WizardContext)wizardContext, arguments);
         }
+
+        /// <summary>
+        /// The value of an input argument; the wizard engine has checked that the action's inputs are there.
+        /// </summary>
+        protected T GetPropertyValue<T>(string propertyName, IPropertyDataDictionary arguments)
+        {
+            return (T)arguments[propertyName].Value;
+        }
     }
 }
