@@ -15,7 +15,6 @@ namespace Telerik.WinControls.VSX.TemplateProcessing
     using Telerik.WizardFramework;
     using Telerik.WizardFramework.ScenarioDriven;
     using Telerik.WizardFramework.UI;
-    using Telerik.WizardFramework.Utils;
 
     /// <summary>
     /// Runs one item-template scenario for the selected project and wraps any failure in a
@@ -23,6 +22,10 @@ namespace Telerik.WinControls.VSX.TemplateProcessing
     /// </summary>
     class WFScenarioManager : ScenarioManager
     {
+        private const string ScenarioManagerExceptionMessageFormatString = "Scenario wizard not available. The selected item is not in a project: {0}";
+
+        private readonly WizardContextUIComponentsBase wizardContext;
+
         public WFScenarioManager(WizardContextUIComponentsBase wizardContext)
             : base(wizardContext)
         {
@@ -57,7 +60,7 @@ namespace Telerik.WinControls.VSX.TemplateProcessing
 
                 string loadInformation = string.Empty;
                 bool validMainAssemblyLoadInfo = this.TryGetValidMainAssemblyLoadInfo(
-                    distributionRedirectionHelper, projectWrap, ref loadInformation);
+                    distributionRedirectionHelper, projectWrap, out loadInformation);
 
                 // Without valid load information there is nothing to pass to the wizard, so the
                 // launch ends quietly.
