@@ -1,0 +1,5 @@
+using System.Runtime.CompilerServices;
+
+// The converter wizard (020) works through the WinForms part's internal project wraps, wizard
+// context, distribution searcher and settings.
+[assembly: InternalsVisibleTo("WinFormsConverterUI")]
