@@ -106,7 +106,7 @@ namespace Tests.ConverterUI
                 var package = ConverterPackage(this.fixture.Host);
                 this.fixture.Host.OpenSolution(Path.Combine(folder, "WinApp.sln"));
                 this.fixture.Host.SelectProject("WinApp");
-                var commands = new CommandTable(Path.Combine(Path.GetDirectoryName(typeof(WinFormsConverterPackage).Assembly.Location), "WinFormsConverter.vsct"));
+                var commands = new CommandTable(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WinFormsConverter.vsct"));
                 var command = commands["ConvertControls"];
 
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
