@@ -31,7 +31,7 @@ namespace DevEnv
         EnvDTE.DTE EnvDTE.DTE.MacrosIDE { get { throw new NotImplementedException(); } }
         EnvDTE.DTE EnvDTE.DTE.Application { get { throw new NotImplementedException(); } }
         EnvDTE.ContextAttributes EnvDTE.DTE.ContextAttributes { get { throw new NotImplementedException(); } }
-        EnvDTE.SourceControl EnvDTE.DTE.SourceControl { get { return null; } } // no source control provider
+        EnvDTE.SourceControl EnvDTE.DTE.SourceControl { get { throw new NotImplementedException(); } }
         bool EnvDTE.DTE.SuppressUI { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         EnvDTE.Debugger EnvDTE.DTE.Debugger { get { throw new NotImplementedException(); } }
         void EnvDTE.DTE.Quit() { throw new NotImplementedException(); }
@@ -65,7 +65,7 @@ namespace DevEnv
         EnvDTE.DTE EnvDTE80.DTE2.MacrosIDE { get { throw new NotImplementedException(); } }
         EnvDTE.DTE EnvDTE80.DTE2.Application { get { throw new NotImplementedException(); } }
         EnvDTE.ContextAttributes EnvDTE80.DTE2.ContextAttributes { get { throw new NotImplementedException(); } }
-        EnvDTE.SourceControl EnvDTE80.DTE2.SourceControl { get { return null; } } // no source control provider
+        EnvDTE.SourceControl EnvDTE80.DTE2.SourceControl { get { throw new NotImplementedException(); } }
         bool EnvDTE80.DTE2.SuppressUI { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         EnvDTE.Debugger EnvDTE80.DTE2.Debugger { get { throw new NotImplementedException(); } }
         EnvDTE80.ToolWindows EnvDTE80.DTE2.ToolWindows { get { throw new NotImplementedException(); } }
