@@ -24,6 +24,8 @@ namespace Tests.ConverterUI
     [Collection("Package")]
     public class ConverterWizardTests
     {
+        private static WinFormsConverterPackage converterPackage;
+
         private readonly PackageHostFixture fixture;
 
         public ConverterWizardTests(PackageHostFixture fixture)
@@ -112,7 +114,9 @@ namespace Tests.ConverterUI
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
                 timer.Tick += (sender, e) =>
                 {
-                    var wizard = Application.OpenForms.OfType<MainFormWizard>().FirstOrDefault(w => w.Visible);
+                    // The main screen is set up once the wizard is shown: its list holds the controls.
+                    var wizard = Application.OpenForms.OfType<MainFormWizard>().FirstOrDefault(
+                        w => w.Visible && Field<RadCheckedListBox>(w.mainScreenUserControl1, "radCheckedListBox1").Items.Count > 0);
                     if (wizard == null)
                     {
                         return;
@@ -149,8 +153,6 @@ namespace Tests.ConverterUI
 
             return shownFiles;
         }
-
-        private static WinFormsConverterPackage converterPackage;
 
         /// <summary>
         /// The converter's package, sited in the host and initialised as the host loads a package,
