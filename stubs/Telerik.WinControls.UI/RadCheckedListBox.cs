@@ -12,32 +12,26 @@ using Telerik.WinControls.Enumerations;
 namespace Telerik.WinControls.UI
 {
     /// <summary>
-    /// An item of a checked list: a value, the text shown for it (the value's text unless set) and
-    /// its check state.
+    /// An item of a checked list: a value, the text shown for it (the value's text) and its check
+    /// state.
     /// </summary>
     public class ListViewDataItem
     {
-        private string text;
         private ToggleState checkState;
-
-        public ListViewDataItem()
-        {
-        }
 
         public ListViewDataItem(object value)
         {
             this.Value = value;
         }
 
-        public object Value { get; set; }
+        public object Value { get; private set; }
 
         public string Text
         {
-            get { return this.text ?? (this.Value == null ? string.Empty : this.Value.ToString()); }
-            set { this.text = value; }
+            get { return this.Value == null ? string.Empty : this.Value.ToString(); }
         }
 
-        public bool Checked
+        internal bool Checked
         {
             get { return this.checkState == ToggleState.On; }
             set { this.CheckState = value ? ToggleState.On : ToggleState.Off; }
@@ -170,13 +164,6 @@ namespace Telerik.WinControls.UI
             get
             {
                 return this.listView.SelectedItems.Count == 0 ? null : (ListViewDataItem)this.listView.SelectedItems[0].Tag;
-            }
-            set
-            {
-                foreach (ListViewItem row in this.listView.Items)
-                {
-                    row.Selected = row.Tag == value;
-                }
             }
         }
 

@@ -22,7 +22,7 @@ namespace Telerik.WinControls.UI
 
         public object DataBoundItem { get; private set; }
 
-        public string Text { get; set; }
+        public string Text { get; private set; }
 
         public override string ToString()
         {
@@ -129,7 +129,6 @@ namespace Telerik.WinControls.UI
         public RadListDataItem SelectedItem
         {
             get { return this.comboBox.SelectedItem as RadListDataItem; }
-            set { this.comboBox.SelectedItem = value; }
         }
 
         private RadListVisualItem GetVisualItem(int index)

@@ -20,16 +20,6 @@ namespace Telerik.WinControls
                     return "OK";
                 case "Cancel":
                     return "Cancel";
-                case "Yes":
-                    return "Yes";
-                case "No":
-                    return "No";
-                case "Abort":
-                    return "Abort";
-                case "Retry":
-                    return "Retry";
-                case "Ignore":
-                    return "Ignore";
                 default:
                     return string.Empty;
             }
@@ -85,21 +75,13 @@ namespace Telerik.WinControls
             return form.ShowDialog();
         }
 
-        /// <summary>The buttons' results, the rightmost first.</summary>
+        /// <summary>The buttons' results, the rightmost first: OK and Cancel, or OK alone.</summary>
         private static DialogResult[] ResultsOf(MessageBoxButtons buttons)
         {
             switch (buttons)
             {
                 case MessageBoxButtons.OKCancel:
                     return new[] { DialogResult.Cancel, DialogResult.OK };
-                case MessageBoxButtons.YesNo:
-                    return new[] { DialogResult.No, DialogResult.Yes };
-                case MessageBoxButtons.YesNoCancel:
-                    return new[] { DialogResult.Cancel, DialogResult.No, DialogResult.Yes };
-                case MessageBoxButtons.RetryCancel:
-                    return new[] { DialogResult.Cancel, DialogResult.Retry };
-                case MessageBoxButtons.AbortRetryIgnore:
-                    return new[] { DialogResult.Ignore, DialogResult.Retry, DialogResult.Abort };
                 default:
                     return new[] { DialogResult.OK };
             }
