@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using Telerik.VSX.Wizards.Messages;
 using Telerik.VSX.Wizards.UI;
 using Telerik.WinControls.VSX.Wizards.ViewModels;
 using Telerik.WinControls.VSX.Wizards.UI;

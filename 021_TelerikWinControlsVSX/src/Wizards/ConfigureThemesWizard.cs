@@ -49,12 +49,12 @@ namespace Telerik.WinControls.VSX.Wizards
 
         #region WizardControl implementation
 
-        protected override WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
         {
             return new ConfigureThemesWizardViewModel();
         }
 
-        protected override WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
         {
             return new ConfigureThemesWizardUI();
         }
@@ -63,7 +63,7 @@ namespace Telerik.WinControls.VSX.Wizards
         /// Both keys are checked before any field is set, so a missing key leaves the model
         /// untouched.
         /// </summary>
-        protected override void InitModel(WizardFramework.IPropertyDataDictionary allPropertyValues, WizardContext context)
+        protected override void InitModel(Telerik.WizardFramework.IPropertyDataDictionary allPropertyValues, WizardContext context)
         {
             if (!allPropertyValues.ContainsKey("MainAssemblyLoadInformation"))
             {

@@ -29,12 +29,12 @@ namespace Telerik.WinControls.VSX.Wizards
 
         #region WizardControl implementation
 
-        protected override WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
         {
             return new SettingsWizardViewModel();
         }
 
-        protected override WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
         {
             return new ConfigureSettingsWizardUI();
         }

@@ -41,7 +41,7 @@ namespace Telerik.WinControls.VSX.Wizards
             }
         }
 
-        protected override void InitModel(WizardFramework.IPropertyDataDictionary allPropertyValues, WizardContext context)
+        protected override void InitModel(Telerik.WizardFramework.IPropertyDataDictionary allPropertyValues, WizardContext context)
         {
             base.InitModel(allPropertyValues, context);
             // The HDPI option is only re-evaluated when CurrentDistribution changes, not here at
@@ -49,12 +49,12 @@ namespace Telerik.WinControls.VSX.Wizards
             this.Model.DistributionChooserViewModel.PropertyChanged += this.OnCurrentDistributionPropertyChanged;
         }
 
-        protected override WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlModel CreateModel()
         {
             return new NewProjectWizardViewModel();
         }
 
-        protected override WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
+        protected override Telerik.WizardFramework.ScenarioDriven.IWizardControlUI CreateUI()
         {
             return new NewProjectWizardUI();
         }

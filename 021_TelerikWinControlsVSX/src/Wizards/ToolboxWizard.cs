@@ -1,15 +1,11 @@
 using EnvDTE;
 using Telerik.VSX;
 using Telerik.VSX.Wizards;
-using Telerik.VSX.Wizards.Messages;
-using Telerik.VSX.Wizards.MessageHandlers;
 using Telerik.VSX.Wizards.UI;
 using Telerik.VSX.WizardEngine.Configuration;
 using Telerik.VSX.ProjectListing;
 using Telerik.WinControls.VSX.Wizards.ViewModels;
 using Telerik.WizardFramework.ScenarioDriven;
-using Telerik.VSX.WizardEngine.Configuration.TextEditing;
-using Urls = Telerik.VSX.WebResources.Urls;
 
 
 namespace Telerik.WinControls.VSX.Wizards

@@ -14,9 +14,6 @@ using Telerik.VSX.Wizards.UI;
 using Telerik.VSX.Wizards;
 using Telerik.WinControls.VSX.Wizards.ViewModels;
 using Telerik.WinControls.VSX.AssemblyDiscovery;
-using Telerik.WinControls.VSX.AssemblyLoading;
-using Enums = Telerik.VSX.DistributionListing.DistributionDiscovery.Enums;
-using Telerik.VSX.WizardEngine.ProjectManagement;
 
 namespace Telerik.WinControls.VSX.Wizards
 {

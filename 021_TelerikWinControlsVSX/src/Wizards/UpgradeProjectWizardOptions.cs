@@ -16,7 +16,6 @@ using Telerik.WinControls.VSX.AssemblyDiscovery;
 using Telerik.WizardFramework.ScenarioDriven;
 using Telerik.VSX.DistributionListing;
 using Telerik.VSX.Internal.Assembly;
-using Telerik.VSX.Internal.Distribution;
 using Telerik.VSX.Internal.Registry;
 
 

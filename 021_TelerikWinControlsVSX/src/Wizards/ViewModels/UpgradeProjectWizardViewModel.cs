@@ -5,7 +5,6 @@ using Telerik.VSX.ViewModels;
 using Telerik.VSX.Wizards.ViewModels;
 using Telerik.WinControls.VSX.Helpers;
 using Telerik.WinControls.VSX.ProjectConfigurators;
-using Telerik.WinControls.VSX.UI;
 
 namespace Telerik.WinControls.VSX.Wizards.ViewModels
 {

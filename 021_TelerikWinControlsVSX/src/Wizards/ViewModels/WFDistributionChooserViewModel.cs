@@ -1,5 +1,4 @@
 using Telerik.VSX.Filtering;
-using Telerik.VSX.Internal.Distribution;
 using Telerik.VSX.Models;
 using Telerik.VSX.ViewModels;
 using Telerik.VSX.WizardEngine;
