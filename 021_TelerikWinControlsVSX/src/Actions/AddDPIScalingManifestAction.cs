@@ -148,7 +148,7 @@ namespace Telerik.WinControls.VSX.Actions
             try
             {
                 var projectGlobals = projectWrap.DteProject.Globals;
-                bool.TryParse(projectGlobals.VariableValue["ShouldAddDPIScalingManifest"].ToString(), out result);
+                bool.TryParse(projectGlobals["ShouldAddDPIScalingManifest"].ToString(), out result);
             }
             catch { }
 

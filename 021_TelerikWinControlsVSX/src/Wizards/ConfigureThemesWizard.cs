@@ -75,7 +75,7 @@ namespace Telerik.WinControls.VSX.Wizards
                 throw new System.ArgumentException(PropertyDataHelper.GetMissingPropertyDataString("SelectedAssemblyReferences"));
             }
 
-            this.Model.WizardContext = context;           
+            this.Model.WizardContext = (WizardContextUIComponentsBase)context;           
             this.Model.MainAssemblyLoadInfo = (string)allPropertyValues["MainAssemblyLoadInformation"].Value;
             this.assemblyReferences = (IList<string>)allPropertyValues["SelectedAssemblyReferences"].Value;
             // Subscribed before preselection. TryPreselectThemes still validates explicitly, so
