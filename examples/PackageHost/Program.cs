@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using DevEnv;
+using Telerik.WinControls.Converter.VSPackage;
 using Telerik.WinControls.VSX.VSPackage;
 
 namespace PackageHost
@@ -8,7 +10,8 @@ namespace PackageHost
     /// <summary>
     /// Plays Visual Studio for the WinForms package: creates the package, sites it in the Visual Studio
     /// stand-in, opens a solution, selects a project, prints the state of each of the package's commands
-    /// and fires the command named on the command line ("Options" prints the package's options XML).
+    /// and fires the command named on the command line ("Options" prints the package's options XML); a command
+    /// of the converter's package (ConvertControls) is fired through that package.
     /// Usage: PackageHost solution.sln [project|-] [command]
     /// </summary>
     internal static class Program
@@ -46,7 +49,14 @@ namespace PackageHost
                     return 0;
                 }
 
-                var command = commandTable[args[2]];
+                var command = commandTable.Commands.FirstOrDefault(c => c.Name == args[2]);
+                if (command == null)
+                {
+                    // Not the WinForms package's command: the converter's package holds it.
+                    host.Load(new WinFormsConverterPackage());
+                    command = new CommandTable(Path.Combine(packageFolder, "WinFormsConverter.vsct"))[args[2]];
+                }
+
                 Console.WriteLine("Firing {0}", command.Name);
                 var hr = host.Execute(command.CommandSet, command.Id);
                 Console.WriteLine("Done (hr {0})", hr);

@@ -257,7 +257,7 @@ namespace Tests.Notifications
             private class WinFormsInfo : ProductInfo
             {
                 public WinFormsInfo()
-                    : base("UI for WinForms", ServicesFixture.ProductCode, null, "Update available", "A newer version is available.")
+                    : base("WinForms controls", ServicesFixture.ProductCode, null, "Update available", "A newer version is available.")
                 {
                 }
             }
@@ -309,7 +309,7 @@ namespace Tests.Notifications
             {
             }
 
-            protected override string DistributionName => "UI for WinForms";
+            protected override string DistributionName => "WinForms controls";
 
             protected override string GetDistributionTitle(AssemblyWrap assemblyWrap, DistributionKind kind, DistributionConfiguration configuration)
             {
