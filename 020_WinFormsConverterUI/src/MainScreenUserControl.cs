@@ -16,12 +16,14 @@ using Telerik.VSX.Helpers;
 using Telerik.VSX.Internal.ProjectManagement;
 using Telerik.VSX.ProjectConfigurators;
 using Telerik.VSX.WizardEngine;
+using Telerik.VSX.WizardEngine.Actions;
 using Telerik.VSX.WizardEngine.Helpers;
 using Telerik.VSX.WizardFramework;
 using WinFormsConverter;
 using System.Drawing;
 using EnvDTE;
 using System.IO;
+using DistributionDiscovery = Telerik.VSX.DistributionListing.DistributionDiscovery;
 
 namespace WinFormsConverterUI
 {

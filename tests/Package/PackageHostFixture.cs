@@ -51,8 +51,7 @@ namespace Tests.Package
                 this.Package = new WinControlsVSXPackage();
                 this.Host.Load(this.Package);
                 this.Host.OpenSolution(Path.Combine(this.Folder, "Jobs.sln"));
-                var packageFolder = Path.GetDirectoryName(typeof(WinControlsVSXPackage).Assembly.Location);
-                this.Commands = new CommandTable(Path.Combine(packageFolder, "WinControlsVSX.vsct"));
+                this.Commands = new CommandTable(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WinControlsVSX.vsct"));
                 return true;
             });
         }
@@ -65,20 +64,32 @@ namespace Tests.Package
 
         public CommandTable Commands { get; private set; }
 
+        private string VersionKey
+        {
+            get { return InstallKey + @"\" + SuiteVersion.ToString(3); }
+        }
+
         public string StyleBuilderMarker
         {
             get { return Path.Combine(this.Folder, "dist", "Bin40", "style-builder-started"); }
         }
 
         /// <summary>
-        /// Selects the project (nothing for null) and asks the state of every command, as Visual Studio
-        /// does before it shows the menus.
+        /// Selects the project (nothing for null), or an item of it, and asks the state of every command,
+        /// as Visual Studio does before it shows the menus.
         /// </summary>
-        public Dictionary<string, string> StatesFor(string project)
+        public Dictionary<string, string> StatesFor(string project, string item = null)
         {
             return this.OnUiThread(() =>
             {
-                this.Host.SelectProject(project);
+                if (item == null)
+                {
+                    this.Host.SelectProject(project);
+                }
+                else
+                {
+                    this.Host.SelectProjectItem(project, item);
+                }
                 return this.Commands.Commands.ToDictionary(c => c.Name, c => this.Host.QueryStatus(c.CommandSet, c.Id).ToString());
             });
         }
@@ -130,7 +141,7 @@ namespace Tests.Package
         public void Dispose()
         {
             this.uiQueue.CompleteAdding();
-            Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(InstallKey, false);
+            Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(this.VersionKey, false);
             try
             {
                 Directory.Delete(this.Folder, true);
@@ -162,7 +173,7 @@ namespace Tests.Package
                 System.Diagnostics.Process.Start("chmod", "+x \"" + styleBuilder + "\"").WaitForExit();
             }
 
-            using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(InstallKey + @"\" + SuiteVersion.ToString(3)))
+            using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(this.VersionKey))
             {
                 key.SetValue("InstallDir", installFolder + Path.DirectorySeparatorChar);
             }

@@ -17,6 +17,11 @@ namespace Telerik.VSX.ProjectListing
         /// </summary>
         internal const string SolutionFolderKind = "{66A26720-8FB5-11D2-AA7E-00C04F688DDE}";
 
+        /// <summary>
+        /// The kind of an unloaded project, which has no automation model to read.
+        /// </summary>
+        internal const string UnloadedProjectKind = "{67294A52-A4F0-11D2-AA88-00C04F688DDE}";
+
         private readonly Solution solution;
 
         protected ProjectSearcher(Solution solution)
@@ -25,7 +30,7 @@ namespace Telerik.VSX.ProjectListing
         }
 
         /// <summary>
-        /// Gets every project of the solution, in solution order, those in solution folders
+        /// Gets every loaded project of the solution, in solution order, those in solution folders
         /// included.
         /// </summary>
         public virtual IList<Project> GetProjectList()
@@ -45,7 +50,7 @@ namespace Telerik.VSX.ProjectListing
         }
 
         /// <summary>
-        /// Gets the supported projects that reference the product's main assembly.
+        /// Gets the supported projects that reference the product.
         /// </summary>
         public virtual IList<IProjectWrapUIComponents> GetTelerikEnabledProjects()
         {
@@ -81,14 +86,23 @@ namespace Telerik.VSX.ProjectListing
 
         protected abstract IProjectWrapUIComponents GetProjectWrap(Project project);
 
+        /// <summary>
+        /// A supported project that references the product, even when the referenced assembly is
+        /// missing, as it is in a project waiting to be upgraded.
+        /// </summary>
         protected virtual bool CheckIsTelerikEnabled(IProjectWrapUIComponents projectWrap)
         {
-            return projectWrap.IsSupportedProject && projectWrap.GetMainAssemblyReference() != null;
+            return projectWrap.IsSupportedProject && projectWrap.HasTelerikReference;
         }
 
         private void AddProject(Project project, IList<Project> projects)
         {
             if (project == null)
+            {
+                return;
+            }
+
+            if (project.Kind == UnloadedProjectKind)
             {
                 return;
             }

@@ -1,27 +1,15 @@
 using System;
 using System.Collections.Generic;
 using EnvDTE;
-using Telerik.Support.VsObjects;
-using Telerik.VSX.Distribution;
 using Telerik.VSX.DistributionListing.DistributionDiscovery;
 using Telerik.VSX.DistributionListing.Serialization;
 using Telerik.VSX.Helpers;
 using Telerik.VSX.Internal.FileSystem;
 using Telerik.VSX.Internal.Helpers;
-using Telerik.VSX.Internal.Management;
 using Telerik.VSX.Internal.ProjectManagement;
-using Telerik.VSX.Internal.ProjectPlatform;
-using Telerik.VSX.Internal.TargetFramework;
-using Telerik.VSX.Internal.TargetFrameworkAssembly;
-using Telerik.VSX.Internal.Web;
-using Telerik.VSX.List;
 using Telerik.VSX.ProjectConfiguration;
-using Telerik.VSX.ProjectDependencies;
 using Telerik.VSX.ProjectManagement;
 using Telerik.VSX.ProjectTypeListing;
-using Telerik.VSX.ReferenceModels;
-using Telerik.VSX.TargetFramework;
-using Telerik.VSX.UI;
 using Telerik.VSX.Update;
 using Telerik.VSX.WizardEngine.Helpers;
 using Telerik.WinControls.VSX.AssemblyDiscovery;
@@ -154,7 +142,7 @@ namespace Telerik.WinControls.VSX.Helpers
 
             foreach (DistributionToken distributionToken in distributionTokens)
             {
-                if (distributionToken.Kind != DistributionKind.LocalInstall && distributionToken.Kind != DistributionKind.SourceSample)
+                if (distributionToken.Kind != DistributionKind.InstallFolder && distributionToken.Kind != DistributionKind.SourceSample)
                 {
                     continue;
                 }
