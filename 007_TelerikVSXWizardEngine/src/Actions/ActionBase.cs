@@ -13,15 +13,6 @@ namespace Telerik.VSX.WizardEngine.Actions
         public abstract void Execute(WizardContext wizardContext, IPropertyDataDictionary arguments);
 
         /// <summary>
-        /// The value of one of the action's input arguments, which the action manager has made sure
-        /// are all given.
-        /// </summary>
-        protected T GetPropertyValue<T>(string key, IPropertyDataDictionary arguments)
-        {
-            return (T)arguments[key].Value;
-        }
-
-        /// <summary>
         /// The wizard engine always runs actions with a <see cref="WizardContext"/>.
         /// </summary>
         void IAction.Execute(IWizardContext wizardContext, IPropertyDataDictionary arguments)
