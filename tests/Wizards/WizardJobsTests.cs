@@ -200,48 +200,34 @@ namespace Tests.Wizards
         [Fact]
         public void J7_UpgradeBacksUpMovesTheReferencesAndUpdatesTheToolbox()
         {
-            var backup = Path.Combine(this.folder, "Backup");
             var main = this.Assembly(Newer, "Telerik.WinControls");
-            var shown = this.fixture.OnUiThread(() =>
-            {
-                var suite = ProjectWrapFactory.Instance.GetForProject(this.Project("Suite"));
-                var projects = new List<IProjectWrapUIComponents> { suite };
-                var answers = new Answers
-                {
-                    ["Projects"] = new PropertyDataDictionary
-                    {
-                        { "SelectedDistributionVersion", PropertyData.Create(Newer.ToString()) },
-                        { "SelectedProjectsList", PropertyData.Create(projects) },
-                        { "Net20MainAssemblyLoadInformation", PropertyData.Create(string.Empty) },
-                        { "Net20SelectedProjectsList", PropertyData.Create<IList<IProjectWrapUIComponents>>(new List<IProjectWrapUIComponents>()) },
-                        { "Net40MainAssemblyLoadInformation", PropertyData.Create(main) },
-                        { "Net40SelectedProjectsList", PropertyData.Create<IList<IProjectWrapUIComponents>>(projects) },
-                    },
-                    ["Options"] = new PropertyDataDictionary
-                    {
-                        { "CreateBackup", PropertyData.Create("create") },
-                        { "BackupFolder", PropertyData.Create(backup) },
-                        { "ShouldUpdateToolBox", PropertyData.Create("True") },
-                        { "ToolBoxMainAssemblyLoadInformation", PropertyData.Create(main) },
-                    },
-                };
-                this.fixture.Host.SelectProject(null);
-                var context = new WFWizardContext(null, this.Services);
-                var selector = new ProjectConfigurationTypeSelector(context);
-                var options = Selectors.Options(selector, context, context.Configuration.ProjectManagementFolders.Upgrade, "GetProjectUpgradePreWizardData");
-                Assert.Equal("True", options.PreWizardData["ShouldShowNet40Page"].Value);
-                new AnsweringConfiguration(this.Services, answers).Launch(options, false);
-                return ((ClickThroughUI)options.WizardForm).Shown;
-            });
+
+            var shown = this.Upgrade(main, "create", "True");
 
             Assert.Equal(new[] { "Projects", "Options" }, shown);
-            var backedUp = Path.Combine(Assert.Single(Directory.GetDirectories(backup, "Suite*")), "Suite.csproj");
+            var backedUp = Path.Combine(Assert.Single(Directory.GetDirectories(Path.Combine(this.folder, "Backup"), "Suite*")), "Suite.csproj");
             Assert.Contains(Older.ToString(), File.ReadAllText(backedUp));
             // The solution's folder is short enough, so the release is copied into it and referenced there.
             var references = this.SuiteReferences("Suite");
             Assert.Equal(new[] { "Telerik.WinControls", "Telerik.WinControls.UI", "TelerikCommon" }, references.Keys.OrderBy(n => n));
             Assert.All(references.Values, hint => Assert.StartsWith(Path.Combine(this.folder, "lib", Newer.ToString()), hint));
             Assert.True(this.ToolboxHolds(main));
+        }
+
+        /// <summary>
+        /// An upgrade whose options page leaves the backup and the toolbox unticked moves the
+        /// references and touches neither.
+        /// </summary>
+        [Fact]
+        public void UpgradeWithoutBackupOrToolboxOnlyMovesTheReferences()
+        {
+            var main = this.Assembly(Newer, "Telerik.WinControls");
+
+            this.Upgrade(main, string.Empty, "False");
+
+            Assert.False(Directory.Exists(Path.Combine(this.folder, "Backup")));
+            Assert.All(this.SuiteReferences("Suite").Values, hint => Assert.StartsWith(Path.Combine(this.folder, "lib", Newer.ToString()), hint));
+            Assert.False(this.ToolboxHolds(main));
         }
 
         /// <summary>
@@ -324,6 +310,7 @@ namespace Tests.Wizards
                 Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(InstallKey + @"\" + version.ToString(3), false);
             }
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(Telerik.VSX.Helpers.Registry.GetToolboxInstallerKeyPath(this.fixture.Host.Dte.Version), false);
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Microsoft\.NETFramework\v4.0.30319\AssemblyFoldersEx\RadControls for WinForms", false);
             try
             {
                 Directory.Delete(this.folder, true);
@@ -346,6 +333,45 @@ namespace Tests.Wizards
                 var configure = path == context.Configuration.ProjectManagementFolders.Configure;
                 var options = Selectors.Options(selector, context, path, configure ? "GetConfigureProjectPreWizardData" : "GetConvertProjectPreWizardData");
                 new AnsweringConfiguration(this.Services, answers).Launch(options, configure);
+                return ((ClickThroughUI)options.WizardForm).Shown;
+            });
+        }
+
+        /// <summary>
+        /// Runs the upgrade of the solution, with nothing selected, to the newer release for the
+        /// Suite project (a .NET 4.8 one), with the options page's backup and toolbox choices.
+        /// </summary>
+        private List<string> Upgrade(string main, string createBackup, string shouldUpdateToolBox)
+        {
+            return this.fixture.OnUiThread(() =>
+            {
+                var suite = ProjectWrapFactory.Instance.GetForProject(this.Project("Suite"));
+                var projects = new List<IProjectWrapUIComponents> { suite };
+                var answers = new Answers
+                {
+                    ["Projects"] = new PropertyDataDictionary
+                    {
+                        { "SelectedDistributionVersion", PropertyData.Create(Newer.ToString()) },
+                        { "SelectedProjectsList", PropertyData.Create(projects) },
+                        { "Net20MainAssemblyLoadInformation", PropertyData.Create(string.Empty) },
+                        { "Net20SelectedProjectsList", PropertyData.Create<IList<IProjectWrapUIComponents>>(new List<IProjectWrapUIComponents>()) },
+                        { "Net40MainAssemblyLoadInformation", PropertyData.Create(main) },
+                        { "Net40SelectedProjectsList", PropertyData.Create<IList<IProjectWrapUIComponents>>(projects) },
+                    },
+                    ["Options"] = new PropertyDataDictionary
+                    {
+                        { "CreateBackup", PropertyData.Create(createBackup) },
+                        { "BackupFolder", PropertyData.Create(Path.Combine(this.folder, "Backup")) },
+                        { "ShouldUpdateToolBox", PropertyData.Create(shouldUpdateToolBox) },
+                        { "ToolBoxMainAssemblyLoadInformation", PropertyData.Create(main) },
+                    },
+                };
+                this.fixture.Host.SelectProject(null);
+                var context = new WFWizardContext(null, this.Services);
+                var selector = new ProjectConfigurationTypeSelector(context);
+                var options = Selectors.Options(selector, context, context.Configuration.ProjectManagementFolders.Upgrade, "GetProjectUpgradePreWizardData");
+                Assert.Equal("True", options.PreWizardData["ShouldShowNet40Page"].Value);
+                new AnsweringConfiguration(this.Services, answers).Launch(options, false);
                 return ((ClickThroughUI)options.WizardForm).Shown;
             });
         }
