@@ -160,8 +160,9 @@ namespace Tests.Wizards
         }
 
         /// <summary>
-        /// J6: the PDF processing command's wizard adds the libraries it requires to the project,
-        /// keeping the references it had.
+        /// J6: the PDF processing command's wizard (which describes the libraries from the shipped
+        /// document-processing metadata) adds the libraries it requires to the project, keeping the
+        /// references it had.
         /// </summary>
         [Fact]
         public void J6_PdfProcessingConfigurationAddsItsLibraries()
@@ -184,6 +185,7 @@ namespace Tests.Wizards
                 var selector = new DplConfigurationTypeSelector(context);
                 var options = Selectors.Options(selector, context, context.Configuration.ProjectManagementFolders.ConfigureDpl, "GetDplPreWizardData", Telerik.VSX.ConfigurationConstants.PdfProcessingAssemblies);
                 Assert.Equal(this.Assembly(Older, "Telerik.WinControls"), options.PreWizardData["MainAssemblyLoadInformation"].Value);
+                Assert.Contains(context.DistributionMetadata.AssembliesMetadata, a => a.Name == "Telerik.Windows.Zip");
                 new AnsweringConfiguration(this.Services, answers).Launch(options, true);
                 return ((ClickThroughUI)options.WizardForm).Shown;
             });
