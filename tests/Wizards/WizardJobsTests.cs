@@ -6,13 +6,12 @@ using System.Reflection;
 using System.Reflection.Emit;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
+using Telerik.VSX.Helpers;
 using Telerik.VSX.Internal.ProjectManagement;
-using Telerik.VSX.ProjectManagement;
+using Telerik.VSX.WizardEngine.ScenarioManagement;
 using Telerik.WinControls.VSX.Helpers;
 using Telerik.WinControls.VSX.ProjectConfigurators;
 using Telerik.WinControls.VSX.ProjectManagement.NewProject.ProjectModels;
-using Telerik.VSX.Helpers;
-using Telerik.VSX.WizardEngine.ScenarioManagement;
 using Telerik.WizardFramework;
 using Tests.Package;
 using Xunit;
@@ -24,8 +23,9 @@ namespace Tests.Wizards
     /// the actions that change the project, on a copy of data/Wiz in the Visual Studio stand-in: a
     /// WinForms project without the suite (Plain) and one that references an older distribution of it
     /// (Suite), beside two distributions of the suite that this test makes and registers where the
-    /// distribution searcher looks. The WPF pages are not shown: each page hands on the data it would
-    /// collect. Runs in the package's collection, on its host, which is Visual Studio for the process.
+    /// distribution searcher looks. Mono shows no WPF: the wizard window clicks itself through and
+    /// each page hands on the data it would collect. Runs in the package's collection, on its host,
+    /// which is Visual Studio for the process.
     /// </summary>
     [Collection("Package")]
     public class WizardJobsTests : IDisposable
