@@ -24,7 +24,6 @@ namespace DevEnv
         EnvDTE.StatusBar EnvDTE.DTE.StatusBar { get { throw new NotImplementedException(); } }
         EnvDTE.ObjectExtenders EnvDTE.DTE.ObjectExtenders { get { throw new NotImplementedException(); } }
         EnvDTE.Find EnvDTE.DTE.Find { get { throw new NotImplementedException(); } }
-        EnvDTE.ItemOperations EnvDTE.DTE.ItemOperations { get { throw new NotImplementedException(); } }
         EnvDTE.UndoContext EnvDTE.DTE.UndoContext { get { throw new NotImplementedException(); } }
         EnvDTE.Macros EnvDTE.DTE.Macros { get { throw new NotImplementedException(); } }
         object EnvDTE.DTE.ActiveSolutionProjects { get { throw new NotImplementedException(); } }
@@ -57,7 +56,6 @@ namespace DevEnv
         EnvDTE.StatusBar EnvDTE80.DTE2.StatusBar { get { throw new NotImplementedException(); } }
         EnvDTE.ObjectExtenders EnvDTE80.DTE2.ObjectExtenders { get { throw new NotImplementedException(); } }
         EnvDTE.Find EnvDTE80.DTE2.Find { get { throw new NotImplementedException(); } }
-        EnvDTE.ItemOperations EnvDTE80.DTE2.ItemOperations { get { throw new NotImplementedException(); } }
         EnvDTE.UndoContext EnvDTE80.DTE2.UndoContext { get { throw new NotImplementedException(); } }
         EnvDTE.Macros EnvDTE80.DTE2.Macros { get { throw new NotImplementedException(); } }
         object EnvDTE80.DTE2.ActiveSolutionProjects { get { throw new NotImplementedException(); } }
@@ -223,6 +221,16 @@ namespace DevEnv
     {
         VSLangProj.Reference VSLangProj.References.AddActiveX(string bstrTypeLibGuid, int lMajorVer, int lMinorVer, int lLocaleId, string bstrWrapperTool) { throw new NotImplementedException(); }
         VSLangProj.Reference VSLangProj.References.AddProject(EnvDTE.Project pProject) { throw new NotImplementedException(); }
+    }
+
+    public partial class StandInItemOperations
+    {
+        EnvDTE.Window EnvDTE.ItemOperations.OpenFile(string FileName, string ViewKind) { throw new NotImplementedException(); }
+        EnvDTE.Window EnvDTE.ItemOperations.NewFile(string Item, string Name, string ViewKind) { throw new NotImplementedException(); }
+        bool EnvDTE.ItemOperations.IsFileOpen(string FileName, string ViewKind) { throw new NotImplementedException(); }
+        EnvDTE.ProjectItem EnvDTE.ItemOperations.AddExistingItem(string FileName) { throw new NotImplementedException(); }
+        EnvDTE.ProjectItem EnvDTE.ItemOperations.AddNewItem(string Item, string Name) { throw new NotImplementedException(); }
+        EnvDTE.vsPromptResult EnvDTE.ItemOperations.PromptToSave { get { throw new NotImplementedException(); } }
     }
 
     public partial class StandInSelectedItem

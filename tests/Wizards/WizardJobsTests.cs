@@ -37,7 +37,7 @@ namespace Tests.Wizards
         /// <summary>The assemblies of each distribution: the main one, controls, themes, document processing.</summary>
         private static readonly string[] SuiteAssemblies =
         {
-            "Telerik.WinControls", "Telerik.WinControls.UI", "TelerikCommon", "Telerik.WinControls.GridView",
+            "Telerik.WinControls", "Telerik.WinControls.UI", "Telerik.WinControls.UI.Design", "TelerikCommon", "Telerik.WinControls.GridView",
             "Telerik.WinControls.RadDock", "Telerik.WinControls.Scheduler", "Telerik.WinControls.Themes.TelerikMetroBlue",
             "Telerik.WinControls.Themes.Fluent", "Telerik.Windows.Documents.Core", "Telerik.Windows.Documents.Fixed", "Telerik.Windows.Zip",
         };
@@ -104,12 +104,15 @@ namespace Tests.Wizards
 
         /// <summary>
         /// J4: converting a plain WinForms project copies the chosen (newer) distribution into the
-        /// solution, references the assemblies chosen from it and adds the DPI manifest the settings
-        /// page asked for.
+        /// solution, references the assemblies chosen from it, adds the DPI manifest the settings
+        /// page asked for and writes the conversion log beside the solution and shows it. The
+        /// design assembly that the shipped distribution rules want in the GAC is looked up there,
+        /// which Mono can't do: the GAC is read through fusion.dll, which only Windows has.
         /// </summary>
         [Fact]
         public void J4_ConvertReferencesTheChosenDistributionAndAddsTheManifest()
         {
+            var activityLog = this.fixture.Host.ActivityLog.Entries.Count;
             var main = this.Assembly(Newer, "Telerik.WinControls");
             var answers = new Answers
             {
@@ -131,6 +134,10 @@ namespace Tests.Wizards
             Assert.All(references.Values, hint => Assert.StartsWith(Path.Combine(this.folder, "lib", Newer.ToString()), hint));
             Assert.True(File.Exists(Path.Combine(this.folder, "lib", Newer.ToString(), "Telerik.WinControls.Themes.Fluent.dll")));
             this.AssertManifestAdded("Plain");
+            var log = Path.Combine(this.folder, "Wiz_Report.htm");
+            Assert.Contains("<h1>Telerik UI for WinForms Log</h1>", File.ReadAllText(log));
+            Assert.Contains(new Uri(log).AbsoluteUri, this.fixture.Host.Dte.StandInItemOperations.Navigated);
+            Assert.Contains(this.fixture.Host.ActivityLog.Entries.Skip(activityLog), e => e.Contains("AddDesignAssembliesToGACAction") && e.Contains("Fusion.dll"));
         }
 
         /// <summary>
@@ -196,15 +203,15 @@ namespace Tests.Wizards
         }
 
         /// <summary>
-        /// J7: upgrading the solution backs the project up, moves its references to the newer release
-        /// and puts the newer release's controls into the toolbox.
+        /// J7: upgrading the solution backs the project up, moves its references to the newer release,
+        /// puts the newer release's controls into the toolbox and writes its log into the backup folder.
         /// </summary>
         [Fact]
         public void J7_UpgradeBacksUpMovesTheReferencesAndUpdatesTheToolbox()
         {
             var main = this.Assembly(Newer, "Telerik.WinControls");
 
-            var shown = this.Upgrade(main, "create", "True");
+            var shown = this.Upgrade(main, "create", "True", true);
 
             Assert.Equal(new[] { "Projects", "Options" }, shown);
             var backedUp = Path.Combine(Assert.Single(Directory.GetDirectories(Path.Combine(this.folder, "Backup"), "Suite*")), "Suite.csproj");
@@ -214,6 +221,7 @@ namespace Tests.Wizards
             Assert.Equal(new[] { "Telerik.WinControls", "Telerik.WinControls.UI", "TelerikCommon" }, references.Keys.OrderBy(n => n));
             Assert.All(references.Values, hint => Assert.StartsWith(Path.Combine(this.folder, "lib", Newer.ToString()), hint));
             Assert.True(this.ToolboxHolds(main));
+            Assert.Contains("Create backup", File.ReadAllText(Path.Combine(this.folder, "Backup", "Wiz_Report.htm")));
         }
 
         /// <summary>
@@ -225,7 +233,7 @@ namespace Tests.Wizards
         {
             var main = this.Assembly(Newer, "Telerik.WinControls");
 
-            this.Upgrade(main, string.Empty, "False");
+            this.Upgrade(main, string.Empty, "False", false);
 
             Assert.False(Directory.Exists(Path.Combine(this.folder, "Backup")));
             Assert.All(this.SuiteReferences("Suite").Values, hint => Assert.StartsWith(Path.Combine(this.folder, "lib", Newer.ToString()), hint));
@@ -341,9 +349,9 @@ namespace Tests.Wizards
 
         /// <summary>
         /// Runs the upgrade of the solution, with nothing selected, to the newer release for the
-        /// Suite project (a .NET 4.8 one), with the options page's backup and toolbox choices.
+        /// Suite project (a .NET 4.8 one), with the options page's backup, toolbox and log choices.
         /// </summary>
-        private List<string> Upgrade(string main, string createBackup, string shouldUpdateToolBox)
+        private List<string> Upgrade(string main, string createBackup, string shouldUpdateToolBox, bool showLog)
         {
             return this.fixture.OnUiThread(() =>
             {
@@ -366,6 +374,7 @@ namespace Tests.Wizards
                         { "BackupFolder", PropertyData.Create(Path.Combine(this.folder, "Backup")) },
                         { "ShouldUpdateToolBox", PropertyData.Create(shouldUpdateToolBox) },
                         { "ToolBoxMainAssemblyLoadInformation", PropertyData.Create(main) },
+                        { "ShowConversionLog", PropertyData.Create(showLog) },
                     },
                 };
                 this.fixture.Host.SelectProject(null);

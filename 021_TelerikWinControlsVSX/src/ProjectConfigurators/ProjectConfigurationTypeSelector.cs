@@ -208,6 +208,8 @@ namespace Telerik.WinControls.VSX.ProjectConfigurators
             this.addDistributionToSolutionHelper.UpdatePrewizardData(prewizardData, context.GetSolutionDirectory(), 160, "SuppressSolutionDistributionReason");
             // Conversion always requests that design assemblies be added to the GAC.
             prewizardData["ShouldAddDesignAssembliesToGAC"] = PropertyData.Create(true);
+            // The conversion log is written beside the solution.
+            prewizardData["LogTargetFolder"] = PropertyData.Create(context.GetSolutionDirectory());
 
             return prewizardData;
         }
