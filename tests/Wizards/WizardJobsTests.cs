@@ -135,7 +135,7 @@ namespace Tests.Wizards
             Assert.True(File.Exists(Path.Combine(this.folder, "lib", Newer.ToString(), "Telerik.WinControls.Themes.Fluent.dll")));
             this.AssertManifestAdded("Plain");
             var log = Path.Combine(this.folder, "Wiz_Report.htm");
-            Assert.Contains("<h1>Telerik UI for WinForms Log</h1>", File.ReadAllText(log));
+            Assert.Contains("<h1>" + Telerik.WinControls.VSX.GlobalConstants.RadControlsForWinFormsProductName + " Log</h1>", File.ReadAllText(log));
             Assert.Contains(new Uri(log).AbsoluteUri, this.fixture.Host.Dte.StandInItemOperations.Navigated);
             Assert.Contains(this.fixture.Host.ActivityLog.Entries.Skip(activityLog), e => e.Contains("AddDesignAssembliesToGACAction") && e.Contains("Fusion.dll"));
         }

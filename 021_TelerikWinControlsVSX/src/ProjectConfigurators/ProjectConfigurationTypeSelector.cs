@@ -197,6 +197,8 @@ namespace Telerik.WinControls.VSX.ProjectConfigurators
             // Uses the same arguments as the conversion wizard. The new-project wizard uses the
             // parameterless overload.
             this.addDistributionToSolutionHelper.UpdatePrewizardData(prewizardData, context.GetSolutionDirectory(), 160, "SuppressSolutionDistributionReason");
+            // The upgrade log names the product.
+            prewizardData["ProductName"] = PropertyData.Create(this.context.ProductInfo.ProductName);
 
             return prewizardData;
         }
@@ -210,6 +212,7 @@ namespace Telerik.WinControls.VSX.ProjectConfigurators
             prewizardData["ShouldAddDesignAssembliesToGAC"] = PropertyData.Create(true);
             // The conversion log is written beside the solution.
             prewizardData["LogTargetFolder"] = PropertyData.Create(context.GetSolutionDirectory());
+            prewizardData["ProductName"] = PropertyData.Create(this.context.ProductInfo.ProductName);
 
             return prewizardData;
         }
