@@ -34,7 +34,7 @@ namespace Tests.Wizards
         private static readonly Version Older = new Version(2023, 3, 1114, 40);
         private static readonly Version Newer = new Version(2024, 2, 514, 40);
 
-        /// <summary>The assemblies of each distribution: the main one, controls, themes, document processing.</summary>
+        /// <summary>The assemblies of each distribution: the main one, controls and their designers, themes, document processing.</summary>
         private static readonly string[] SuiteAssemblies =
         {
             "Telerik.WinControls", "Telerik.WinControls.UI", "Telerik.WinControls.UI.Design", "TelerikCommon", "Telerik.WinControls.GridView",
