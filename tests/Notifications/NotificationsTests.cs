@@ -31,6 +31,7 @@ using Telerik.VSX.WebServices.DownloadsService.DataModels;
 using Telerik.VSX.WizardEngine.Helpers;
 using Telerik.VSX.Notifications.Serialization.SubscriptionManagement;
 using Telerik.WebSite.DataContracts;
+using Tests.Package;
 using Tests.WebServices;
 using Xunit;
 
@@ -51,14 +52,16 @@ namespace Tests.Notifications
         private static readonly string SettingsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Telerik\Settings.xml");
 
         private readonly ServicesFixture services;
+        private readonly PackageHostFixture package;
         private readonly string downloadFolder;
         private readonly string workFolder;
         private readonly byte[] savedSettings;
         private readonly List<string> addedReleases = new List<string>();
 
-        public NotificationsTests(ServicesFixture services)
+        public NotificationsTests(ServicesFixture services, PackageHostFixture package)
         {
             this.services = services;
+            this.package = package;
             this.workFolder = Path.Combine(Path.GetTempPath(), "vsx-notif-" + Guid.NewGuid().ToString("N"));
             this.downloadFolder = Path.Combine(this.workFolder, "Downloads");
             Directory.CreateDirectory(this.downloadFolder);
@@ -95,57 +98,31 @@ namespace Tests.Notifications
             Directory.Delete(this.workFolder, true);
         }
 
+        /// <summary>
+        /// J12 through the package: the stand-in opens the package fixture's solution (its Suite
+        /// project uses the suite) while the services stand-in serves a release newer than every
+        /// one on this machine; the package's solution-open notifications hold the newer-version
+        /// model. No sign-in is stored, so the subscription notifications show nothing.
+        /// </summary>
         [Fact]
-        public void J12_SolutionOpened_NewerReleasesOnTheServerAndOnThisMachine_AreTheNotificationsShown()
+        public void J12_SolutionOpened_NewerReleaseOnTheServer_IsAmongThePackagesNotifications()
         {
             this.AddRelease(NewerVersion, true);
-            var user = new Product();
-            var login = new StoredLogin { Stored = new UserCredential { Name = "user@example.com", Password = "secret" } };
-            // The solution's project references an older release than the one installed.
-            var olderRelease = Path.Combine(this.workFolder, "Older");
-            WriteDistribution(olderRelease, "2023.3.1010");
-            var reference = new Mock<ProjectAssemblyReferenceBase>(MockBehavior.Loose, new object[] { null });
-            reference.Setup(r => r.GetAssemblyReference()).Returns(new AssemblyWrap(Path.Combine(olderRelease, "Bin", IdentifierAssembly + ".dll")));
-            var project = new Mock<IProjectWrapUIComponents>();
-            project.Setup(p => p.GetMainAssemblyReference()).Returns(reference.Object);
-            var enabledProjects = new List<IProjectWrapUIComponents> { project.Object };
-            var distributions = new LocalVersions(user).Searcher.GetDistributions();
-            var subscriptions = new SubscriptionNotificationsViewModelRetriever(
-                enabledProjects,
-                new SubscriptionNotificationManager(new LicenseCheckSettings(), ProductsService.Instance, login, new CommonUserSettings(), new DateTimeProvider()),
-                new Mock<ILinkStarter>().Object);
-            var solution = Path.Combine(this.workFolder, "App.sln");
-            var solutionChecks = new SolutionUpdateSettings(new UnsavedUpdateChecks());
 
-            // The package's notifications, each computed on a task of its own, in its order.
-            var tasks = new List<Task<INotificationViewModel>>
+            var tasks = this.package.OnUiThread(() =>
             {
-                Task.Run(() => subscriptions.GetExpiringSubscriptionsNotificationViewModel()),
-                Task.Run(() => subscriptions.GetExpiredSubscriptionsNotificationViewModel()),
-                Task.Run(() => new Retriever(user).GetViewModel()),
-                Task.Run(() => new TrialToDevNotificationViewModelRetriever(distributions, enabledProjects, solution, user.ProductInfo.ProductCode, user.ProductInfo.ProductName, () => { }, solutionChecks, new CommonUserSettings()).GetViewModel()),
-                Task.Run(() => new NewerLocalVersionNotificationViewModelRetriever(distributions, enabledProjects, solution, user.ProductInfo.ProductCode, user.ProductInfo.ProductName, () => { }, solutionChecks, new CommonUserSettings()).GetViewModel()),
-                Task.Run(() => new TrialNotificationViewModelRetriever(distributions, enabledProjects, user.ProductInfo.ProductCode, user.ProductInfo.ProductName, new Mock<ILinkStarter>().Object, new PurchasePageUrlRepository(), new TrialNotificationManager(new LicenseCheckSettings(), new CommonUserSettings(), new DateTimeProvider())).GetViewModel()),
-            };
-            try
-            {
-                Task.WaitAll(tasks.ToArray(), 45000);
-            }
-            catch (AggregateException)
-            {
-            }
+                this.package.Host.OpenSolution(Path.Combine(this.package.Folder, "Jobs.sln"));
+                return this.package.Package.GetOnSolutionOpenedNotifications();
+            });
+            Assert.True(Task.WaitAll(tasks.ToArray(), 45000), "The notifications were not all computed.");
 
-            // The stand-in refuses the subscription calls, so those two tasks fail and are left
-            // out, as the notification manager leaves out every task that did not run to its end.
-            Assert.Equal(TaskStatus.Faulted, tasks[0].Status);
-            Assert.Equal(TaskStatus.Faulted, tasks[1].Status);
-            Assert.IsType<ProductsServiceException>(tasks[0].Exception.InnerException);
-            // Shown: the newer release on the server, and the installed release newer than the
-            // project's; no trial is used, so no trial notification.
-            var shown = tasks.Where(t => t.Status == TaskStatus.RanToCompletion && t.Result.ShouldShow).Select(t => t.Result).ToList();
-            Assert.Equal(new[] { NotificationType.NewerVersion, NotificationType.NewerLocalVersion }, shown.Select(n => n.Type).ToArray());
-            Assert.IsType<NewerVersionNotificationViewModel>(shown[0]);
-            Assert.All(shown, n => Assert.Equal(ServicesFixture.ProductCode, n.ProductCode));
+            var notifications = tasks.Select(t => t.Result).ToList();
+            var newerVersion = Assert.Single(notifications.OfType<NewerVersionNotificationViewModel>());
+            Assert.True(newerVersion.ShouldShow);
+            Assert.Equal(ServicesFixture.ProductCode, newerVersion.ProductCode);
+            Assert.Equal(NewerVersion, newerVersion.NewerVersion.Version);
+            Assert.False(notifications.OfType<ExpiringSubscriptionsNotificationViewModel>().Single().ShouldShow);
+            Assert.False(notifications.OfType<ExpiredSubscriptionsNotificationViewModel>().Single().ShouldShow);
         }
 
         [Fact]

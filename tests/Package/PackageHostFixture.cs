@@ -204,7 +204,7 @@ namespace Tests.Package
     }
 
     [CollectionDefinition("Package")]
-    public class PackageCollection : ICollectionFixture<PackageHostFixture>
+    public class PackageCollection : ICollectionFixture<PackageHostFixture>, ICollectionFixture<Tests.WebServices.ServicesFixture>
     {
     }
 }

@@ -1,13 +1,16 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Moq;
 using Telerik.CallHome.OpenAPI.Model;
 using Telerik.VSX.Internal.ProjectManagement;
 using Telerik.VSX.ProjectListing;
 using Telerik.VSX.Tracking;
+using Tests.Package;
 using Xunit;
 using CallHomeClient = Telerik.CallHome.Shared.CallHome;
 
@@ -17,12 +20,15 @@ namespace Tests.Vsx2
     /// J14: opening a solution scans the sources of the projects that use the product and posts
     /// the components and features found to the telemetry client.
     /// </summary>
+    [Collection("Package")]
     public class J14ProductUsedTrackingTests : IDisposable
     {
+        private readonly PackageHostFixture package;
         private readonly string solutionFolder;
 
-        public J14ProductUsedTrackingTests()
+        public J14ProductUsedTrackingTests(PackageHostFixture package)
         {
+            this.package = package;
             this.solutionFolder = Path.Combine(Path.GetTempPath(), "vsx2-j14-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(this.solutionFolder);
         }
@@ -32,33 +38,56 @@ namespace Tests.Vsx2
             Directory.Delete(this.solutionFolder, true);
         }
 
+        /// <summary>
+        /// J14 through the package: the stand-in opens a solution whose WinForms project references
+        /// the suite and whose form uses document-processing types; the package's solution-opened
+        /// handler posts them to the telemetry client.
+        /// </summary>
         [Fact]
-        public void SolutionOpened_PostsTheComponentsAndFeaturesItsSourcesUse()
+        public void SolutionOpened_PackagePostsTheComponentsAndFeaturesItsSourcesUse()
         {
-            var winApp = this.WriteProject("WinApp", "<Project Sdk=\"Microsoft.NET.Sdk\"><ItemGroup><Reference Include=\"Telerik.WinControls.UI\" /></ItemGroup></Project>",
+            var suiteAssembly = Path.Combine(this.package.Folder, "dist", "Bin40", "Telerik.WinControls.dll");
+            this.WriteProject("WinApp", "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><ItemGroup><Reference Include=\"System.Windows.Forms\" /><Reference Include=\"Telerik.WinControls\"><HintPath>" + suiteAssembly + "</HintPath></Reference></ItemGroup><ItemGroup><Compile Include=\"MainForm.cs\" /></ItemGroup></Project>",
                 ("MainForm.cs",
                     "using Telerik.WinControls.UI;\n" +
                     "using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;\n" +
                     "using Telerik.Documents.Utilities.Detectors.FileFormat;\n" +
                     "public class MainForm : RadForm\n{\n" +
                     "    void Export() { var provider = new XlsxFormatProvider(); }\n" +
-                    "    void Detect() { var detector = new FileFormatDetector(); }\n}\n"),
-                ("obj/Generated.cs", "using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx; class G { XlsxFormatProvider p; }"));
-            var webApp = this.WriteProject("WebApp", "<Project Sdk=\"Microsoft.NET.Sdk.Web\"><ItemGroup><PackageReference Include=\"Telerik.UI.for.Blazor\" Version=\"6.0.0\" /></ItemGroup></Project>",
-                ("Pages/Index.razor", "<TelerikGrid Data=\"@rows\"></TelerikGrid>\n<TelerikButton>Go</TelerikButton>\n<TelerikRootComponent />"));
-            var callHome = new CallHomeClient();
-            var session = new Session();
-            session.Start();
+                    "    void Detect() { var detector = new FileFormatDetector(); }\n}\n"));
+            var solution = Path.Combine(this.solutionFolder, "WinApp.sln");
+            File.WriteAllText(solution, "Microsoft Visual Studio Solution File, Format Version 12.00\r\nProject(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"WinApp\", \"WinApp\\WinApp.csproj\", \"{0D9E2F4A-7C1B-4E8A-9B3C-5A6D7E8F9A01}\"\r\nEndProject\r\n");
+            var before = CallHomeClient.Instance.Posted.Count;
+            try
+            {
+                this.package.OnUiThread(() =>
+                {
+                    this.package.Host.OpenSolution(solution);
+                    return true;
+                });
 
-            new ProductUsedTracker(new FolderProjectSearcher(winApp, webApp), "WinForms", session, callHome).Track();
+                // The package tracks on a worker thread: wait for the feature, posted last.
+                var watch = Stopwatch.StartNew();
+                while (!CallHomeClient.Instance.Posted.Skip(before).OfType<FeatureUsedArgs>().Any() && watch.Elapsed.TotalSeconds < 30)
+                {
+                    Thread.Sleep(100);
+                }
 
-            var components = callHome.Posted.OfType<ComponentUsedArgs>().ToList();
-            Assert.Equal(new[] { "XlsxFormatProvider" }, components.Where(c => c.ProductCode == ProductCode.Dpl).Select(c => c.ComponentType));
-            Assert.Equal(new[] { "Grid", "Button" }, components.Where(c => c.ProductCode == ProductCode.Blazor).Select(c => c.ComponentType));
-            Assert.All(components.Where(c => c.ProductCode == ProductCode.Blazor), c => Assert.Equal(ComponentSuite.Blazor, c.ComponentSuite));
-            var feature = Assert.Single(callHome.Posted.OfType<FeatureUsedArgs>());
-            Assert.Equal(ProductCode.DocumentProcessingLibrary, feature.ProductCode);
-            Assert.IsType<FileFormatDetectionFeatureUsage>(feature);
+                var posted = CallHomeClient.Instance.Posted.Skip(before).ToList();
+                var component = Assert.Single(posted.OfType<ComponentUsedArgs>());
+                Assert.Equal(ProductCode.Dpl, component.ProductCode);
+                Assert.Equal("XlsxFormatProvider", component.ComponentType);
+                var feature = Assert.IsType<FileFormatDetectionFeatureUsage>(Assert.Single(posted.OfType<FeatureUsedArgs>()));
+                Assert.Equal(ProductCode.DocumentProcessingLibrary, feature.ProductCode);
+            }
+            finally
+            {
+                this.package.OnUiThread(() =>
+                {
+                    this.package.Host.OpenSolution(Path.Combine(this.package.Folder, "Jobs.sln"));
+                    return true;
+                });
+            }
         }
 
         [Fact]

@@ -44,9 +44,13 @@ namespace Tests.WebServices
         }
     }
 
-    [CollectionDefinition(Name)]
-    public class ServicesCollection : ICollectionFixture<ServicesFixture>
+    /// <summary>
+    /// The services stand-in's tests run in the package's collection, which holds this fixture
+    /// too: the services client (ProductsService.Instance) takes the stand-in's address once per
+    /// process, and the package's solution-open notifications ask the same stand-in.
+    /// </summary>
+    public static class ServicesCollection
     {
-        public const string Name = "Services stand-in";
+        public const string Name = "Package";
     }
 }
