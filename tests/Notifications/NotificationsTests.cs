@@ -7,29 +7,22 @@ using System.Reflection;
 using System.Reflection.Emit;
 using System.Threading;
 using System.Threading.Tasks;
-using Moq;
 using Telerik.VSX.DistributionListing;
 using Telerik.VSX.DistributionListing.DistributionDiscovery;
 using Telerik.VSX.Helpers;
 using Telerik.VSX.Helpers.AutoUpdateSettingsManagement;
 using Telerik.VSX.Internal.Assembly;
-using Telerik.VSX.Internal.ProjectManagement;
 using Telerik.VSX.LatestVersionProcessing;
 using Telerik.VSX.LatestVersionProcessing.UI;
 using Telerik.VSX.NotificationRetrievers;
-using Telerik.VSX.Notifications.Models;
 using Telerik.VSX.Notifications.Serialization.SolutionUpdateManagement;
 using Telerik.VSX.Notifications.ViewModels;
 using Telerik.VSX.Notifications.ViewModels.Immutable;
-using Telerik.VSX.SubscriptionManagement;
-using Telerik.VSX.SystemWrappers;
-using Telerik.VSX.Tracking.URL;
 using Telerik.VSX.UserSettings;
 using Telerik.VSX.VSDispatcher;
 using Telerik.VSX.WebServices;
 using Telerik.VSX.WebServices.DownloadsService.DataModels;
 using Telerik.VSX.WizardEngine.Helpers;
-using Telerik.VSX.Notifications.Serialization.SubscriptionManagement;
 using Telerik.WebSite.DataContracts;
 using Tests.Package;
 using Tests.WebServices;
@@ -105,7 +98,7 @@ namespace Tests.Notifications
         /// model. No sign-in is stored, so the subscription notifications show nothing.
         /// </summary>
         [Fact]
-        public void J12_SolutionOpened_NewerReleaseOnTheServer_IsAmongThePackagesNotifications()
+        public async Task J12_SolutionOpened_NewerReleaseOnTheServer_IsAmongThePackagesNotifications()
         {
             this.AddRelease(NewerVersion, true);
 
@@ -114,9 +107,8 @@ namespace Tests.Notifications
                 this.package.Host.OpenSolution(Path.Combine(this.package.Folder, "Jobs.sln"));
                 return this.package.Package.GetOnSolutionOpenedNotifications();
             });
-            Assert.True(Task.WaitAll(tasks.ToArray(), 45000), "The notifications were not all computed.");
+            var notifications = await Task.WhenAll(tasks);
 
-            var notifications = tasks.Select(t => t.Result).ToList();
             var newerVersion = Assert.Single(notifications.OfType<NewerVersionNotificationViewModel>());
             Assert.True(newerVersion.ShouldShow);
             Assert.Equal(ServicesFixture.ProductCode, newerVersion.ProductCode);
