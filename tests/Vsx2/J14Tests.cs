@@ -41,7 +41,7 @@ namespace Tests.Vsx2
         /// <summary>
         /// J14 through the package: the stand-in opens a solution whose WinForms project references
         /// the suite and whose form uses document-processing types; the package's solution-opened
-        /// handler posts them to the telemetry client.
+        /// handler posts them to the telemetry client, leaving out the build output under obj.
         /// </summary>
         [Fact]
         public void SolutionOpened_PackagePostsTheComponentsAndFeaturesItsSourcesUse()
@@ -54,7 +54,8 @@ namespace Tests.Vsx2
                     "using Telerik.Documents.Utilities.Detectors.FileFormat;\n" +
                     "public class MainForm : RadForm\n{\n" +
                     "    void Export() { var provider = new XlsxFormatProvider(); }\n" +
-                    "    void Detect() { var detector = new FileFormatDetector(); }\n}\n"));
+                    "    void Detect() { var detector = new FileFormatDetector(); }\n}\n"),
+                ("obj/Generated.cs", "using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx; class G { XlsxFormatProvider p; }"));
             var solution = Path.Combine(this.solutionFolder, "WinApp.sln");
             File.WriteAllText(solution, "Microsoft Visual Studio Solution File, Format Version 12.00\r\nProject(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"WinApp\", \"WinApp\\WinApp.csproj\", \"{0D9E2F4A-7C1B-4E8A-9B3C-5A6D7E8F9A01}\"\r\nEndProject\r\n");
             var before = CallHomeClient.Instance.Posted.Count;
