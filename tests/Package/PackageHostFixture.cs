@@ -22,7 +22,7 @@ namespace Tests.Package
     /// </summary>
     public sealed class PackageHostFixture : IDisposable
     {
-        private const string InstallKey = @"Software\Telerik\RadControlsForWinForms";
+        private const string InstallKey = @"Software\Telerik\" + Telerik.WinControls.VSX.GlobalConstants.RadControlsForWinFormsProductKeyName;
         private static readonly Version SuiteVersion = new Version(2024, 1, 130, 48);
 
         private readonly BlockingCollection<Action> uiQueue = new BlockingCollection<Action>();

@@ -30,7 +30,7 @@ namespace Tests.Wizards
     [Collection("Package")]
     public class WizardJobsTests : IDisposable
     {
-        private const string InstallKey = @"Software\Telerik\RadControlsForWinForms";
+        private const string InstallKey = @"Software\Telerik\" + Telerik.WinControls.VSX.GlobalConstants.RadControlsForWinFormsProductKeyName;
         private static readonly Version Older = new Version(2023, 3, 1114, 40);
         private static readonly Version Newer = new Version(2024, 2, 514, 40);
 
@@ -320,7 +320,7 @@ namespace Tests.Wizards
                 Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(InstallKey + @"\" + version.ToString(3), false);
             }
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(Telerik.VSX.Helpers.Registry.GetToolboxInstallerKeyPath(this.fixture.Host.Dte.Version), false);
-            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Microsoft\.NETFramework\v4.0.30319\AssemblyFoldersEx\RadControls for WinForms", false);
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Microsoft\.NETFramework\v4.0.30319\AssemblyFoldersEx\" + Telerik.WinControls.VSX.GlobalConstants.RadControlsForWinFormsAssemblyFoldersExKeyName, false);
             try
             {
                 Directory.Delete(this.folder, true);
