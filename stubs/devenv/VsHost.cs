@@ -66,6 +66,14 @@ namespace DevEnv
         public void Load(AsyncPackage package)
         {
             this.Package = package;
+            this.Initialize(package);
+        }
+
+        /// <summary>
+        /// Sites and initialises a further package beside the one the host drives (Load).
+        /// </summary>
+        public void Initialize(AsyncPackage package)
+        {
             ErrorHandler.ThrowOnFailure(((IVsPackage)package).SetSite(this.Services));
             typeof(AsyncPackage).GetField("asyncProvider", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(package, this.Services);
             var initialize = typeof(AsyncPackage).GetMethod("InitializeAsync", BindingFlags.NonPublic | BindingFlags.Instance);

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using DevEnv;
 using Microsoft.VisualStudio.OLE.Interop;
@@ -163,13 +162,7 @@ namespace Tests.ConverterUI
             if (converterPackage == null)
             {
                 var package = new WinFormsConverterPackage();
-                ((Microsoft.VisualStudio.Shell.Interop.IVsPackage)package).SetSite(host.Services);
-                typeof(Microsoft.VisualStudio.Shell.AsyncPackage).GetField("asyncProvider", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(package, host.Services);
-                var initialize = typeof(Microsoft.VisualStudio.Shell.AsyncPackage).GetMethod("InitializeAsync", BindingFlags.NonPublic | BindingFlags.Instance);
-                host.Context.Factory.Run(async delegate
-                {
-                    await System.Threading.Tasks.Task.Run(() => (System.Threading.Tasks.Task)initialize.Invoke(package, new object[] { CancellationToken.None, new Progress<Microsoft.VisualStudio.Shell.ServiceProgressData>() }));
-                });
+                host.Initialize(package);
                 converterPackage = package;
             }
 
