@@ -79,26 +79,6 @@ namespace Tests.WizardEngine
             public override IPropertyDataDictionary GetData() => answers[Name];
         }
 
-        /// <summary>A window that clicks Next until the last page, then Finish, noting each page shown.</summary>
-        private class UI : IWizardUI
-        {
-            public event EventHandler Back, Next, Cancel, Finish;
-            public System.ComponentModel.EventHandlerList Events { get; } = new System.ComponentModel.EventHandlerList();
-            public List<string> Shown = new List<string>();
-            private NavigationPaneDisplayMode mode;
-            public void Show()
-            {
-                while (mode != NavigationPaneDisplayMode.Finish)
-                    Next(this, EventArgs.Empty);
-                Finish(this, EventArgs.Empty);
-            }
-            public void Close() { }
-            public void SetPage(IWizardPage page) => Shown.Add(((Page)page).Name);
-            public void SetHelp(string message, string title) { }
-            public void ShowError(string message) => throw new InvalidOperationException(message);
-            public void UpdateNavigation(bool showBack, bool canMoveBack, NavigationPaneDisplayMode displayMode) => mode = displayMode;
-        }
-
         private class Executor : ScenarioDefinitionExecutor
         {
             private readonly Dictionary<string, IPropertyDataDictionary> answers;
@@ -128,7 +108,7 @@ namespace Tests.WizardEngine
                 ["Themes"] = new PropertyDataDictionary { { "SelectedThemes", PropertyData.Create("Office2010") } },
                 ["Summary"] = new PropertyDataDictionary { { "Backup", PropertyData.Create("skip") } },
             };
-            var ui = new UI();
+            var ui = new ScriptedWizardUI { PageName = page => ((Page)page).Name };
             var tracker = new Tracker();
 
             new Executor(scenario, context, ui, tracker, answers).ExecuteScenario();

@@ -50,24 +50,6 @@ namespace Tests.WizardEngine
             public override IPropertyDataDictionary GetData() => new PropertyDataDictionary { { Name, PropertyData.Create("done") } };
         }
 
-        private class UI : IWizardUI
-        {
-            public event EventHandler Back, Next, Cancel, Finish;
-            public System.ComponentModel.EventHandlerList Events { get; } = new System.ComponentModel.EventHandlerList();
-            public Action<UI> Script;
-            public List<string> Shown = new List<string>();
-            public void Show() => Script(this);
-            public void Close() { }
-            public void SetPage(IWizardPage page) => Shown.Add(page is Page ? ((Page)page).Name : "list");
-            public void SetHelp(string message, string title) { }
-            public void ShowError(string message) => throw new InvalidOperationException(message);
-            public void UpdateNavigation(bool showBack, bool canMoveBack, NavigationPaneDisplayMode mode) { }
-            public void Click(EventHandler h) => h(this, EventArgs.Empty);
-            public void ClickNext() => Click(Next);
-            public void ClickBack() => Click(Back);
-            public void ClickFinish() => Click(Finish);
-        }
-
         private static void WriteScenario(string root, string folder, string name, params string[] pages)
         {
             string path = Path.Combine(root, folder, name.Replace(" ", ""));
@@ -101,7 +83,7 @@ namespace Tests.WizardEngine
                     selector = (SelectorUI)list.UI;
                     return list;
                 };
-                var ui = new UI();
+                var ui = new ScriptedWizardUI { PageName = page => page is Page ? ((Page)page).Name : "list" };
                 ui.Script = u =>
                 {
                     selector.Choose("Grid", "Hierarchy");

@@ -66,27 +66,6 @@ namespace Tests.WizardFramework
             }
         }
 
-        /// <summary>A window that plays the user's clicks when shown.</summary>
-        private class UI : IWizardUI
-        {
-            public event EventHandler Back, Next, Cancel, Finish;
-            public Action<UI> Script;
-            public List<string> Shown = new List<string>();
-            public NavigationPaneDisplayMode Mode;
-            public void Show() => Script(this);
-            public void Close() { }
-            public void SetPage(IWizardPage page) => Shown.Add(PageTitles[page]);
-            public void SetHelp(string message, string title) { }
-            public void ShowError(string message) => throw new InvalidOperationException(message);
-            public void UpdateNavigation(bool showBack, bool canMoveBack, NavigationPaneDisplayMode mode) => Mode = mode;
-            public void Click(EventHandler h) => h(this, EventArgs.Empty);
-            public void ClickNext() => Click(Next);
-            public void ClickBack() => Click(Back);
-            public void ClickFinish() => Click(Finish);
-            public void ClickCancel() => Click(Cancel);
-            public Dictionary<IWizardPage, string> PageTitles = new Dictionary<IWizardPage, string>();
-        }
-
         private class Wizard : IWizardDef { public IList<IWizardItemDef> Pages { get; } = new List<IWizardItemDef>(); }
 
         private class Scenario : IScenarioDef
@@ -119,12 +98,13 @@ namespace Tests.WizardFramework
 
             var dispatcher = new ScenarioDispatcher(scenario) { PredefinedData = new PropertyDataDictionary { { "start", PropertyData.Create("x") } } };
             var pages = new Dictionary<IWizardPageDef, Page>();
-            var ui = new UI();
+            var titles = new Dictionary<IWizardPage, string>();
+            var ui = new ScriptedWizardUI { PageName = page => titles[page] };
             PageCreator create = def =>
             {
                 var page = new Page { Value = "a" };
                 pages[def] = page;
-                ui.PageTitles[page] = def.Title;
+                titles[page] = def.Title;
                 return page;
             };
             ui.Script = u =>
@@ -160,7 +140,8 @@ namespace Tests.WizardFramework
             var scenario = new Scenario();
             scenario.Wizard.Pages.Add(new PageDef { Title = "only" });
             var dispatcher = new ScenarioDispatcher(scenario) { PredefinedData = new PropertyDataDictionary() };
-            var ui = new UI();
+            var titles = new Dictionary<IWizardPage, string>();
+            var ui = new ScriptedWizardUI { PageName = page => titles[page] };
             ui.Script = u =>
             {
                 Assert.False(dispatcher.CanMoveBack());
@@ -168,7 +149,7 @@ namespace Tests.WizardFramework
                 Assert.Equal(NavigationPaneDisplayMode.Finish, u.Mode);
                 u.ClickCancel();
             };
-            PageCreator create = def => { var p = new Page(); ui.PageTitles[p] = def.Title; return p; };
+            PageCreator create = def => { var p = new Page(); titles[p] = def.Title; return p; };
 
             Assert.Equal(DataCollectionResult.Cancelled, new ScenarioWizard(null, dispatcher, ui, create).CollectData());
         }

@@ -54,31 +54,12 @@ namespace Tests.Wizards
     }
 
     /// <summary>A wizard window whose user clicks Next up to the last page, then Finish.</summary>
-    internal class ClickThroughUI : IWizardUI
+    internal class ClickThroughUI : ScriptedWizardUI
     {
-        private NavigationPaneDisplayMode mode;
-
-        /// <summary>The pages shown, in order.</summary>
-        public List<string> Shown { get; } = new List<string>();
-
-        public event EventHandler Back, Next, Cancel, Finish;
-
-        public System.ComponentModel.EventHandlerList Events { get; } = new System.ComponentModel.EventHandlerList();
-
-        public void Show()
+        public ClickThroughUI()
         {
-            while (this.mode != NavigationPaneDisplayMode.Finish)
-            {
-                this.Next(this, EventArgs.Empty);
-            }
-            this.Finish(this, EventArgs.Empty);
+            this.PageName = page => ((AnswerPage)page).Name;
         }
-
-        public void Close() { }
-        public void SetPage(IWizardPage page) => this.Shown.Add(((AnswerPage)page).Name);
-        public void SetHelp(string message, string title) { }
-        public void ShowError(string message) => throw new InvalidOperationException(message);
-        public void UpdateNavigation(bool showBackButton, bool canMoveBack, NavigationPaneDisplayMode displayMode) => this.mode = displayMode;
     }
 
     /// <summary>The project configurator the wizards run, with answering pages in place of the WPF ones.</summary>
