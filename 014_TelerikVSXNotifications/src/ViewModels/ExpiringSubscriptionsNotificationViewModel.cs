@@ -9,27 +9,11 @@ namespace Telerik.VSX.Notifications.ViewModels
     /// Lists the expiring subscriptions; shown only when there is at least one. Accepting opens the
     /// renewal page.
     /// </summary>
-    public class ExpiringSubscriptionsNotificationViewModel : NotificationViewModelBase
+    public class ExpiringSubscriptionsNotificationViewModel : SubscriptionsNotificationViewModelBase
     {
-        private const string SubscriptionsProductCode = "VSExtensions";
-
-        private readonly Action openRenewalPageAction;
-
         public ExpiringSubscriptionsNotificationViewModel(IList<SubscriptionExpirationModel> subscriptions, Action openRenewalPageAction)
-            : base(SubscriptionsProductCode)
+            : base(subscriptions, openRenewalPageAction)
         {
-            this.Subscriptions = subscriptions ?? new List<SubscriptionExpirationModel>();
-            this.openRenewalPageAction = openRenewalPageAction;
-        }
-
-        public IList<SubscriptionExpirationModel> Subscriptions { get; private set; }
-
-        public override bool ShouldShow
-        {
-            get
-            {
-                return this.Subscriptions.Count > 0;
-            }
         }
 
         public override NotificationType Type
@@ -38,11 +22,6 @@ namespace Telerik.VSX.Notifications.ViewModels
             {
                 return NotificationType.SubscriptionExpiring;
             }
-        }
-
-        protected override void OnAccept()
-        {
-            this.openRenewalPageAction?.Invoke();
         }
     }
 }

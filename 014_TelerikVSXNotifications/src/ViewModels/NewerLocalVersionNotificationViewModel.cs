@@ -4,21 +4,14 @@ using Telerik.VSX.Notifications.Models;
 namespace Telerik.VSX.Notifications.ViewModels
 {
     /// <summary>
-    /// A local distribution can replace the one the projects use; accepting starts the upgrade
-    /// wizard.
+    /// A newer distribution than the projects use is installed; accepting starts the upgrade wizard.
     /// </summary>
-    public class NewerLocalVersionNotificationViewModel : NotificationViewModelBase
+    public class NewerLocalVersionNotificationViewModel : UpgradeNotificationViewModelBase
     {
-        private readonly Action startUpgradeWizardAction;
-
         public NewerLocalVersionNotificationViewModel(string productCode, string productName, Action startUpgradeWizardAction)
-            : base(productCode)
+            : base(productCode, productName, startUpgradeWizardAction)
         {
-            this.ProductName = productName;
-            this.startUpgradeWizardAction = startUpgradeWizardAction;
         }
-
-        public string ProductName { get; private set; }
 
         public override NotificationType Type
         {
@@ -26,11 +19,6 @@ namespace Telerik.VSX.Notifications.ViewModels
             {
                 return NotificationType.NewerLocalVersion;
             }
-        }
-
-        protected override void OnAccept()
-        {
-            this.startUpgradeWizardAction?.Invoke();
         }
     }
 }

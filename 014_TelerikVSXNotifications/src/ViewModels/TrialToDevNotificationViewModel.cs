@@ -4,21 +4,15 @@ using Telerik.VSX.Notifications.Models;
 namespace Telerik.VSX.Notifications.ViewModels
 {
     /// <summary>
-    /// A local distribution can replace the one the projects use; accepting starts the upgrade
+    /// A non-trial distribution is installed for projects that use a trial; accepting starts the upgrade
     /// wizard.
     /// </summary>
-    public class TrialToDevNotificationViewModel : NotificationViewModelBase
+    public class TrialToDevNotificationViewModel : UpgradeNotificationViewModelBase
     {
-        private readonly Action startUpgradeWizardAction;
-
         public TrialToDevNotificationViewModel(string productCode, string productName, Action startUpgradeWizardAction)
-            : base(productCode)
+            : base(productCode, productName, startUpgradeWizardAction)
         {
-            this.ProductName = productName;
-            this.startUpgradeWizardAction = startUpgradeWizardAction;
         }
-
-        public string ProductName { get; private set; }
 
         public override NotificationType Type
         {
@@ -26,11 +20,6 @@ namespace Telerik.VSX.Notifications.ViewModels
             {
                 return NotificationType.TrialToDev;
             }
-        }
-
-        protected override void OnAccept()
-        {
-            this.startUpgradeWizardAction?.Invoke();
         }
     }
 }
