@@ -54,6 +54,7 @@ namespace Telerik.ResX
             // Rewinds so the writer overwrites the target from its start, after both readers have
             // consumed their streams.
             targetStream.Position = 0;
+            targetStream.SetLength(0);
 
             using (var resultWriter = new ResXResourceWriter(targetStream))
             {
