@@ -103,9 +103,10 @@ namespace Telerik.VSX.Actions
 
             foreach (var project in this.selectedProjects)
             {
-                // ConfigureAwait(false) may continue on a background thread, while the following
-                // hierarchy and solution calls are COM calls made after it.
+                // ConfigureAwait(false) may continue on a background thread, so execution returns
+                // to the main thread before the following hierarchy and solution COM calls.
                 var projectHierarchy = await this.projectMapper.GetVsHierarchyAsync(project).ConfigureAwait(false);
+                await ThreadHelper.JoinableTaskFactory.SwitchToMainThreadAsync();
 
                 if(projectHierarchy != null)
                 {
