@@ -25,6 +25,7 @@ namespace Telerik.VSX.Actions
     internal abstract class UpdateReferencesAction : ProjectActionBase
     {
         private readonly DistributionFactory distributionFactory;
+        private IList<string> inProjectAssemblyReferences;
 
         #region Constructors & Destructor
 
@@ -105,7 +106,9 @@ namespace Telerik.VSX.Actions
 
                 try
                 {
+                    this.inProjectAssemblyReferences = assemblyReferences;
                     this.HandleInProjectReferences(inProjectReferenceManager, assemblyReferences);
+                    assemblyReferences = this.inProjectAssemblyReferences;
                 }
                 catch (InProjectReferenceManagerException ex)
                 {
@@ -204,9 +207,9 @@ namespace Telerik.VSX.Actions
 
         protected virtual void HandleInProjectReferences(InProjectReferenceManager inprojectReferenceManager, IList<string> assemblyReferences)
         {
-            // The manager can replace the list through ref, but that change does not reach the
-            // caller's variable.
+            // The manager can replace the list through ref; the result is kept for the caller.
             inprojectReferenceManager.UpdateReferences(ref assemblyReferences);
+            this.inProjectAssemblyReferences = assemblyReferences;
         }
 
         protected virtual void InvalidateAssemblyWrapFactory()
