@@ -277,6 +277,7 @@ namespace Telerik.VSX.Wizards.ViewModels
                         // Stays null until a release has been chosen and the list built at least
                         // once.
                         this.NoAvailableProjectsWarningMessage = this.GetErrorMessage(factory);
+                        this.RaisePropertyChanged(nameof(this.NoAvailableProjectsWarningMessage));
 
                     }
 
