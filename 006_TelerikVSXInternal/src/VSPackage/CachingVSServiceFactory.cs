@@ -170,7 +170,10 @@ namespace Telerik.VSX.Internal.VSPackage
                 var cachedItem = createItem.Invoke();
                 var item = new CacheItem(key, cachedItem);
                 var policy = GetCacheItemPolicy(cacheSlidingExpiration);
-                this.serviceCache.Add(item, policy);
+                if (cachedItem != null)
+                {
+                    this.serviceCache.Add(item, policy);
+                }
 
                 return cachedItem;
             }
@@ -180,7 +183,7 @@ namespace Telerik.VSX.Internal.VSPackage
 
         private void Add(string key, object item)
         {
-            if (!this.serviceCache.Contains(key))
+            if (item != null && !this.serviceCache.Contains(key))
             {
                 var policy = GetCacheItemPolicy(this.cacheSlidingExpiration);
                 this.serviceCache.Add(new CacheItem(key, item), policy);
