@@ -351,6 +351,13 @@ namespace Telerik.Sso
 			{
 				StartHttpListener(httpListener, port);
 
+				// Start a thread to abort the listener if it waits too long for a response 
+				var _ = Task.Run(async () =>
+				{
+					await Task.Delay(httpListener.TimeoutManager.IdleConnection);
+					httpListener.Abort();
+				});
+
 				var context = await httpListener.GetContextAsync();
 
 				// Return request query string 
