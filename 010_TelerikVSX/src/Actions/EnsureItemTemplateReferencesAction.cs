@@ -196,6 +196,11 @@ namespace Telerik.VSX.Actions
         /// </summary>
         private void EnsureSystemReferences()
         {
+            if (this.Project == null)
+            {
+                return;
+            }
+
             foreach (var systemAssembly in this.requiredSystemReferences)
             {
                 this.Project.References.Add(systemAssembly);
