@@ -28,6 +28,8 @@ namespace Telerik.VSX.Actions
     {
         private readonly DistributionFactory distributionFactory;
 
+        private IList<string> inProjectReferenceKeys;
+
         public UpdateReferencesAction() : this(new DistributionFactory())
         {
         }
@@ -127,7 +129,9 @@ namespace Telerik.VSX.Actions
                 
                 try
                 {
+                    this.inProjectReferenceKeys = projectReferenceKeys;
                     this.HandleInProjectReferences(inprojectReferenceManager, projectReferenceKeys);
+                    projectReferenceKeys = this.inProjectReferenceKeys;
                 }
                 catch (InProjectReferenceManagerException ex)
                 {
@@ -254,6 +258,7 @@ namespace Telerik.VSX.Actions
         protected virtual void HandleInProjectReferences(InProjectReferenceManager inprojectReferenceManager, IList<string> assemblyReferences)
         {
             inprojectReferenceManager.UpdateReferences(ref assemblyReferences);
+            this.inProjectReferenceKeys = assemblyReferences;
         }
 
         protected virtual void InvalidateAssemblyWrapFactory()
