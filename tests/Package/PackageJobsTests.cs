@@ -61,25 +61,25 @@ namespace Tests.Package
         }
 
         /// <summary>
-        /// J15, context menus: their commands show when an item of a project is selected, by the same
-        /// rules as the main menu's, and not on the project's own node.
+        /// J15, context menus: their commands show on a project's own node, by the same rules as
+        /// the main menu's, and not for an item of the project.
         /// </summary>
         [Fact]
-        public void ContextMenuCommandsShowForAnItemOfTheProject()
+        public void ContextMenuCommandsShowOnTheProjectNode()
         {
-            var plainItem = this.fixture.StatesFor("Plain", "Form1.cs");
-            Assert.Equal(Shown, plainItem["ConvertContext"]);
-            Assert.Equal(Hidden, plainItem["ConfigureContext"]);
-
-            var suiteItem = this.fixture.StatesFor("Suite", "Form1.cs");
-            Assert.Equal(Hidden, suiteItem["ConvertContext"]);
-            Assert.Equal(Shown, suiteItem["ConfigureContext"]);
-            Assert.Equal(Shown, suiteItem["UpgradeContext"]);
-            Assert.Equal(Shown, suiteItem["CreateScenarioContext"]);
+            var plainNode = this.fixture.StatesFor("Plain");
+            Assert.Equal(Shown, plainNode["ConvertContext"]);
+            Assert.Equal(Hidden, plainNode["ConfigureContext"]);
 
             var suiteNode = this.fixture.StatesFor("Suite");
-            Assert.Equal(Hidden, suiteNode["ConfigureContext"]);
-            Assert.Equal(Hidden, suiteNode["UpgradeContext"]);
+            Assert.Equal(Hidden, suiteNode["ConvertContext"]);
+            Assert.Equal(Shown, suiteNode["ConfigureContext"]);
+            Assert.Equal(Shown, suiteNode["UpgradeContext"]);
+            Assert.Equal(Shown, suiteNode["CreateScenarioContext"]);
+
+            var suiteItem = this.fixture.StatesFor("Suite", "Form1.cs");
+            Assert.Equal(Hidden, suiteItem["ConfigureContext"]);
+            Assert.Equal(Hidden, suiteItem["UpgradeContext"]);
         }
 
         /// <summary>

@@ -105,11 +105,11 @@ namespace Telerik.VSX.CommandStateResolving
         }
 
         /// <summary>
-        /// Returns true whenever the selected item type is anything other than Project.
+        /// Returns true when the selected item type is Project.
         /// </summary>
         protected bool IsProjectSelected()
         {
-            return this.Project.SelectedItemType != SelectedProjectItemType.Project;
+            return this.Project.SelectedItemType == SelectedProjectItemType.Project;
         }
     }
 }
