@@ -364,8 +364,11 @@ namespace Telerik.VSX.DistributionListing
 
         public bool Remove(IDistributionItem removalDistributionItem)
         {
-            // For an item not in the list, IndexOf gives -1 and the lookup throws
-            // ArgumentOutOfRangeException, so Remove does not return false in that case.
+            // An item not in the list is reported with false, before any lookup by index.
+            if (!this.distributionItems.Contains(removalDistributionItem))
+            {
+                return false;
+            }
             IntegrityCapableItem removalItem = FindIntegrityCapableItem(removalDistributionItem);
             ClearDependencies(removalItem);
 
@@ -462,6 +465,8 @@ namespace Telerik.VSX.DistributionListing
                     {
                         existingItem.Providers.Add(newDistributionItem);            
                         newDistributionItem.Consumers.Add(existingItem);
+                        // Resets the cached result of the consumer and its consumers, now that a provider was linked.
+                        i.TryMarkPrerequisiteMet(newDistributionItem.AssemblyWrap.AssemblyName);
                     }
 
                     if (newDistributionItem.IsConsumerOf(existingItem))
