@@ -105,6 +105,10 @@ namespace Telerik.VSX.DistributionListing
         protected virtual IList<string> GetAdditionalPathsAssemblies()
         {
             var result = new List<string>();
+            if (this.RootAssembly == null)
+            {
+                return result;
+            }
             // A null release means no metadata covers this version, and then no additional folders
             // are scanned.
             var releaseInfo = this.DistributionInfo.FindReleaseByVersion(this.RootAssembly.AssemblyName.Version);
