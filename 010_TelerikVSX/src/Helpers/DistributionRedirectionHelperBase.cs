@@ -97,7 +97,12 @@ namespace Telerik.VSX.Helpers
             }
             else
             {
-                loadInfo = this.Project.GetMainAssemblyReference().GetAssemblyReference().LoadInformation;
+                var mainAssemblyReference = this.Project.GetMainAssemblyReference();
+                var mainAssembly = mainAssemblyReference == null ? null : mainAssemblyReference.GetAssemblyReference();
+                if (mainAssembly != null)
+                {
+                    loadInfo = mainAssembly.LoadInformation;
+                }
             }
 
             return loadInfo;
