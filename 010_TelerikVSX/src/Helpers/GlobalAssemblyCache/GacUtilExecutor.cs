@@ -55,7 +55,7 @@ namespace Telerik.VSX.Helpers.GlobalAssemblyCache
                 // The "/il" switch takes a file that lists one assembly path per line. The
                 // temporary list is deleted whether gacutil succeeds or throws.
                 assemblyLoadFilePath = GetAssemblyPathListFile(assemblyLoadInformations);
-                return StartGacUtil(string.Format("/il {0}", assemblyLoadFilePath));
+                return StartGacUtil(string.Format("/il \"{0}\"", assemblyLoadFilePath));
             }
             finally
             {
