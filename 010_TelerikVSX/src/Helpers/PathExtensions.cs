@@ -27,9 +27,9 @@ namespace Telerik.VSX.Helpers
             Uri rootUri = new Uri(rootPath);
             Uri relUri = rootUri.MakeRelativeUri(fileUri);
 
-            string relativePath = relUri.ToString();
+            string relativePath = Uri.UnescapeDataString(relUri.ToString());
 
-            // Escaped characters such as "%20" are left as they are.
+            // Escaped characters such as "%20" are turned back into the real characters.
             return relativePath.Replace('/', Path.DirectorySeparatorChar);
         }
 
