@@ -105,9 +105,8 @@ namespace Telerik.VSX.Helpers
         private void DownloadedZip_ExtractProgress(object sender, ArchiveProgressEventArgs e)
         {
             // Progress covers bytes of the current file only, so the percentage restarts for every
-            // entry in the archive. A zero-length entry divides by zero, which gives NaN, and
-            // Convert.ToInt32 throws on NaN.
-            float progressPercentage = (float)(e.FileBytesProcessed * 100) / e.TotalFileBytes;
+            // entry in the archive. A zero-length entry is reported as complete.
+            float progressPercentage = e.TotalFileBytes == 0 ? 100f : (float)(e.FileBytesProcessed * 100) / e.TotalFileBytes;
 
             float fileBytesProcessedMB = (float)e.FileBytesProcessed / BytesInAMegaByte;
             float totalFileBytesMB = (float)e.TotalFileBytes / BytesInAMegaByte;
