@@ -113,6 +113,10 @@ namespace Telerik.VSX.Helpers
                 IVsMultiItemSelect ppMIS;
                 IVsMonitorSelection selsvc = (IVsMonitorSelection)Package.GetGlobalService(typeof(SVsShellMonitorSelection));
                 selsvc.GetCurrentSelection(out ppHier, out projectItemId, out ppMIS, out ppSC);
+                if (ppHier == IntPtr.Zero)
+                {
+                    return null;
+                }
 
                 IVsHierarchy hierarchy = Marshal.GetTypedObjectForIUnknown(ppHier, typeof(IVsHierarchy)) as IVsHierarchy;
                 return hierarchy;
