@@ -77,8 +77,8 @@ namespace Telerik.VSX.LatestVersionProcessing {
             // job has already finished, this still replaces its result.
             Result = new ResultOrError<TResult, string>(ProcessCanceledMessage);
 
-            // Only a thread whose state is exactly Running is aborted.
-            if (AsyncThread.ThreadState == ThreadState.Running) {
+            // Only a thread whose state, apart from the Background flag, is Running is aborted.
+            if ((AsyncThread.ThreadState & ~ThreadState.Background) == ThreadState.Running) {
                 AsyncThread.Abort();
             }
         }
