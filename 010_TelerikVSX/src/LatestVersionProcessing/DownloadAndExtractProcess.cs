@@ -218,6 +218,7 @@ namespace Telerik.VSX.LatestVersionProcessing {
                 this.eventsTracker.TrackDownloadEnd(file, release, "Failure");
                 this.TrackDownloadFinished(OperationResult.Failed);
                 this.TrackDownloadFailed(e.Error);
+                cancellationPending = false;
                 OnComplete(new CompleteEventArgs(OperationResult.Failed, e.Error.Message));
             } else if (e.Cancelled) {
                 this.eventsTracker.TrackDownloadEnd(file, release, "Canceled");
