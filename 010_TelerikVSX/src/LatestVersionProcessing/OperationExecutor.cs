@@ -40,9 +40,9 @@ namespace Telerik.VSX.LatestVersionProcessing {
         }
 
         private void Worker_DoWork(object sender, DoWorkEventArgs e) {
-            // Runs on the worker thread. The method is called reflectively with no arguments, so
+            // Runs on the worker thread. The delegate is invoked dynamically with the stored parameters, so
             // an exception it throws is wrapped in TargetInvocationException.
-            del.Method.Invoke(del.Target, null);
+            del.DynamicInvoke(parameters);
         }
 
         #endregion
