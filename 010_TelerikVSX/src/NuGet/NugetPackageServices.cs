@@ -55,9 +55,9 @@ namespace Telerik.VSX.NuGet
         {
             IEnumerable<IVsPackageMetadata> packages = installerServices.GetInstalledPackages(project);
 
-            // Ids are matched by case-insensitive prefix, so "Foo" also matches "Foo.Bar"; the
+            // Ids are matched exactly, ignoring case, so "Foo" does not match "Foo.Bar"; the
             // first match in the order NuGet returns is used.
-            IVsPackageMetadata package = packages.Where(x => x.Id.StartsWith(packageName, System.StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
+            IVsPackageMetadata package = packages.Where(x => string.Equals(x.Id, packageName, System.StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
             return package;
         }
     }
