@@ -187,6 +187,8 @@ namespace Telerik.VSX.Update
         protected virtual void RegisterAssemblyFoldersEx()
         {
             var assemblyFolderExRegistryKey = GetAssemblyFoldersExRegistryKeyName(this.targetFramework);
+            if (assemblyFolderExRegistryKey == null)
+                return;
             var productKey = Path.Combine(assemblyFolderExRegistryKey, this.ProductRegistryKeyName);
 
             this.RegistryCurrentUser.CreateSubKey(productKey);
@@ -307,9 +309,8 @@ namespace Telerik.VSX.Update
         }
 
         /// <summary>
-        /// Deletes entries that have the same version and public key token as the given name. The
-        /// key name itself is not compared here; callers pass names already filtered by simple
-        /// name.
+        /// Deletes entries that have the same simple name, version and public key token as the
+        /// given name.
         /// </summary>
         protected void DeleteMatchingAssemblyEntries(AssemblyName match)
         {
@@ -317,7 +318,7 @@ namespace Telerik.VSX.Update
             {
                 var installedAssemblyName = new AssemblyName(subKeyName);
 
-                if (match.Version != installedAssemblyName.Version)
+                if (match.Version != installedAssemblyName.Version || match.Name != installedAssemblyName.Name)
                     continue;
 
                 bool shouldDelete = ByteArrayComparison.CheckByteArraysEqual(match.GetPublicKeyToken(), installedAssemblyName.GetPublicKeyToken());
