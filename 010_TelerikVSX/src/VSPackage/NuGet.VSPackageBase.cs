@@ -443,8 +443,9 @@ namespace Telerik.VSX.VSPackage
 
             if (this.IsSolutionDistributionSupported)
             {
-                // Adds another handler each time a solution opens. The handler removes itself only
-                // once the solution is actually in source control.
+                // Keeps a single handler however many times a solution opens. The handler removes
+                // itself only once the solution is actually in source control.
+                this.sourceControlMonitor.SolutionAddedToSourceControl -= this.OnSolutionAddedToSourceControl;
                 this.sourceControlMonitor.SolutionAddedToSourceControl += this.OnSolutionAddedToSourceControl;
             }
 
