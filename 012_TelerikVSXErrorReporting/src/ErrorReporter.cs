@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Telerik.VSX.ErrorReporting.Helpers;
 using Telerik.VSX.ErrorReporting.Tracking;
 using Telerik.VSX.ErrorReporting.ViewModels;
@@ -15,6 +16,7 @@ namespace Telerik.VSX.ErrorReporting
         private readonly IErrorReportTracker errorReportTracker;
         private readonly IMethodFullName methodFullName;
         private IVSWindow window;
+        private readonly Dictionary<ErrorReportWindowViewModel, IVSWindow> windows = new Dictionary<ErrorReportWindowViewModel, IVSWindow>();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ErrorReporter"/> class.
@@ -89,8 +91,13 @@ namespace Telerik.VSX.ErrorReporting
                 // Unsubscribing makes this handler run at most once per view model.
                 model.Finished -= this.OnViewModelFinished;
 
-                // Closes the window most recently created by ShowWindow.
-                this.window.Close();
+                // Closes the window that ShowWindow created for this view model.
+                IVSWindow modelWindow;
+                if (this.windows.TryGetValue(model, out modelWindow))
+                {
+                    this.windows.Remove(model);
+                    modelWindow.Close();
+                }
             }
             catch (Exception exception)
             {
@@ -115,6 +122,7 @@ namespace Telerik.VSX.ErrorReporting
             var model = new ErrorReportWindowViewModel(report);
             this.window = this.CreateWindow();
             this.window.DataContext = model;
+            this.windows[model] = this.window;
 
             // Subscribe before showing: ShowDialog blocks until the window closes, so a later
             // subscription would miss Finished.
