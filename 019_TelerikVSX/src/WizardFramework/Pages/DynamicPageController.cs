@@ -238,13 +238,13 @@ namespace Telerik.VSX.WizardFramework.Pages
 
         private void Control_BusyStateChanged(object sender, EventArgs e)
         {
-            // The page reports busy only when every control is busy; one idle control clears it.
-            bool isBusy = true;
+            // The page reports busy when any control is busy.
+            bool isBusy = false;
             foreach (IWizardControl control in WizardControls.Keys)
             {
-                if (!control.IsBusy)
+                if (control.IsBusy)
                 {
-                    isBusy = false;
+                    isBusy = true;
                     break;
                 }
             }
