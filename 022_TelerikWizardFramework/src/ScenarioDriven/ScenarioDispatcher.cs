@@ -45,8 +45,7 @@ namespace Telerik.WizardFramework.ScenarioDriven
 
         private void EnsureMergedPredefinedDataInitialized()
         {
-            // The flag is never set to true here, so the merge runs on every read and returns a
-            // new dictionary each time.
+            // The merge runs once and its result is kept until PredefinedData is assigned again.
             if (predefinedDataInitialized == false)
             {
                 mergedPredefinedData = new PropertyDataDictionary();
@@ -64,6 +63,8 @@ namespace Telerik.WizardFramework.ScenarioDriven
                     // including one from the base predefined data.
                     mergedPredefinedData.Add(entry.Key, entry.PropertyData);
                 }
+
+                predefinedDataInitialized = true;
             }
         }
     }
