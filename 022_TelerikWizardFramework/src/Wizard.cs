@@ -114,6 +114,7 @@ namespace Telerik.WizardFramework
 		/// </returns>
 		public DataCollectionResult CollectData()
 		{
+			this.EnsureInitialized();
 			this.ui.Show();
             // Result is read only after Show returns; only OnCancel and OnFinish change it.
             return this.Result;
@@ -125,6 +126,10 @@ namespace Telerik.WizardFramework
 		/// <param name="page">The page.</param>
 		protected virtual void InitPage(IWizardPage page)
 		{
+			page.InformationGatheringReady -= this.Page_InformationGatheringReady;
+			page.ValidStateChanged -= this.Page_ValidStateChanged;
+			page.BusyStateChanged -= this.Page_BusyStateChanged;
+			page.StateChanged -= this.Page_StateChanged;
 			page.InformationGatheringReady += this.Page_InformationGatheringReady;
 			page.ValidStateChanged += this.Page_ValidStateChanged;
 			page.BusyStateChanged += this.Page_BusyStateChanged;
