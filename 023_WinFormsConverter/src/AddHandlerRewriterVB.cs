@@ -36,7 +36,7 @@ namespace WinFormsConverter
         /// For a method with a Handles clause on a WithEvents field, the new event name is looked
         /// up by the field's full type name. A dotted result means the event moved to a nested
         /// member. In that case the binding is recorded in EventsMap as (class, field.newEvent,
-        /// method), and the Handles clause is dropped so the handler can be wired elsewhere.
+        /// method), and that Handles item (the whole clause if it is the only one) is dropped so the handler can be wired elsewhere.
         /// </summary>
         public override SyntaxNode VisitMethodStatement(MethodStatementSyntax node)
         {
@@ -70,6 +70,10 @@ namespace WinFormsConverter
                         var clsBlock = Utility.FindParentNode<ClassBlockSyntax>(node);
                         ((WinFormsConvertor)Provider).EventsMap.Add(new Tuple<string, string, string>(clsBlock.ClassStatement.Identifier.ToString(),
                             $"{syntax.ToString()}.{oldMethodEventName}", node.Identifier.ToString()));
+                        if (node.HandlesClause != null && node.HandlesClause.Events.Count > 1)
+                        {
+                            return node.WithHandlesClause(node.HandlesClause.WithEvents(node.HandlesClause.Events.Remove(handlesClause)));
+                        }
                         // remove handles clause
                         var n = SyntaxFactory.MethodStatement(SyntaxKind.SubStatement, node.SubOrFunctionKeyword,
                             node.Identifier).WithParameterList(node.ParameterList).WithSubOrFunctionKeyword(node.SubOrFunctionKeyword)
