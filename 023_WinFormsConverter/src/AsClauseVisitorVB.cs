@@ -123,9 +123,11 @@ namespace WinFormsConverter
                     }
                     if (variableType != newtype) logger.Log(node, $"Changed {variableType} with {newtype}");
                     var newTypeName = SyntaxFactory.ParseTypeName(newtype, 0, true).WithTrailingTrivia(node.GetTrailingTrivia()).WithLeadingTrivia(node.GetLeadingTrivia());
-                    // The replacement creation is built from the new type name alone, and only the
-                    // New expression of the clause is swapped.
-                    var newTypeNode = SyntaxFactory.AsNewClause((NewExpressionSyntax)SyntaxFactory.ObjectCreationExpression(newTypeName));
+                    // The replacement creation keeps the arguments and initializer of an object
+                    // creation, and only the New expression of the clause is swapped.
+                    var newTypeNode = SyntaxFactory.AsNewClause(node.NewExpression is ObjectCreationExpressionSyntax oce
+                        ? oce.WithType(newTypeName.WithTriviaFrom(oce.Type))
+                        : (NewExpressionSyntax)SyntaxFactory.ObjectCreationExpression(newTypeName));
                     return node.WithNewExpression(newTypeNode.NewExpression);
                 }
             }
