@@ -106,9 +106,9 @@ namespace WinFormsConverter
 
         private bool ShouldHandleToolstripAdd(MemberAccessExpressionSyntax node)
         {
-            // Only text containing Panel1.Controls.Add or Panel2.Controls.Add qualifies, and only
+            // Only text ending in Panel1.Controls.Add or Panel2.Controls.Add qualifies, and only
             // while SplitContainer has a conversion target.
-            if (!(node.ToString().Contains("Panel1.Controls.Add") || node.ToString().Contains("Panel2.Controls.Add")))
+            if (!(node.ToString().EndsWith("Panel1.Controls.Add") || node.ToString().EndsWith("Panel2.Controls.Add")))
             {
                 return false;
             }

@@ -130,7 +130,7 @@ namespace WinFormsConverter
 
         private bool ShouldHandleToolstripAdd(MemberAccessExpressionSyntax node)
         {
-            if (!(node.ToString().Contains("Panel1.Controls.Add") || node.ToString().Contains("Panel2.Controls.Add")))
+            if (!(node.ToString().EndsWith("Panel1.Controls.Add") || node.ToString().EndsWith("Panel2.Controls.Add")))
             {
                 return false;
             }
