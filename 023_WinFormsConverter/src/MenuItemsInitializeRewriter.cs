@@ -44,7 +44,7 @@ namespace WinFormsConverter
                     // in radMenu1.Items.AddRange(...).
                     var simpleNameNode = Utility.FindChildNode<IdentifierNameSyntax>(node);
                     var leftType = model.GetTypeInfo(simpleNameNode);
-                    string leftFullDisplayText = leftType.Type.ToDisplayString(fullyQialifiedDisplayFormat);
+                    string leftFullDisplayText = leftType.Type?.ToDisplayString(fullyQialifiedDisplayFormat);
                     // Comparison uses the fully qualified display form, so the constants must
                     // include the namespace.
                     if (leftFullDisplayText == RadMenuType || leftFullDisplayText == RadMenuItemsType)
