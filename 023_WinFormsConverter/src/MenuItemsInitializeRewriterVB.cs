@@ -38,7 +38,7 @@ namespace WinFormsConverter
                 {
                     var simpleNameNode = Utility.FindChildNode<IdentifierNameSyntax>(node);
                     var leftType = model.GetTypeInfo(simpleNameNode);
-                    string leftFullDisplayText = leftType.Type.ToDisplayString(fullyQialifiedDisplayFormat);
+                    string leftFullDisplayText = leftType.Type?.ToDisplayString(fullyQialifiedDisplayFormat);
                     if (leftFullDisplayText == RadMenuType || leftFullDisplayText == RadMenuItemsType)
                     {
                         visitedNode = node;
