@@ -88,7 +88,7 @@ namespace WinFormsConverter
                     // exists.
                     if (typeName != "System.Object")
                     {
-                        return node.WithType(newTypeSyntax);
+                        return ((ObjectCreationExpressionSyntax)base.VisitObjectCreationExpression(node)).WithType(newTypeSyntax);
                     }
                 }
             }
