@@ -92,7 +92,6 @@ namespace WinFormsConverter
             }
 
             //Text var
-            else
             if (node.Right is MemberAccessExpressionSyntax accessExpressionSyntax)
             {
                 string memberName = accessExpressionSyntax.Name.WithoutLeadingTrivia().ToFullString().Trim();
