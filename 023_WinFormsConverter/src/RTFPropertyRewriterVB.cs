@@ -68,7 +68,6 @@ namespace WinFormsConverter
             }
 
             //Text var
-             else
             if (node.Right is MemberAccessExpressionSyntax accessExpressionSyntax)
             {
                 string memberName = accessExpressionSyntax.Name.WithoutLeadingTrivia().ToFullString().Trim();
@@ -87,7 +86,7 @@ namespace WinFormsConverter
 
                         ExpressionSyntax expression = SyntaxFactory.ParseExpression(expressionToCreateDocIworks);
 
-                        var testItem1 = node.WithRight(expression);
+                        var testItem1 = node.WithRight(expression.WithTrailingTrivia(node.Right.GetTrailingTrivia()));
 
                         return testItem1;
                     }
