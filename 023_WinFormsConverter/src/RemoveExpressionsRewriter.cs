@@ -41,7 +41,11 @@ namespace WinFormsConverter
                 {
                     // The type is taken from the receiver ("obj" in "obj.Prop = v"), not from the
                     // property.
-                    var type = model.GetTypeInfo(((MemberAccessExpressionSyntax)syntaxNode).Expression).Type.ToDisplayString(fullyQialifiedDisplayFormat);
+                    var type = model.GetTypeInfo(((MemberAccessExpressionSyntax)syntaxNode).Expression).Type?.ToDisplayString(fullyQialifiedDisplayFormat);
+                    if (type == null)
+                    {
+                        return base.VisitExpressionStatement(node);
+                    }
                     var expressionName = ((MemberAccessExpressionSyntax)syntaxNode).Expression.ToString();
                     var propertyName = ((MemberAccessExpressionSyntax)syntaxNode).Name.ToFullString().Trim();
 
