@@ -196,6 +196,12 @@ namespace WinFormsConverter
             for (int a = 0; a < node.Parameters.Count; a++)
             {
                 var prm = node.Parameters[a];
+                // A parameter declared without an As clause has no type to retype.
+                if (prm.AsClause == null)
+                {
+                    parameterListArray.Add(prm);
+                    continue;
+                }
                 string fullname = model.GetTypeInfo(prm.AsClause.Type).Type.ToDisplayString(fullyQialifiedDisplayFormat);
                 string to = this.Provider.RootNode.ContainsTypeToConvertInEvent(fullname, methodPrmCntnrUsage);
 
@@ -248,7 +254,7 @@ namespace WinFormsConverter
                     // spacing before a Handles or Implements clause stays.
                     TypeSyntax typeSyntax = SyntaxFactory.ParseTypeName(to).WithTrailingTrivia(node.AsClause.GetTrailingTrivia());
                     asClause = asClause.WithType(typeSyntax);
-                    return node.WithAsClause(asClause);
+                    return ((MethodStatementSyntax)base.VisitMethodStatement(node)).WithAsClause(asClause);
                 }
                 else
                 {
