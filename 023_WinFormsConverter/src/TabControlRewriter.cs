@@ -110,16 +110,15 @@ namespace WinFormsConverter
                         model.GetTypeInfo(tabControlName).Type.ToDisplayString() == TabControlType))
                     {
                         var leftSide = node.Left;
-                        // The target is rebuilt around the old left side; x =
-                        // tabControl1.SelectedIndex becomes tabControl1.Pages[x] =
-                        // tabControl1.SelectedPage.
-                        var left = SyntaxFactory.ParseExpression($"{tabControlName}.Pages[{leftSide.ToFullString()}]", 0, null, true);
+                        // The left side is kept and the read becomes an index lookup; x =
+                        // tabControl1.SelectedIndex becomes x =
+                        // tabControl1.Pages.IndexOf(tabControl1.SelectedPage).
                         var replacementName = SyntaxFactory.IdentifierName(SelectedPage);
+                        var selectedPage = (node.Right as MemberAccessExpressionSyntax).WithName(replacementName).WithoutTrivia();
+                        var right = SyntaxFactory.ParseExpression($"{tabControlName}.Pages.IndexOf({selectedPage.ToFullString()})", 0, null, true);
                         AssignmentExpressionSyntax replacement = node
-                            .WithRight(
-                                (node.Right as MemberAccessExpressionSyntax).WithName(replacementName)
-                                )
-                            .WithLeft(left);
+                            .WithRight(right.WithTriviaFrom(node.Right))
+                            .WithLeft(leftSide);
                         return replacement;
                     }
                 }
@@ -137,6 +136,11 @@ namespace WinFormsConverter
             var requiredType = Provider.RootNode.ContainsTypeToConvert(RadPageViewType);
             bool typeRequired = !string.IsNullOrEmpty(requiredType);
             if (!typeRequired)
+            {
+                return base.VisitBinaryExpression(node);
+            }
+
+            if (node.Kind() != SyntaxKind.EqualsExpression && node.Kind() != SyntaxKind.NotEqualsExpression)
             {
                 return base.VisitBinaryExpression(node);
             }
@@ -208,8 +212,9 @@ namespace WinFormsConverter
                 if (declader.Initializer.Value is MemberAccessExpressionSyntax mae)
                 {
                     var node1 = declader.Initializer.Value as MemberAccessExpressionSyntax;
-                    // The initializer's own member name is not compared with SelectedIndex; any
-                    // member read through a qualified tab control is rewritten.
+                    // Only a SelectedIndex read through a qualified tab control is rewritten.
+                    if (SelectedIndex != node1.Name.WithoutLeadingTrivia().ToFullString().Trim())
+                        continue;
                     var tabControl = node1.Expression as MemberAccessExpressionSyntax;
                     var tabControlName = tabControl?.Name;
                     if (tabControlName == null)
