@@ -61,8 +61,8 @@ namespace WinFormsConverter
                         // The type is resolved from the control's name, not the whole access, so
                         // tabControl1 in this.tabControl1 decides whether the rewrite applies.
                         if (typeRequired &&
-                            (model.GetTypeInfo(tabControlName).Type.ToDisplayString() == RadPageViewType ||
-                            model.GetTypeInfo(tabControlName).Type.ToDisplayString() == TabControlType))
+                            (model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == RadPageViewType ||
+                            model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == TabControlType))
                         {
                             var rightSide = node.Right;
                             // The old index expression becomes the page indexer, so
@@ -82,10 +82,10 @@ namespace WinFormsConverter
                     if (tabControlIdentifier != null)
                     {
                         var identifierType = model.GetTypeInfo(tabControlIdentifier).Type;
-                        // && binds tighter than ||, so the null check guards only the RadPageView
-                        // comparison, not the TabControl one.
+                        // && binds tighter than ||, so the TabControl comparison carries its own
+                        // null check.
                         if (typeRequired && identifierType != null && identifierType.ToDisplayString() == RadPageViewType ||
-                            identifierType.ToDisplayString() == TabControlType)
+                            identifierType?.ToDisplayString() == TabControlType)
                         {
                             var rightSide = node.Right;
                             var right = SyntaxFactory.ParseExpression($"{tabControlIdentifier}.Pages[{rightSide.ToFullString()}]", 0, null, true);
@@ -106,8 +106,8 @@ namespace WinFormsConverter
                     var tabControl = (node.Right as MemberAccessExpressionSyntax).Expression as MemberAccessExpressionSyntax;
                     var tabControlName = tabControl?.Name;
                     if (typeRequired && tabControlName != null &&
-                        (model.GetTypeInfo(tabControlName).Type.ToDisplayString() == RadPageViewType ||
-                        model.GetTypeInfo(tabControlName).Type.ToDisplayString() == TabControlType))
+                        (model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == RadPageViewType ||
+                        model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == TabControlType))
                     {
                         var leftSide = node.Left;
                         // The left side is kept and the read becomes an index lookup; x =
@@ -156,8 +156,8 @@ namespace WinFormsConverter
                     var tabControl = left.Expression as MemberAccessExpressionSyntax;
                     var tabControlName = tabControl?.Name;
                     if (tabControlName != null &&
-                        (model.GetTypeInfo(tabControlName).Type.ToDisplayString() == RadPageViewType ||
-                        model.GetTypeInfo(tabControlName).Type.ToDisplayString() == TabControlType))
+                        (model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == RadPageViewType ||
+                        model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == TabControlType))
                     {
                         var rightSide = node.Right;
                         var right = SyntaxFactory.ParseExpression($"{tabControlName}.Pages[{rightSide.ToFullString()}]", 0, null, true);
@@ -177,8 +177,8 @@ namespace WinFormsConverter
                     var tabControl = (node.Right as MemberAccessExpressionSyntax).Expression as MemberAccessExpressionSyntax;
                     var tabControlName = tabControl?.Name;
                     if (tabControlName != null)
-                        if (model.GetTypeInfo(tabControlName).Type.ToDisplayString() == RadPageViewType ||
-                            model.GetTypeInfo(tabControlName).Type.ToDisplayString() == TabControlType)
+                        if (model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == RadPageViewType ||
+                            model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == TabControlType)
                         {
                             var leftSide = node.Left;
                             var left = SyntaxFactory.ParseExpression($"{tabControlName}.Pages[{leftSide.ToFullString()}]", 0, null, true);
@@ -219,7 +219,7 @@ namespace WinFormsConverter
                     var tabControlName = tabControl?.Name;
                     if (tabControlName == null)
                         continue;
-                    var type = model.GetTypeInfo(tabControlName).Type.ToDisplayString();
+                    var type = model.GetTypeInfo(tabControlName).Type?.ToDisplayString();
                     if (type == RadPageViewType || type == TabControlType)
                     {
                         string exp = tabControlName.ToString() + ".Pages.IndexOf(" + tabControlName.ToString() + ".SelectedPage)";

@@ -56,8 +56,8 @@ namespace WinFormsConverter
                     var tabControl = left.Expression as MemberAccessExpressionSyntax;
                     var tabControlName = tabControl?.Name;
                     if (typeRequired && tabControlName != null &&
-                        (model.GetTypeInfo(tabControlName).Type.ToDisplayString() == RadPageViewType ||
-                        model.GetTypeInfo(tabControlName).Type.ToDisplayString() == TabControlType))
+                        (model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == RadPageViewType ||
+                        model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == TabControlType))
                     {
                         var rightSide = node.Right;
                         if (Utility.IsDesignerFile(node))
@@ -85,19 +85,15 @@ namespace WinFormsConverter
                     var tabControl = (node.Right as MemberAccessExpressionSyntax).Expression as MemberAccessExpressionSyntax;
                     var tabControlName = tabControl?.Name;
                     if (typeRequired && tabControlName != null &&
-                        (model.GetTypeInfo(tabControlName).Type.ToDisplayString() == RadPageViewType ||
-                        model.GetTypeInfo(tabControlName).Type.ToDisplayString() == TabControlType))
+                        (model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == RadPageViewType ||
+                        model.GetTypeInfo(tabControlName).Type?.ToDisplayString() == TabControlType))
                     {
-                        var leftSide = node.Left;
-                        // No line break is appended here, because the rebuilt expression is the
-                        // left side and the original right side keeps its own end of line.
-                        var left = SyntaxFactory.ParseExpression($"{tabControlName}.Pages({leftSide.ToFullString().TrimEnd(new[] { '\r', '\n', })})", 0, true);
-                        var replacementName = SyntaxFactory.IdentifierName(SelectedPage);
+                        // The right side becomes the index of the selected page; it takes the
+                        // trivia of the original right side, so it keeps its own end of line.
+                        var right = SyntaxFactory.ParseExpression($"{tabControl}.Pages.IndexOf({tabControl}.{SelectedPage})", 0, true)
+                            .WithTriviaFrom(node.Right);
                         AssignmentStatementSyntax replacement = node
-                            .WithRight(
-                                (node.Right as MemberAccessExpressionSyntax).WithName(replacementName)
-                                )
-                            .WithLeft(left);
+                            .WithRight(right);
                         return replacement;
                     }
                 }
