@@ -47,6 +47,8 @@ namespace Tests.Converter
             Assert.Contains("this.checkBox1.ToggleState==Telerik.WinControls.Enumerations.ToggleState.On", form);
             Assert.Contains("this.progressBar1.Value1=50;", form);
             Assert.Contains("this.tabControl1.SelectedPage=tabControl1.Pages[1];", form);
+            Assert.Contains("selected=tabControl1.Pages.IndexOf(this.tabControl1.SelectedPage);", form);
+            Assert.Contains("newTelerik.WinControls.UI.RadTreeNode[]{newTelerik.WinControls.UI.RadTreeNode(\"Child\")}", form);
             Assert.Contains("this.radioButton1.IsChecked=", form);
             // the log tells what changed
             Assert.Contains("Changed System.Windows.Forms.Button with Telerik.WinControls.UI.RadButton", logs["Form1.Designer.cs"]);
@@ -88,6 +90,8 @@ namespace Tests.Converter
             Assert.Contains("ByVal e As Telerik.WinControls.UI.Data.PositionChangedEventArgs) Handles ComboBox1.SelectedIndexChanged", form);
             Assert.Contains("ByVal e As System.EventArgs) Handles Button1.Click", form);
             Assert.Contains("Me.TabControl1.SelectedPage= TabControl1.Pages(1)", form);
+            Assert.Contains("Selected = Me.TabControl1.Pages.IndexOf(Me.TabControl1.SelectedPage)", form);
+            Assert.Contains("Dim Node As New Telerik.WinControls.UI.RadTreeNode(\"Root\")", form);
         }
 
         [Fact]

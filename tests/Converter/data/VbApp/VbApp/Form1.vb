@@ -6,6 +6,9 @@ Public Class Form1
     Private Sub Button1_Click(ByVal sender As Object, ByVal e As System.EventArgs) Handles Button1.Click
         Me.ProgressBar1.Value = 50
         Me.TabControl1.SelectedIndex = 1
+        Dim Selected As Integer
+        Selected = Me.TabControl1.SelectedIndex
+        Dim Node As New TreeNode("Root")
         Me.Label1.Text = Me.TextBox1.Text
     End Sub
 
