@@ -55,6 +55,7 @@ namespace Tests.WizardFramework
             public string Value;
             public IPropertyDataDictionary SeenOnInit;
             public Page() { IsValid = true; }
+            public void GatheringReady() => OnInformationGatheringReady(System.EventArgs.Empty);
             protected override PageUI CreateUI() => new PageUI();
             public override StopProcessingResult StopProcessing(bool force) => StopProcessingResult.OK;
             public override IPropertyDataDictionary GetData() =>
@@ -132,6 +133,36 @@ namespace Tests.WizardFramework
             Assert.Equal("z", Value(data, "last"));
             Assert.Equal("b", Value(pages[hidden].SeenOnInit, "first"));
             Assert.Equal(3, dispatcher.PageActions.Count);
+        }
+
+        /// <summary>
+        /// A page that the user came back to and that then moves on by itself moves one page on.
+        /// </summary>
+        [Fact]
+        public void ARevisitedPageThatMovesOnByItselfMovesOnePage()
+        {
+            var scenario = new Scenario();
+            foreach (var title in new[] { "a", "b", "c", "d" })
+            {
+                scenario.Wizard.Pages.Add(new PageDef { Title = title });
+            }
+            var dispatcher = new ScenarioDispatcher(scenario) { PredefinedData = new PropertyDataDictionary() };
+            var pages = new Dictionary<string, Page>();
+            var titles = new Dictionary<IWizardPage, string>();
+            var ui = new ScriptedWizardUI { PageName = page => titles[page] };
+            ui.Script = u =>
+            {
+                u.ClickNext();
+                u.ClickBack();
+                u.ClickNext();
+                pages["b"].GatheringReady();
+                u.ClickCancel();
+            };
+            PageCreator create = def => { var p = new Page { Value = "v" }; titles[p] = def.Title; pages[def.Title] = p; return p; };
+
+            new ScenarioWizard(null, dispatcher, ui, create).CollectData();
+
+            Assert.Equal(new[] { "a", "b", "a", "b", "c" }, ui.Shown);
         }
 
         [Fact]
