@@ -127,7 +127,7 @@ namespace WinFormsConverter
                     // creation, and only the New expression of the clause is swapped.
                     var newTypeNode = SyntaxFactory.AsNewClause(node.NewExpression is ObjectCreationExpressionSyntax oce
                         ? oce.WithType(newTypeName.WithTriviaFrom(oce.Type))
-                        : (NewExpressionSyntax)SyntaxFactory.ObjectCreationExpression(newTypeName));
+                        : SyntaxFactory.ObjectCreationExpression(newTypeName));
                     return node.WithNewExpression(newTypeNode.NewExpression);
                 }
             }

@@ -50,7 +50,7 @@ namespace WinFormsConverter
                                     // Trivia is stripped from the left operand before taking its
                                     // member name, but ToFullString may still include trivia on
                                     // the name itself.
-                                    var name1 = ((node.Left.WithoutLeadingTrivia().WithoutTrailingTrivia() as ExpressionSyntax) as MemberAccessExpressionSyntax).Name as SyntaxNode;
+                                    var name1 = (node.Left.WithoutLeadingTrivia().WithoutTrailingTrivia() as MemberAccessExpressionSyntax).Name as SyntaxNode;
 
                                     var right1 = name1.ToFullString();
                                     var replacedEnumValue = Provider.RootNode.ContainsMappedEnumValue(right1, replacedEnum);

@@ -52,7 +52,7 @@ namespace WinFormsConverter
 
                                     // Falls back to the original member name when no mapped value
                                     // exists, so "Foo.Bar" becomes "MappedEnum.Bar".
-                                    var left = ((node.Right as MemberAccessExpressionSyntax).Name as SimpleNameSyntax).ToFullString();
+                                    var left = (node.Right as MemberAccessExpressionSyntax).Name.ToFullString();
                                     var replacedEnumValue = Provider.RootNode.ContainsMappedEnumValue(left, replacedEnum);
                                     if (!string.IsNullOrWhiteSpace(replacedEnumValue))
                                         left = replacedEnumValue;

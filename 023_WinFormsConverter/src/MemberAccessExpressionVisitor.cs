@@ -89,13 +89,13 @@ namespace WinFormsConverter
                             var st = SyntaxFactory.ExpressionStatement(member);
                             this.logger.Log(node, "Changed " + node.ToString() + " to " + modifiedNode);
                             // Only the receiver is replaced; the accessed name stays as written.
-                            return ((MemberAccessExpressionSyntax)node).WithExpression(member);
+                            return node.WithExpression(member);
                         }
                         else
                         {
                             var identifierNameSyntax = SyntaxFactory.IdentifierName(accessorMapping);
                             this.logger.Log(node, "Changed " + node.ToString() + " to " + identifierNameSyntax.ToString());
-                            return ((MemberAccessExpressionSyntax)node).WithName(identifierNameSyntax);
+                            return node.WithName(identifierNameSyntax);
                         }
                     }
                 }

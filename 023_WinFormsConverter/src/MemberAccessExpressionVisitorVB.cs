@@ -103,12 +103,12 @@ namespace WinFormsConverter
                             // consumeFullText makes the parse cover the whole formatted string.
                             var memberAccess = SyntaxFactory.ParseExpression(string.Format(modifiedNode), consumeFullText: true);
                             var st = SyntaxFactory.ExpressionStatement(memberAccess);
-                            return ((MemberAccessExpressionSyntax)node).WithExpression(memberAccess);
+                            return node.WithExpression(memberAccess);
                         }
                         else
                         {
                             if (usePart1)
-                                return ((MemberAccessExpressionSyntax)node).WithName(identifierNameSyntax);
+                                return node.WithName(identifierNameSyntax);
 
                             // In the nested case the inner name is renamed and the outer one kept,
                             // so a.b.c becomes a.newB.c.

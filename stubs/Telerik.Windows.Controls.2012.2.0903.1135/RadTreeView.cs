@@ -40,7 +40,7 @@ namespace Telerik.Windows.Controls
             {
                 found = null;
                 parent.UpdateLayout();
-                foreach (object item in (IEnumerable)parent.Items)
+                foreach (object item in parent.Items)
                 {
                     var container = item as RadTreeViewItem ?? parent.ItemContainerGenerator.ContainerFromItem(item) as RadTreeViewItem;
                     if (container != null && this.GetText(item, container) == segment)

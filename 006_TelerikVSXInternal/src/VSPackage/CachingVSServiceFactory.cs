@@ -27,7 +27,7 @@ namespace Telerik.VSX.Internal.VSPackage
 
             // A separately named cache, so its entries never mix with MemoryCache.Default. Null
             // configuration means default memory limits.
-            serviceCache = new MemoryCache(CacheName, (NameValueCollection)null);
+            serviceCache = new MemoryCache(CacheName, null);
         }
 
         public static CachingVSServiceFactory Instance

@@ -137,7 +137,7 @@ namespace Telerik.VSX.WizardEngine.ScenarioManagement
             if (predefinedPage != null)
             {
                 predefinedPage.CreateUI();
-                return (IWizardPage)predefinedPage.UI;
+                return predefinedPage.UI;
             }
 
             return new DynamicPageController();

@@ -134,7 +134,7 @@ namespace Telerik.VSX.Actions
                 references = this.GetSolutionBasedReferences(references);
             }
 
-            var manager = new ApplicationReferenceManager((IAdvancedWizardContext)this.WizardContext, references);
+            var manager = new ApplicationReferenceManager(this.WizardContext, references);
             // Hint paths are enforced so references resolve to the distribution's files.
             manager.ShouldEnsureHintPaths = true;
             manager.UpdateReferences();

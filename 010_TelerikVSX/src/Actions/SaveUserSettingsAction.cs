@@ -14,7 +14,7 @@ namespace Telerik.VSX.Actions
         /// </summary>
         public override void Execute(WizardContext wizardContext, IPropertyDataDictionary arguments)
         {
-            ((UserSettingsBase)((WizardContextUIComponentsBase)wizardContext).Configuration.UserSettings).Save();
+            ((WizardContextUIComponentsBase)wizardContext).Configuration.UserSettings.Save();
         }
     }
 }

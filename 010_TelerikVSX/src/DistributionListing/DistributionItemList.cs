@@ -286,7 +286,7 @@ namespace Telerik.VSX.DistributionListing
             }
             set
             {
-                IDistributionItem value2 = (IDistributionItem)value;
+                IDistributionItem value2 = value;
                 if (index > this.Items.Count || index < 0)
                 {
                     this.distributionItems[index] = value2;

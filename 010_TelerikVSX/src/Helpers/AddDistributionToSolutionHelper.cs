@@ -37,7 +37,7 @@ namespace Telerik.VSX.Helpers
             // Both the caller's condition and the user setting must be true. The cast assumes the
             // user settings are CommonUserSettings.
             var shouldAddDistributionToSolution = predicate
-                && ((CommonUserSettings)this.WizardContext.Configuration.UserSettings).ShouldAddDistributionToSolution;
+                && this.WizardContext.Configuration.UserSettings.ShouldAddDistributionToSolution;
 
             preWizardData["ShouldAddDistributionToSolution"] = PropertyData.Create(shouldAddDistributionToSolution);
         }

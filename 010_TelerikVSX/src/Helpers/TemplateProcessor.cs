@@ -56,7 +56,7 @@ namespace Telerik.VSX.Helpers
         {
             var isVisualBasic = string.Equals(language, "VB", StringComparison.OrdinalIgnoreCase) || string.Equals(language, "VBv3.5", StringComparison.OrdinalIgnoreCase);
             using (CodeDomProvider provider = isVisualBasic
-                ? (CodeDomProvider)new Microsoft.VisualBasic.VBCodeProvider()
+                ? new Microsoft.VisualBasic.VBCodeProvider()
                 : new Microsoft.CSharp.CSharpCodeProvider())
             {
                 var compilerParameters = new CompilerParameters { GenerateInMemory = true };

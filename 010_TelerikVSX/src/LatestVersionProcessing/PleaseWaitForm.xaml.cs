@@ -23,7 +23,7 @@ namespace Telerik.VSX.LatestVersionProcessing {
         public void InvokeClose() {
             // Invoke runs Close on the form's UI thread and blocks the caller until it has run, so
             // this can be called from any thread.
-            this.Dispatcher.Invoke((Action)this.Close);
+            this.Dispatcher.Invoke(this.Close);
         }
 
         public void ShowModal() {

@@ -27,13 +27,13 @@ namespace Telerik.VSX.Privacy
 
         public PrivacyAgreementConsentCollector(string productCode)
             : this(
-            (IPrivacyAgreementDialogViewModel)new PrivacyAgreementDialogViewModel(productCode),
-            (IPrivacyAgreementDialogService)new PrivacyAgreementDialogService(),
-            (IUserInfoService)ProductsService.Instance,
-            (ITrackingTransportService)TrackingTransportService.Instance,
-            (IHandledErrorTracker)new HandledErrorTracker(),
-            (IPayloadFactory)new PayloadFactory(),
-            (ICountryService)new CountryService(),
+            new PrivacyAgreementDialogViewModel(productCode),
+            new PrivacyAgreementDialogService(),
+            ProductsService.Instance,
+            TrackingTransportService.Instance,
+            new HandledErrorTracker(),
+            new PayloadFactory(),
+            new CountryService(),
             productCode)
         {
         }

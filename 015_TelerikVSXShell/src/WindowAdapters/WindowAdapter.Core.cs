@@ -40,7 +40,7 @@ namespace Telerik.VSX.Shell.WindowAdapters
         {
             get
             {
-                return (IntPtr)this.dte.MainWindow.HWnd;
+                return this.dte.MainWindow.HWnd;
             }
         }
 
@@ -124,7 +124,7 @@ namespace Telerik.VSX.Shell.WindowAdapters
             IntPtr hwnd = new System.Windows.Interop.WindowInteropHelper(window).Handle;
             var value = GetWindowLong(hwnd, GWL_STYLE);
             // Clears only the two box bits; a style of 0x00CF0000 becomes 0x00CC0000.
-            SetWindowLong(hwnd, GWL_STYLE, (int)(value & ~WS_MINIMIZEBOX & ~WS_MAXIMIZEBOX));
+            SetWindowLong(hwnd, GWL_STYLE, value & ~WS_MINIMIZEBOX & ~WS_MAXIMIZEBOX);
         }
 
         internal static IntPtr GetMonitorNearestToWindow(IntPtr windowHandle)

@@ -19,7 +19,7 @@ namespace Telerik.WinControls.VSX.ProjectConfigurators
     internal class WFToolboxConfigurator : ToolboxConfiguratorBase
     {
         public WFToolboxConfigurator(IServiceProvider serviceProvider)
-    : base(serviceProvider, new WFWizardContext((IProjectWrap)null, serviceProvider), ProjectResources.ConfigureToolbox, ProjectResources.WizardFormBackground)
+    : base(serviceProvider, new WFWizardContext(null, serviceProvider), ProjectResources.ConfigureToolbox, ProjectResources.WizardFormBackground)
         {
             // The control resolver is filled before any wizard form from this configurator is
             // built.

@@ -156,7 +156,7 @@ namespace Telerik.WinControls.VSX.Wizards
         {
             // Theme names already referenced by the project are preselected so existing choices
             // carry over.
-            List<string> referencedThemesNames = this.themeExtractor.GetReferencedThemesNames(((WizardContext)this.Model.WizardContext).Project).ToList();
+            List<string> referencedThemesNames = this.themeExtractor.GetReferencedThemesNames(this.Model.WizardContext.Project).ToList();
             if (referencedThemesNames != null && referencedThemesNames.Count > 0)
             {
                 foreach (string themeName in referencedThemesNames)

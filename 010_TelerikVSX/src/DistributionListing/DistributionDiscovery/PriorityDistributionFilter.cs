@@ -25,7 +25,7 @@ namespace Telerik.VSX.DistributionListing.DistributionDiscovery
 		{
 			foreach (DistributionToken current in distributions)
 			{
-				if ((object)checkedToken != current)
+				if (checkedToken != current)
 				{
 					if (checkedToken.Version == current.Version)
 					{

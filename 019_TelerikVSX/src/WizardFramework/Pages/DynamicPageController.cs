@@ -156,7 +156,7 @@ namespace Telerik.VSX.WizardFramework.Pages
         {
             foreach (KeyValuePair<IWizardControl, FieldInfo> kvp in WizardControls)
 			{
-				IPropertyDataDictionary remappedData = GetControlRemappedData(allGatheredData, (IList<ArgumentInfo>)kvp.Value.Input);
+				IPropertyDataDictionary remappedData = GetControlRemappedData(allGatheredData, kvp.Value.Input);
 				kvp.Key.Init(remappedData, WizardContext);
 			}
         }
@@ -207,9 +207,9 @@ namespace Telerik.VSX.WizardFramework.Pages
 
 				// Only controls whose inputs include a value the sender just produced are
 				// reinitialized; the rest keep their state.
-				if (IsReInitNeeded(controlCollectedValuesDictionary, (IList<ArgumentInfo>)kvp.Value.Input))
+				if (IsReInitNeeded(controlCollectedValuesDictionary, kvp.Value.Input))
 				{
-					IPropertyDataDictionary remappedData = GetControlRemappedData(allPageDefinitionPropertyData, (IList<ArgumentInfo>)kvp.Value.Input);
+					IPropertyDataDictionary remappedData = GetControlRemappedData(allPageDefinitionPropertyData, kvp.Value.Input);
 					kvp.Key.ReInit(remappedData, WizardContext);
 				}
 			}

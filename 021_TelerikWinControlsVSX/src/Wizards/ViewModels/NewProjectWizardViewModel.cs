@@ -36,7 +36,7 @@ namespace Telerik.WinControls.VSX.Wizards.ViewModels
             // Casts to the concrete WizardContext to read the target framework, so any other
             // context type throws InvalidCastException here. Project types are then filtered by
             // that framework.
-            var targetFramework = ((Telerik.VSX.WizardEngine.WizardContext)this.WizardContext).GetTargetFramework();
+            var targetFramework = this.WizardContext.GetTargetFramework();
             return new WFProjectSelectorViewModel(targetFramework);
         }
 
