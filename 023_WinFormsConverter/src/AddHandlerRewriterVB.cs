@@ -47,7 +47,6 @@ namespace WinFormsConverter
 
                 var eventMember = handlesClause.EventMember;
                 var currentText = eventMember.Identifier.Text;
-                var newText = Provider.RootNode.ContainsMappedAccessors(currentText);
                 if (handlesClause.EventContainer is WithEventsEventContainerSyntax)
                 {
                     var syntax = (WithEventsEventContainerSyntax)handlesClause.EventContainer;

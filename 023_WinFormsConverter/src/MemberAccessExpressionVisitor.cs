@@ -32,8 +32,6 @@ namespace WinFormsConverter
             System.Windows.Forms.Application.DoEvents();
             
             string accessorName = node.Name.WithoutLeadingTrivia().ToFullString().Trim();
-            string mapping = this.Provider.RootNode.ContainsMappedAccessors(accessorName);
-            bool mappingFound = !string.IsNullOrEmpty(mapping);
             // The panel Add rewrite is checked before any type lookup, so it takes precedence over
             // accessor mappings.
             if (ShouldHandleToolstripAdd(node))
@@ -86,7 +84,6 @@ namespace WinFormsConverter
                         if (modifiedNode != accessorMapping)
                         {
                             var member = SyntaxFactory.ParseExpression(string.Format(modifiedNode));
-                            var st = SyntaxFactory.ExpressionStatement(member);
                             this.logger.Log(node, "Changed " + node.ToString() + " to " + modifiedNode);
                             // Only the receiver is replaced; the accessed name stays as written.
                             return node.WithExpression(member);

@@ -29,8 +29,6 @@ namespace WinFormsConverter
             System.Windows.Forms.Application.DoEvents();
 
             string accessorName = node.Name.WithoutLeadingTrivia().ToFullString().Trim();
-            string mapping = this.Provider.RootNode.ContainsMappedAccessors(accessorName);
-            bool mappingFound = !string.IsNullOrEmpty(mapping);
             if (ShouldHandleToolstripAdd(node))
             {
                 return CreateAddNode(node);
@@ -102,7 +100,6 @@ namespace WinFormsConverter
                         {
                             // consumeFullText makes the parse cover the whole formatted string.
                             var memberAccess = SyntaxFactory.ParseExpression(string.Format(modifiedNode), consumeFullText: true);
-                            var st = SyntaxFactory.ExpressionStatement(memberAccess);
                             return node.WithExpression(memberAccess);
                         }
                         else

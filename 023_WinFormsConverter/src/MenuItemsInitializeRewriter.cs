@@ -62,7 +62,6 @@ namespace WinFormsConverter
             if (elementType != null && elementType.ToDisplayString() == "System.Windows.Forms.ToolStripItem" &&
                 node.Parent is ArrayCreationExpressionSyntax)
             {
-                var invocationNode = Utility.FindParentNode<InvocationExpressionSyntax>(node);
                 if (Utility.FindParentNode(node, visitedNode))
                 {
                     visitedNode = null;

@@ -105,14 +105,12 @@ namespace WinFormsConverter
                         (model.GetTypeInfo(txtName).Type.ToDisplayString() == TelerikRTEControlType ||
                         model.GetTypeInfo(txtName).Type.ToDisplayString() == RTEControlType))
                     {
-                        var varableWithRichItem = node.Right;
                         // The generated call exports from the editor's Document using the
                         // receiver's simple name only. For this.box.Rtf it produces Export(
                         // box.Document ), and the qualifier is dropped.
                         var expressionToCreateDocIworks = "new Telerik.WinForms.Documents.FormatProviders.Rtf.RtfFormatProvider().Export( " + txtName + ".Document )";
 
                         ExpressionSyntax expression = SyntaxFactory.ParseExpression(expressionToCreateDocIworks);
-                        var newName = SyntaxFactory.IdentifierName("Document");
                         var testItem1 = node.WithRight(expression);
 
                         return testItem1;

@@ -78,7 +78,6 @@ namespace WinFormsConverter
                     if (isConfigured && txtName != null && (model.GetTypeInfo(txtName).Type.ToDisplayString() == TelerikRTEControlType ||
                                          model.GetTypeInfo(txtName).Type.ToDisplayString() == RTEControlType))
                     {
-                        var varableWithRichItem = node.Left;
                         // The generated VB uses the receiver's simple name only, for example
                         // Export( box.Document ). VB accepts the same New ... call syntax as C#,
                         // apart from case.

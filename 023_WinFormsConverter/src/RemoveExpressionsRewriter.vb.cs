@@ -34,7 +34,6 @@ namespace WinFormsConverter
         {
             IdentifierNameSyntax evtMember = node.EventMember;
             string name = evtMember.Identifier.Text;
-            string type0 = this.Provider.RootNode.ContainsMappedAccessors(name);
             // Only "Handles field.Event" items are rewritten; Me, MyBase and MyClass containers
             // pass through unchanged.
             if (node.EventContainer is WithEventsEventContainerSyntax withEventsEvt)

@@ -32,7 +32,6 @@ namespace WinFormsConverter
             {
                 IdentifierNameSyntax evtMember = handlesClauseItemNode.EventMember;
                 string name = evtMember.Identifier.Text;
-                string type0 = this.Provider.RootNode.ContainsMappedAccessors(name);
                 if (handlesClauseItemNode.EventContainer is WithEventsEventContainerSyntax withEventsEvt)
                 {
                     var withEvtCntrMbrSymbol = model.GetSymbolInfo(withEventsEvt).Symbol as IPropertySymbol;
