@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.ConverterUI
 {
     /// <summary>
-    /// J2: the converter's command opens the wizard over the open solution; the wizard is driven as a
+    /// The converter's command opens the wizard over the open solution; the wizard is driven as a
     /// user drives it (tick controls, pick the mode, convert, finish). The converter's package is loaded
     /// beside the WinForms package in the fixture's Visual Studio stand-in, which also holds the
     /// installed distribution the wizard offers.

@@ -92,13 +92,13 @@ namespace Tests.Notifications
         }
 
         /// <summary>
-        /// J12 through the package: the stand-in opens the package fixture's solution (its Suite
+        /// Through the package: the stand-in opens the package fixture's solution (its Suite
         /// project uses the suite) while the services stand-in serves a release newer than every
         /// one on this machine; the package's solution-open notifications hold the newer-version
         /// model. No sign-in is stored, so the subscription notifications show nothing.
         /// </summary>
         [Fact]
-        public async Task J12_SolutionOpened_NewerReleaseOnTheServer_IsAmongThePackagesNotifications()
+        public async Task SolutionOpened_NewerReleaseOnTheServer_IsAmongThePackagesNotifications()
         {
             this.AddRelease(NewerVersion, true);
 
@@ -118,7 +118,7 @@ namespace Tests.Notifications
         }
 
         [Fact]
-        public void J13_NewerVersionNotificationAccepted_ReleaseIsDownloadedAndUnpackedWhereTheSearchersFindIt()
+        public void NewerVersionNotificationAccepted_ReleaseIsDownloadedAndUnpackedWhereTheSearchersFindIt()
         {
             this.AddRelease(NewerVersion, true);
             var user = new Product();

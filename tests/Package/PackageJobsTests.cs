@@ -27,7 +27,7 @@ namespace Tests.Package
         }
 
         /// <summary>
-        /// J15: a WinForms project without the suite offers conversion, one with it offers
+        /// A WinForms project without the suite offers conversion, one with it offers
         /// configuration, upgrade, scenarios, the document-processing libraries and the style builder;
         /// with nothing selected a new project and the upgrade of the solution are offered.
         /// </summary>
@@ -61,7 +61,7 @@ namespace Tests.Package
         }
 
         /// <summary>
-        /// J15, context menus: their commands show on a project's own node, by the same rules as
+        /// Context menus: their commands show on a project's own node, by the same rules as
         /// the main menu's, and not for an item of the project.
         /// </summary>
         [Fact]
@@ -83,7 +83,7 @@ namespace Tests.Package
         }
 
         /// <summary>
-        /// J10: the style builder of the distribution the project references is started.
+        /// The style builder of the distribution the project references is started.
         /// </summary>
         [Fact]
         public void StyleBuilderCommandStartsTheDistributionsStyleBuilder()
@@ -99,7 +99,7 @@ namespace Tests.Package
         }
 
         /// <summary>
-        /// J11: the options the package provides read back as the WinForms settings with their defaults.
+        /// The options the package provides read back as the WinForms settings with their defaults.
         /// </summary>
         [Fact]
         public void OptionsReadBackAsTheWinFormsSettings()

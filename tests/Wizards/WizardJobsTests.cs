@@ -19,7 +19,7 @@ using Xunit;
 namespace Tests.Wizards
 {
     /// <summary>
-    /// The wizard jobs J3 to J9, each from where the program starts it to the scenario file it runs and
+    /// The wizard jobs, each from where the program starts it to the scenario file it runs and
     /// the actions that change the project, on a copy of data/Wiz in the Visual Studio stand-in: a
     /// WinForms project without the suite (Plain) and one that references an older distribution of it
     /// (Suite), beside two distributions of the suite that this test makes and registers where the
@@ -68,12 +68,12 @@ namespace Tests.Wizards
         private string Assembly(Version version, string name) => Path.Combine(this.Bin(version), name + ".dll");
 
         /// <summary>
-        /// J3: the project template's wizard collects the choices before the project is made (a
+        /// The project template's wizard collects the choices before the project is made (a
         /// calendar project of the newer release) and, once the template made it, the new-project
         /// scenario gives it the project type's references, the DPI manifest and the stored option.
         /// </summary>
         [Fact]
-        public void J3_NewProjectGetsTheChosenProjectTypesReferencesAndManifest()
+        public void NewProjectGetsTheChosenProjectTypesReferencesAndManifest()
         {
             var projectType = new CalendarProjectTypeModel();
             var answers = new Answers
@@ -103,14 +103,14 @@ namespace Tests.Wizards
         }
 
         /// <summary>
-        /// J4: converting a plain WinForms project copies the chosen (newer) distribution into the
+        /// Converting a plain WinForms project copies the chosen (newer) distribution into the
         /// solution, references the assemblies chosen from it, adds the DPI manifest the settings
         /// page asked for and writes the conversion log beside the solution and shows it. The
         /// design assembly that the shipped distribution rules want in the GAC is looked up there,
         /// which Mono can't do: the GAC is read through fusion.dll, which only Windows has.
         /// </summary>
         [Fact]
-        public void J4_ConvertReferencesTheChosenDistributionAndAddsTheManifest()
+        public void ConvertReferencesTheChosenDistributionAndAddsTheManifest()
         {
             var activityLog = this.fixture.Host.ActivityLog.Entries.Count;
             var main = this.Assembly(Newer, "Telerik.WinControls");
@@ -141,11 +141,11 @@ namespace Tests.Wizards
         }
 
         /// <summary>
-        /// J5: configuring the project keeps the main assembly, drops the UI assembly it no longer
+        /// Configuring the project keeps the main assembly, drops the UI assembly it no longer
         /// wants, adds the grid and a theme assembly from its own (older) distribution.
         /// </summary>
         [Fact]
-        public void J5_ConfigureChangesTheReferencesAndThemes()
+        public void ConfigureChangesTheReferencesAndThemes()
         {
             var main = this.Assembly(Older, "Telerik.WinControls");
             var chosen = new List<string> { main, this.Assembly(Older, "TelerikCommon"), this.Assembly(Older, "Telerik.WinControls.GridView") };
@@ -167,12 +167,12 @@ namespace Tests.Wizards
         }
 
         /// <summary>
-        /// J6: the PDF processing command's wizard (which describes the libraries from the shipped
+        /// The PDF processing command's wizard (which describes the libraries from the shipped
         /// document-processing metadata) adds the libraries it requires to the project, keeping the
         /// references it had.
         /// </summary>
         [Fact]
-        public void J6_PdfProcessingConfigurationAddsItsLibraries()
+        public void PdfProcessingConfigurationAddsItsLibraries()
         {
             var kept = new[] { "Telerik.WinControls", "Telerik.WinControls.UI", "TelerikCommon" }.Select(n => this.Assembly(Older, n));
             var libraries = new[] { "Telerik.Windows.Documents.Core", "Telerik.Windows.Documents.Fixed", "Telerik.Windows.Zip" };
@@ -203,11 +203,11 @@ namespace Tests.Wizards
         }
 
         /// <summary>
-        /// J7: upgrading the solution backs the project up, moves its references to the newer release,
+        /// Upgrading the solution backs the project up, moves its references to the newer release,
         /// puts the newer release's controls into the toolbox and writes its log into the backup folder.
         /// </summary>
         [Fact]
-        public void J7_UpgradeBacksUpMovesTheReferencesAndUpdatesTheToolbox()
+        public void UpgradeBacksUpMovesTheReferencesAndUpdatesTheToolbox()
         {
             var main = this.Assembly(Newer, "Telerik.WinControls");
 
@@ -241,11 +241,11 @@ namespace Tests.Wizards
         }
 
         /// <summary>
-        /// J8: the toolbox command's wizard registers the controls of the chosen distribution for the
+        /// The toolbox command's wizard registers the controls of the chosen distribution for the
         /// toolbox and asks Visual Studio to restart, so that it reads them.
         /// </summary>
         [Fact]
-        public void J8_ToolboxWizardRegistersTheDistributionsAssemblies()
+        public void ToolboxWizardRegistersTheDistributionsAssemblies()
         {
             var main = this.Assembly(Older, "Telerik.WinControls");
             var answers = new Answers
@@ -268,12 +268,12 @@ namespace Tests.Wizards
         }
 
         /// <summary>
-        /// J9: the item template's scenario, with the data its wizard hands on for a project without
+        /// The item template's scenario, with the data its wizard hands on for a project without
         /// the suite (the newest distribution's main assembly), ensures the suite's references and
         /// unfolds the form from the scenario's template into the project.
         /// </summary>
         [Fact]
-        public void J9_ItemScenarioEnsuresReferencesAndUnfoldsTheForm()
+        public void ItemScenarioEnsuresReferencesAndUnfoldsTheForm()
         {
             var shown = this.fixture.OnUiThread(() =>
             {

@@ -6,7 +6,7 @@ using Telerik.WizardFramework;
 using Xunit;
 using FileInfo = Telerik.VSX.TextTemplating.Configuration.FileInfo;
 
-namespace Tests.Vsx2
+namespace Tests.Vsx
 {
     public class TemplateUnfolderTests : IDisposable
     {

@@ -4,7 +4,7 @@ using Telerik.UserSettings.Data;
 using Telerik.VSX.UserSettings;
 using Xunit;
 
-namespace Tests.Vsx2
+namespace Tests.Vsx
 {
     public class UserSettingsRoundTripTests
     {

@@ -14,19 +14,19 @@ using Tests.Package;
 using Xunit;
 using CallHomeClient = Telerik.CallHome.Shared.CallHome;
 
-namespace Tests.Vsx2
+namespace Tests.Vsx
 {
     /// <summary>
-    /// J14: opening a solution scans the sources of the projects that use the product and posts
+    /// Opening a solution scans the sources of the projects that use the product and posts
     /// the components and features found to the telemetry client.
     /// </summary>
     [Collection("Package")]
-    public class J14ProductUsedTrackingTests : IDisposable
+    public class ProductUsedTrackingTests : IDisposable
     {
         private readonly PackageHostFixture package;
         private readonly string solutionFolder;
 
-        public J14ProductUsedTrackingTests(PackageHostFixture package)
+        public ProductUsedTrackingTests(PackageHostFixture package)
         {
             this.package = package;
             this.solutionFolder = Path.Combine(Path.GetTempPath(), "vsx2-j14-" + Guid.NewGuid().ToString("N"));
@@ -39,7 +39,7 @@ namespace Tests.Vsx2
         }
 
         /// <summary>
-        /// J14 through the package: the stand-in opens a solution whose WinForms project references
+        /// Through the package: the stand-in opens a solution whose WinForms project references
         /// the suite and whose form uses document-processing types; the package's solution-opened
         /// handler posts them to the telemetry client, leaving out the build output under obj.
         /// </summary>
