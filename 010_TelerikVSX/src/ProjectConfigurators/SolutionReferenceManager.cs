@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Telerik.VSX.DistributionListing.Serialization;
+using Telerik.VSX.Helpers;
 using Telerik.VSX.Internal.Assembly;
 using Telerik.VSX.SolutionManagement;
 
@@ -64,15 +65,8 @@ namespace Telerik.VSX.ProjectConfigurators
                 return reference;
             }
 
-            var relative = GetRelativePath(sourceFolder, fullReference);
+            var relative = PathExtensions.GetRelativePath(sourceFolder, fullReference);
             return Path.GetFullPath(Path.Combine(targetFolder, relative));
-        }
-
-        private static string GetRelativePath(string fromFolder, string toPath)
-        {
-            var fromUri = new Uri(fromFolder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
-            var toUri = new Uri(toPath);
-            return Uri.UnescapeDataString(fromUri.MakeRelativeUri(toUri).ToString()).Replace('/', Path.DirectorySeparatorChar);
         }
     }
 }
