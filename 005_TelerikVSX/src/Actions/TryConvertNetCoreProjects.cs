@@ -22,9 +22,9 @@ namespace Telerik.VSX.Actions
     internal class TryConvertNetCoreProjects : ActionBase
     {
         /// <summary>
-        /// This is the root item id, 0xFFFFFFFE as an unsigned value.
+        /// This is the root item id.
         /// </summary>
-        private const uint VSITEMID_ROOT = 4294967294;
+        private const uint VSITEMID_ROOT = Microsoft.VisualStudio.VSConstants.VSITEMID_ROOT;
 
         private readonly IProjectMapper projectMapper;
 
@@ -131,7 +131,7 @@ namespace Telerik.VSX.Actions
         {
             Guid projectGuid;
             // The property is read on the root item, so it returns the project's own GUID.
-            projectHierarchy.GetGuidProperty(VSITEMID_ROOT, -2059, out projectGuid); // -2059 is VSHPROPID_ProjectIDGuid
+            projectHierarchy.GetGuidProperty(VSITEMID_ROOT, (int)__VSHPROPID.VSHPROPID_ProjectIDGuid, out projectGuid);
             return projectGuid;
         }
 
