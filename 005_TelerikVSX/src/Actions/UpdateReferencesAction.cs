@@ -25,7 +25,6 @@ namespace Telerik.VSX.Actions
     internal abstract class UpdateReferencesAction : ProjectActionBase
     {
         private readonly DistributionFactory distributionFactory;
-        private IList<string> inProjectAssemblyReferences;
 
         #region Constructors & Destructor
 
@@ -106,9 +105,7 @@ namespace Telerik.VSX.Actions
 
                 try
                 {
-                    this.inProjectAssemblyReferences = assemblyReferences;
-                    this.HandleInProjectReferences(inProjectReferenceManager, assemblyReferences);
-                    assemblyReferences = this.inProjectAssemblyReferences;
+                    this.HandleInProjectReferences(inProjectReferenceManager, ref assemblyReferences);
                 }
                 catch (InProjectReferenceManagerException ex)
                 {
@@ -205,11 +202,10 @@ namespace Telerik.VSX.Actions
             return new InProjectReferenceManager((IAdvancedWizardContext)this.WizardContext, projectWrap, this.Distribution, this.MainAssemblyShortName);
         }
 
-        protected virtual void HandleInProjectReferences(InProjectReferenceManager inprojectReferenceManager, IList<string> assemblyReferences)
+        protected virtual void HandleInProjectReferences(InProjectReferenceManager inprojectReferenceManager, ref IList<string> assemblyReferences)
         {
-            // The manager can replace the list through ref; the result is kept for the caller.
+            // The manager can replace the list through ref, and the replacement reaches the caller.
             inprojectReferenceManager.UpdateReferences(ref assemblyReferences);
-            this.inProjectAssemblyReferences = assemblyReferences;
         }
 
         protected virtual void InvalidateAssemblyWrapFactory()

@@ -28,8 +28,6 @@ namespace Telerik.VSX.Actions
     {
         private readonly DistributionFactory distributionFactory;
 
-        private IList<string> inProjectReferenceKeys;
-
         public UpdateReferencesAction() : this(new DistributionFactory())
         {
         }
@@ -129,9 +127,7 @@ namespace Telerik.VSX.Actions
                 
                 try
                 {
-                    this.inProjectReferenceKeys = projectReferenceKeys;
-                    this.HandleInProjectReferences(inprojectReferenceManager, projectReferenceKeys);
-                    projectReferenceKeys = this.inProjectReferenceKeys;
+                    this.HandleInProjectReferences(inprojectReferenceManager, ref projectReferenceKeys);
                 }
                 catch (InProjectReferenceManagerException ex)
                 {
@@ -255,10 +251,9 @@ namespace Telerik.VSX.Actions
             return new InProjectReferenceManager(this.WizardContext, projectWrap, this.Distribution, this.MainAssemblyShortName);
         }
 
-        protected virtual void HandleInProjectReferences(InProjectReferenceManager inprojectReferenceManager, IList<string> assemblyReferences)
+        protected virtual void HandleInProjectReferences(InProjectReferenceManager inprojectReferenceManager, ref IList<string> assemblyReferences)
         {
             inprojectReferenceManager.UpdateReferences(ref assemblyReferences);
-            this.inProjectReferenceKeys = assemblyReferences;
         }
 
         protected virtual void InvalidateAssemblyWrapFactory()
