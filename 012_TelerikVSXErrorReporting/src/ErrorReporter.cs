@@ -15,7 +15,6 @@ namespace Telerik.VSX.ErrorReporting
     {
         private readonly IErrorReportTracker errorReportTracker;
         private readonly IMethodFullName methodFullName;
-        private IVSWindow window;
         private readonly Dictionary<ErrorReportWindowViewModel, IVSWindow> windows = new Dictionary<ErrorReportWindowViewModel, IVSWindow>();
 
         /// <summary>
@@ -120,20 +119,20 @@ namespace Telerik.VSX.ErrorReporting
         private void ShowWindow(ErrorReport report, bool modal)
         {
             var model = new ErrorReportWindowViewModel(report);
-            this.window = this.CreateWindow();
-            this.window.DataContext = model;
-            this.windows[model] = this.window;
+            var window = this.CreateWindow();
+            window.DataContext = model;
+            this.windows[model] = window;
 
             // Subscribe before showing: ShowDialog blocks until the window closes, so a later
             // subscription would miss Finished.
             model.Finished += this.OnViewModelFinished;
             if (modal)
             {
-                this.window.ShowDialog();
+                window.ShowDialog();
             }
             else
             {
-                this.window.Show();
+                window.Show();
             }
         }
     }
