@@ -42,6 +42,7 @@ namespace WinFormsConverter
                 var ctor = Utility.FindChildNode<ExpressionStatementSyntax>(visitedNode);
                 if (ctor != null)
                 {
+                    var newNodes = new List<SyntaxNode>();
                     foreach (var evt in events)
                     {
                         var source = $@"AddHandler {evt.Item2}, AddressOf {evt.Item3}";
@@ -49,8 +50,10 @@ namespace WinFormsConverter
                         // already be valid Visual Basic.
                         var newNode = SyntaxFactory.ParseExecutableStatement(source, 0, true);
                         newNode = newNode.WithTrailingTrivia(SyntaxFactory.LineFeed).WithLeadingTrivia(SyntaxFactory.LineFeed);
-                        node = node.InsertNodesAfter(ctor, new List<SyntaxNode>() { newNode });
+                        newNodes.Add(newNode);
                     }
+                    // All are inserted at once: after an insertion the anchor is no longer in the new tree.
+                    node = node.InsertNodesAfter(ctor, newNodes);
                 }
             }
             else

@@ -95,6 +95,25 @@ namespace Tests.Converter
         }
 
         [Fact]
+        public void VisualBasicHandlersOfEventsMovedToNestedMembersAreAddedInTheExistingConstructor()
+        {
+            var sln = CopySolution("VbApp");
+            var formFile = Path.Combine(Path.GetDirectoryName(sln), "VbApp", "Form1.vb");
+            File.WriteAllText(formFile, File.ReadAllText(formFile).Replace("    Inherits Form\n", "    Inherits Form\n\n    Public Sub New()\n        InitializeComponent()\n    End Sub\n"));
+            var texts = new Dictionary<string, string>();
+            var convertor = new WinFormsConvertor();
+            convertor.DocumentConverted += (s, e) => texts[Path.GetFileName(e.DocumentName)] = e.DocumentNewText;
+            // two events of the form whose new names are on nested members
+            new Node(convertor.RootNode.ChildNodes.Single(n => n.OldType == "System.Windows.Forms.Button").ChildNodes[0]) { NodeType = NodeType.Accessor, OldType = "Click", NewType = "ButtonElement.Click" };
+            new Node(convertor.RootNode.ChildNodes.Single(n => n.OldType == "System.Windows.Forms.ComboBox").ChildNodes[0]) { NodeType = NodeType.Accessor, OldType = "SelectedIndexChanged", NewType = "DropDownListElement.SelectedIndexChanged" };
+
+            AsyncHelpers.RunSync(() => convertor.ConvertSolutionFromVSX(sln));
+
+            var form = Squeeze(texts["Form1.vb"]);
+            Assert.Contains("InitializeComponent()AddHandlerButton1.ButtonElement.Click,AddressOfButton1_ClickAddHandlerComboBox1.DropDownListElement.SelectedIndexChanged,AddressOfComboBox1_SelectedIndexChangedEndSub", form);
+        }
+
+        [Fact]
         public void CancelledDocumentsAndDisabledControlsAreLeftAsTheyAre()
         {
             var sln = CopySolution("CsApp");
