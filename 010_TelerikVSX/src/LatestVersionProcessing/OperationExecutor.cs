@@ -13,6 +13,7 @@ namespace Telerik.VSX.LatestVersionProcessing {
         private BackgroundWorker worker = new BackgroundWorker();
         private object[] parameters;
         private Delegate del;
+        private Exception error;
 
         public OperationExecutor() {
             worker.DoWork += new DoWorkEventHandler(this.Worker_DoWork);
@@ -21,12 +22,16 @@ namespace Telerik.VSX.LatestVersionProcessing {
 
         /// <summary>
         /// Stores the delegate for the worker thread; calling again replaces the stored one.
+        /// An exception the delegate throws is thrown here once the work has ended.
         /// </summary>
         public void ExecuteOperation(Delegate del, object[] parameters) {
             this.del = del;
             this.parameters = parameters;
             
             StartBackgroundWork();
+            if (this.error != null) {
+                throw this.error;
+            }
         }
 
         protected override void DoWorkInBackground() {
@@ -36,6 +41,7 @@ namespace Telerik.VSX.LatestVersionProcessing {
         #region Event Handlers
 
         private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+            this.error = e.Error;
             OnComplete();
         }
 
